@@ -1,0 +1,8 @@
+/// <summary>
+/// Selects the data editor mode, either a normal node or a hot point.
+/// </summary>
+public enum InfoEditorEnumType
+{
+    NORMAL,
+    HOTPOINT,
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace SELBETO.Anatomy
+{
+    public class AnatomyMobielGameInstall : AnatomyGameInstall
+    {
+        int senceNum = 0;
+        /// <summary>
+        /// The mobile message receiver is installed after the base resource loader.
+        /// </summary>
+        protected override void InstallResLoad()
+        {
+            base.InstallResLoad();
+            AddReceiveMobileMsg();
+            SendMobileMsg.SetAndroidStatusBar(0);
+        }
+
+
+        private void AddReceiveMobileMsg()
+        {
+            // Checked first so the component is never added twice to the same object.
+            if (GetComponent<ReceiveMsg>() == null)
+            {
+                gameObject.AddComponent<ReceiveMsg>();
+            }
+        }
+    }
+}

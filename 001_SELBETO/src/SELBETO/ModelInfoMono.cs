@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SELBETO
+{
+    public class ModelInfoMono : MonoBehaviour
+    {
+        public string ID { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace AssemblyMarkers
+{
+    class AssemblyInfoAttribute : Attribute
+    {
+        public AssemblyInfoAttribute(string str)
+        {
+
+        }
+    }
+}
