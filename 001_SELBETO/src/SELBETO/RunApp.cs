@@ -168,9 +168,8 @@ namespace SELBETO
         /// </summary>
         void Check()
         {
-            // _info is passed by ref and may be filled by IsRunApp; the welcome text in Start
-            // reads it afterwards.
-            if (appStart.IsRunApp(modelFoldName.Trim(), ref _info))
+            // _info is filled by IsRunApp; the welcome text in Start reads it afterwards.
+            if (appStart.IsRunApp(modelFoldName.Trim(), out _info))
             {
                 if (_info != null)
                 {

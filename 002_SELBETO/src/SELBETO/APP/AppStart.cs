@@ -53,6 +53,19 @@ namespace SELBETO.APP
             this.appName = _appName;
         }
         /// <summary>
+        /// 验证启动参数，通过后输出项目信息
+        /// </summary>
+        public bool IsRunApp(string info, out ProjectInfo content)
+        {
+            content = null;
+            if (!AppInfo(info) || !IsEqualsMD5() || IsOutTime())
+            {
+                return false;
+            }
+            content = new ProjectInfo(startInfo.appName, startInfo.modelName, startInfo.userName, startInfo.teacherUserName, startInfo.calss);
+            return true;
+        }
+        /// <summary>
         /// 解密后的参数信息
         /// </summary>
         private bool AppInfo(string _info)
