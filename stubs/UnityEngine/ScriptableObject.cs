@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.ScriptableObject: a data object; Resources.Load fills it from a JSON .asset file.
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public ScriptableObject() { }
+    }
+}
