@@ -11,6 +11,8 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal string m_Tag = "Untagged";
         internal int m_Layer;
+        // a prefab asset from Resources.Load: not in the scene, no messages
+        internal bool m_IsAsset;
 
         public GameObject() : this("New Game Object") { }
 

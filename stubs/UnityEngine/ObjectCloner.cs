@@ -1,4 +1,5 @@
 // Part of the UnityEngine stand-in: the deep copy behind Object.Instantiate. A GameObject is copied with its children
+#pragma warning disable SYSLIB0050
 // and components; a field that points into the copied tree points into the copy; UnityEvents start empty (runtime
 // listeners are not copied, as in Unity). Project classes copy their serialized fields (public or [SerializeField]);
 // stand-in classes copy all their fields, since they hold what Unity would serialize natively.

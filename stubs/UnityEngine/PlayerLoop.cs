@@ -33,6 +33,30 @@ namespace UnityEngine
         /// <summary>True once Application.Quit() was called.</summary>
         public static bool QuitRequested { get { return s_QuitRequested; } }
 
+        /// <summary>Raised after SceneManager loads a scene (its name); the host builds that scene's root objects here.</summary>
+        public static event Action<string> SceneLoaded;
+
+        internal static void RaiseSceneLoaded(string name)
+        {
+            var h = SceneLoaded;
+            if (h == null) return;
+            try { h(name); }
+            catch (Exception ex) { Debug.LogException(ex); }
+        }
+
+        /// <summary>Sets a GameObject's tag (tags come from scene files in Unity; the host and prefabs set them here).</summary>
+        public static void SetTag(GameObject go, string tag)
+        {
+            go.m_Tag = tag ?? "Untagged";
+        }
+
+        /// <summary>The name of the scene loaded last (the host's start name until SceneManager loads another).</summary>
+        public static string ActiveScene
+        {
+            get { return UnityEngine.SceneManagement.SceneManager.s_Active; }
+            set { UnityEngine.SceneManagement.SceneManager.s_Active = value; }
+        }
+
         /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, end of frame, deferred destroys.</summary>
         public static void RunFrame()
         {
@@ -85,6 +109,8 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Assets.Clear();
             s_QuitRequested = false;
+            UnityEngine.SceneManagement.SceneManager.s_Loaded.Clear();
+            UnityEngine.SceneManagement.SceneManager.s_Active = null;
             Time.s_Time = 0;
             Time.s_DeltaTime = 0;
             Time.s_FrameCount = 0;
@@ -204,7 +230,7 @@ namespace UnityEngine
                 if (go.m_Transform is RectTransform rt0) return rt0;
                 return MakeRect(go);
             }
-            if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
+            if (type.IsAbstract || type.IsGenericTypeDefinition || !typeof(Component).IsAssignableFrom(type))
                 throw new ArgumentException("AddComponent: not a component type: " + type);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = go;
@@ -242,6 +268,7 @@ namespace UnityEngine
         // Awake (once) and OnEnable, for a component on an active object
         static void Wake(MonoBehaviour mb)
         {
+            if (mb.m_GameObject.m_IsAsset) return;
             if (!mb.m_Awoken)
             {
                 mb.m_Awoken = true;
