@@ -1,0 +1,14 @@
+namespace SELBETO
+{
+    /// <summary>
+    /// 进度条接口
+    /// </summary>
+    public interface IProgressBar
+    {
+        float Progress { get; set; }
+
+        void Show();
+
+        void Hide();
+    }
+}
