@@ -1,0 +1,67 @@
+// Stand-in for UnityEngine.UI.CanvasScaler and GraphicRaycaster: the scaler keeps its settings; the raycaster's
+// event camera is its canvas's camera, and its raycast finds nothing, since nothing is drawn on a screen.
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode
+        {
+            ConstantPixelSize,
+            ScaleWithScreenSize,
+            ConstantPhysicalSize
+        }
+
+        public enum ScreenMatchMode
+        {
+            MatchWidthOrHeight = 0,
+            Expand = 1,
+            Shrink = 2
+        }
+
+        [SerializeField] private ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
+        [SerializeField] protected float m_ScaleFactor = 1;
+        [SerializeField] protected Vector2 m_ReferenceResolution = new Vector2(800, 600);
+        [SerializeField] protected ScreenMatchMode m_ScreenMatchMode = ScreenMatchMode.MatchWidthOrHeight;
+        [SerializeField] protected float m_MatchWidthOrHeight = 0;
+
+        public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; } }
+
+        public float scaleFactor
+        {
+            get { return m_ScaleFactor; }
+            set { m_ScaleFactor = Mathf.Max(0.01f, value); }
+        }
+
+        public Vector2 referenceResolution
+        {
+            get { return m_ReferenceResolution; }
+            set { m_ReferenceResolution = value; }
+        }
+
+        public ScreenMatchMode screenMatchMode { get { return m_ScreenMatchMode; } set { m_ScreenMatchMode = value; } }
+
+        public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = value; } }
+    }
+
+    public class GraphicRaycaster : BaseRaycaster
+    {
+        public override Camera eventCamera
+        {
+            get
+            {
+                Canvas canvas = GetComponent<Canvas>();
+                if (canvas == null)
+                    return null;
+                return canvas.worldCamera;
+            }
+        }
+
+        // Nothing is drawn, so no graphic is ever hit.
+        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+        {
+        }
+    }
+}

@@ -1,0 +1,142 @@
+// Stand-in for UnityEngine.UI.Graphic, MaskableGraphic, Image, RawImage and Text: they keep their values
+// (color, sprite, texture, fillAmount, text...) and draw nothing.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] private Color m_Color = Color.white;
+        [SerializeField] private bool m_RaycastTarget = true;
+        [SerializeField] protected Material m_Material;
+
+        public virtual Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+
+        public virtual bool raycastTarget
+        {
+            get { return m_RaycastTarget; }
+            set { m_RaycastTarget = value; }
+        }
+
+        public virtual Material material
+        {
+            get { return m_Material; }
+            set { m_Material = value; }
+        }
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+
+        // Sizing to the sprite's pixel size is layout work; nothing is drawn here.
+        public virtual void SetNativeSize() { }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+        [SerializeField] private bool m_Maskable = true;
+
+        public bool maskable
+        {
+            get { return m_Maskable; }
+            set { m_Maskable = value; }
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type
+        {
+            Simple,
+            Sliced,
+            Tiled,
+            Filled
+        }
+
+        [SerializeField] private Sprite m_Sprite;
+        [SerializeField] private Type m_Type = Type.Simple;
+        [SerializeField] private float m_FillAmount = 1.0f;
+        [SerializeField] private bool m_PreserveAspect;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        public Type type
+        {
+            get { return m_Type; }
+            set { m_Type = value; }
+        }
+
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+
+        public bool preserveAspect
+        {
+            get { return m_PreserveAspect; }
+            set { m_PreserveAspect = value; }
+        }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] private Texture m_Texture;
+
+        public Texture texture
+        {
+            get { return m_Texture; }
+            set { m_Texture = value; }
+        }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] protected string m_Text = string.Empty;
+        [SerializeField] private int m_FontSize = 14;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set
+            {
+                if (string.IsNullOrEmpty(value))
+                {
+                    if (string.IsNullOrEmpty(m_Text))
+                        return;
+                    m_Text = "";
+                }
+                else if (m_Text != value)
+                {
+                    m_Text = value;
+                }
+            }
+        }
+
+        public int fontSize
+        {
+            get { return m_FontSize; }
+            set { m_FontSize = value; }
+        }
+
+        // No font is measured: one line of fontSize per text line.
+        public virtual float preferredHeight
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(m_Text))
+                    return 0;
+                return m_Text.Split('\n').Length * m_FontSize;
+            }
+        }
+    }
+}
