@@ -153,6 +153,8 @@ namespace DG.Tweening
         {
             if (driver == null)
             {
+                // 驱动对象没了(场景被整个清掉)，旧补间随之作废
+                tweens.Clear();
                 GameObject go = new GameObject("[DOTween]");
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 driver = go.AddComponent<DOTweenComponent>();

@@ -30,7 +30,8 @@ namespace UnityEngine.UI
 
         public RectTransform rectTransform
         {
-            get { return transform as RectTransform; }
+            // UI 对象总有 RectTransform；普通 Transform 换成 RectTransform
+            get { return transform as RectTransform ?? gameObject.AddComponent<RectTransform>(); }
         }
 
         // Sizing to the sprite's pixel size is layout work; nothing is drawn here.
