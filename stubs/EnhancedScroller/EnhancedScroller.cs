@@ -117,7 +117,7 @@ namespace EnhancedUI.EnhancedScroller
             {
                 GameObject go = new GameObject("Container");
                 _container = go.AddComponent<RectTransform>();
-                _container.SetParent(_scrollRect.viewport != null ? _scrollRect.viewport : _scrollRectTransform);
+                _container.SetParent(_scrollRectTransform);
                 _scrollRect.content = _container;
             }
 

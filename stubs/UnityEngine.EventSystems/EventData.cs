@@ -1,55 +1,24 @@
 // Stand-in for UnityEngine.EventSystems' event data (AbstractEventData, BaseEventData, PointerEventData,
-// AxisEventData, MoveDirection) and RaycastResult: plain holders of what an input module would fill in.
-using System.Collections.Generic;
+// AxisEventData) and RaycastResult: plain holders of what an input module would fill in.
 using UnityEngine;
 
 namespace UnityEngine.EventSystems
 {
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-
-        public virtual bool used { get { return m_Used; } }
-
-        public virtual void Reset() { m_Used = false; }
-
-        public virtual void Use() { m_Used = true; }
     }
 
     public class BaseEventData : AbstractEventData
     {
-        private readonly EventSystem m_EventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            m_EventSystem = eventSystem;
         }
-
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-        }
-    }
-
-    public enum MoveDirection
-    {
-        Left,
-        Up,
-        Right,
-        Down,
-        None
     }
 
     public class AxisEventData : BaseEventData
     {
-        public Vector2 moveVector { get; set; }
-        public MoveDirection moveDir { get; set; }
-
         public AxisEventData(EventSystem eventSystem) : base(eventSystem)
         {
-            moveVector = Vector2.zero;
-            moveDir = MoveDirection.None;
         }
     }
 
@@ -62,58 +31,27 @@ namespace UnityEngine.EventSystems
             Middle = 2
         }
 
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
-        public List<GameObject> hovered = new List<GameObject>();
-        public bool eligibleForClick { get; set; }
-        public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public float clickTime { get; set; }
         public int clickCount { get; set; }
         public Vector2 scrollDelta { get; set; }
-        public bool useDragThreshold { get; set; }
-        public bool dragging { get; set; }
         public InputButton button { get; set; }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
-            eligibleForClick = false;
-            pointerId = -1;
             position = Vector2.zero;
             delta = Vector2.zero;
             pressPosition = Vector2.zero;
-            clickTime = 0.0f;
             clickCount = 0;
             scrollDelta = Vector2.zero;
-            useDragThreshold = true;
-            dragging = false;
             button = InputButton.Left;
         }
 
-        public bool IsPointerMoving()
-        {
-            return delta.sqrMagnitude > 0.0f;
-        }
-
-        public bool IsScrolling()
-        {
-            return scrollDelta.sqrMagnitude > 0.0f;
-        }
-
-        public Camera enterEventCamera
-        {
-            get { return pointerCurrentRaycast.module == null ? null : pointerCurrentRaycast.module.eventCamera; }
-        }
-
+        // No raycast ever hits (nothing is drawn), so no camera saw the press.
         public Camera pressEventCamera
         {
-            get { return pointerPressRaycast.module == null ? null : pointerPressRaycast.module.eventCamera; }
+            get { return null; }
         }
     }
 
@@ -125,35 +63,6 @@ namespace UnityEngine.EventSystems
         {
             get { return m_GameObject; }
             set { m_GameObject = value; }
-        }
-
-        public BaseRaycaster module;
-        public float distance;
-        public float index;
-        public int depth;
-        public int sortingLayer;
-        public int sortingOrder;
-        public Vector3 worldPosition;
-        public Vector3 worldNormal;
-        public Vector2 screenPosition;
-
-        public bool isValid
-        {
-            get { return module != null && gameObject != null; }
-        }
-
-        public void Clear()
-        {
-            gameObject = null;
-            module = null;
-            distance = 0;
-            index = 0;
-            depth = 0;
-            sortingLayer = 0;
-            sortingOrder = 0;
-            worldNormal = Vector3.up;
-            worldPosition = Vector3.zero;
-            screenPosition = Vector2.zero;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.EventSystems' handler interfaces (IEventSystemHandler, IPointer*Handler, I*DragHandler,
-// IScrollHandler, ISelectHandler, IUpdateSelectedHandler, IMoveHandler...): the methods an input module calls.
+// IScrollHandler, ISelectHandler, IUpdateSelectedHandler, IMoveHandler): the methods an input module calls.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
@@ -14,15 +14,11 @@ namespace UnityEngine.EventSystems
 
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
-    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
-
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-
-    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
     public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
 
@@ -30,11 +26,5 @@ namespace UnityEngine.EventSystems
 
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 
-    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-
     public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
-
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
-
-    public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
 }

@@ -1,12 +1,12 @@
-// Stand-in for UnityEngine.UI.Button: a click (pointer click with the left button, or submit) on an active,
-// interactable button invokes onClick.
+// Stand-in for UnityEngine.UI.Button: a left-button pointer click on an active, interactable button invokes
+// onClick.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
@@ -30,11 +30,6 @@ namespace UnityEngine.UI
         {
             if (eventData.button != PointerEventData.InputButton.Left)
                 return;
-            Press();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
             Press();
         }
     }

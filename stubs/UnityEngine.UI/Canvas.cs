@@ -7,27 +7,8 @@ namespace UnityEngine.UI
 {
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode
-        {
-            ConstantPixelSize,
-            ScaleWithScreenSize,
-            ConstantPhysicalSize
-        }
-
-        public enum ScreenMatchMode
-        {
-            MatchWidthOrHeight = 0,
-            Expand = 1,
-            Shrink = 2
-        }
-
-        [SerializeField] private ScaleMode m_UiScaleMode = ScaleMode.ConstantPixelSize;
         [SerializeField] protected float m_ScaleFactor = 1;
         [SerializeField] protected Vector2 m_ReferenceResolution = new Vector2(800, 600);
-        [SerializeField] protected ScreenMatchMode m_ScreenMatchMode = ScreenMatchMode.MatchWidthOrHeight;
-        [SerializeField] protected float m_MatchWidthOrHeight = 0;
-
-        public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; } }
 
         public float scaleFactor
         {
@@ -40,10 +21,6 @@ namespace UnityEngine.UI
             get { return m_ReferenceResolution; }
             set { m_ReferenceResolution = value; }
         }
-
-        public ScreenMatchMode screenMatchMode { get { return m_ScreenMatchMode; } set { m_ScreenMatchMode = value; } }
-
-        public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = value; } }
     }
 
     public class GraphicRaycaster : BaseRaycaster

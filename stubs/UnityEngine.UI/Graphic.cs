@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.Graphic, MaskableGraphic, Image, RawImage and Text: they keep their values
-// (color, sprite, texture, fillAmount, text...) and draw nothing.
+// (color, sprite, texture, text...) and draw nothing.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -8,7 +8,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private bool m_RaycastTarget = true;
-        [SerializeField] protected Material m_Material;
 
         public virtual Color color
         {
@@ -20,12 +19,6 @@ namespace UnityEngine.UI
         {
             get { return m_RaycastTarget; }
             set { m_RaycastTarget = value; }
-        }
-
-        public virtual Material material
-        {
-            get { return m_Material; }
-            set { m_Material = value; }
         }
 
         public RectTransform rectTransform
@@ -40,29 +33,11 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        [SerializeField] private bool m_Maskable = true;
-
-        public bool maskable
-        {
-            get { return m_Maskable; }
-            set { m_Maskable = value; }
-        }
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled
-        }
-
         [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Type m_Type = Type.Simple;
-        [SerializeField] private float m_FillAmount = 1.0f;
-        [SerializeField] private bool m_PreserveAspect;
 
         public Sprite sprite
         {
@@ -70,23 +45,6 @@ namespace UnityEngine.UI
             set { m_Sprite = value; }
         }
 
-        public Type type
-        {
-            get { return m_Type; }
-            set { m_Type = value; }
-        }
-
-        public float fillAmount
-        {
-            get { return m_FillAmount; }
-            set { m_FillAmount = Mathf.Clamp01(value); }
-        }
-
-        public bool preserveAspect
-        {
-            get { return m_PreserveAspect; }
-            set { m_PreserveAspect = value; }
-        }
     }
 
     public class RawImage : MaskableGraphic

@@ -1,13 +1,12 @@
 // Stand-in for UnityEngine.UI.InputField: setting text raises onValueChanged when it changes and shows it in the
-// text component; focus is taken by ActivateInputField/select and given up by DeactivateInputField/deselect,
-// which raises onEndEdit. No keyboard is read.
+// text component; ActivateInputField gives it the focus and DeactivateInputField takes the focus away, raising
+// onEndEdit. No keyboard is read.
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable, ISubmitHandler
+    public class InputField : Selectable
     {
         [Serializable]
         public class SubmitEvent : UnityEvent<string> { }
@@ -15,53 +14,14 @@ namespace UnityEngine.UI
         [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
-        public enum LineType
-        {
-            SingleLine,
-            MultiLineSubmit,
-            MultiLineNewline
-        }
-
         [SerializeField] protected Text m_TextComponent;
-        [SerializeField] protected Graphic m_Placeholder;
-        [SerializeField] private LineType m_LineType = LineType.SingleLine;
         [SerializeField] private int m_CharacterLimit = 0;
-        [SerializeField] private bool m_ReadOnly = false;
+        [SerializeField] private bool m_MultiLine = false;
         [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
         [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] protected string m_Text = string.Empty;
 
         private bool m_AllowInput;
-
-        public Text textComponent
-        {
-            get { return m_TextComponent; }
-            set { m_TextComponent = value; UpdateLabel(); }
-        }
-
-        public Graphic placeholder
-        {
-            get { return m_Placeholder; }
-            set { m_Placeholder = value; }
-        }
-
-        public LineType lineType
-        {
-            get { return m_LineType; }
-            set { m_LineType = value; }
-        }
-
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set { m_CharacterLimit = Math.Max(0, value); }
-        }
-
-        public bool readOnly
-        {
-            get { return m_ReadOnly; }
-            set { m_ReadOnly = value; }
-        }
 
         public bool isFocused
         {
@@ -83,28 +43,22 @@ namespace UnityEngine.UI
         public string text
         {
             get { return m_Text; }
-            set { SetText(value, true); }
+            set { SetText(value); }
         }
 
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
-        }
-
-        private void SetText(string value, bool sendCallback)
+        private void SetText(string value)
         {
             if (this.text == value)
                 return;
             if (value == null)
                 value = "";
             value = value.Replace("\0", string.Empty);
-            if (m_LineType == LineType.SingleLine)
+            if (!m_MultiLine)
                 value = value.Replace("\n", "").Replace("\t", "");
 
             m_Text = m_CharacterLimit > 0 && value.Length > m_CharacterLimit ? value.Substring(0, m_CharacterLimit) : value;
 
-            if (sendCallback)
-                m_OnValueChanged.Invoke(m_Text);
+            m_OnValueChanged.Invoke(m_Text);
             UpdateLabel();
         }
 
@@ -122,13 +76,11 @@ namespace UnityEngine.UI
             base.OnDisable();
         }
 
-        // 把文字显示到文本组件上，空文字时显示占位
+        // 把文字显示到文本组件上
         private void UpdateLabel()
         {
             if (m_TextComponent != null)
                 m_TextComponent.text = m_Text;
-            if (m_Placeholder != null)
-                m_Placeholder.enabled = string.IsNullOrEmpty(m_Text);
         }
 
         public void ActivateInputField()
@@ -144,26 +96,6 @@ namespace UnityEngine.UI
                 return;
             m_AllowInput = false;
             m_OnEndEdit.Invoke(m_Text);
-        }
-
-        public override void OnSelect(BaseEventData eventData)
-        {
-            base.OnSelect(eventData);
-            ActivateInputField();
-        }
-
-        public override void OnDeselect(BaseEventData eventData)
-        {
-            DeactivateInputField();
-            base.OnDeselect(eventData);
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable())
-                return;
-            if (!isFocused)
-                ActivateInputField();
         }
     }
 }

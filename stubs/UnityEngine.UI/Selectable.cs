@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.Selectable and ColorBlock: the interactable flag, the colours kept as values, and the
-// pointer/select handlers that derived controls override. Colour transitions are drawing and are not done.
+// pointer enter/exit handlers that derived controls override. Colour transitions are drawing and are not done.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -9,46 +9,33 @@ namespace UnityEngine.UI
         private Color m_NormalColor;
         private Color m_HighlightedColor;
         private Color m_PressedColor;
-        private Color m_SelectedColor;
         private Color m_DisabledColor;
         private float m_ColorMultiplier;
-        private float m_FadeDuration;
 
         public Color normalColor { get { return m_NormalColor; } set { m_NormalColor = value; } }
         public Color highlightedColor { get { return m_HighlightedColor; } set { m_HighlightedColor = value; } }
         public Color pressedColor { get { return m_PressedColor; } set { m_PressedColor = value; } }
-        public Color selectedColor { get { return m_SelectedColor; } set { m_SelectedColor = value; } }
         public Color disabledColor { get { return m_DisabledColor; } set { m_DisabledColor = value; } }
         public float colorMultiplier { get { return m_ColorMultiplier; } set { m_ColorMultiplier = value; } }
-        public float fadeDuration { get { return m_FadeDuration; } set { m_FadeDuration = value; } }
 
-        public static ColorBlock defaultColorBlock
+        // Unity's default tints
+        internal static ColorBlock Default()
         {
-            get
-            {
-                ColorBlock c = new ColorBlock();
-                c.m_NormalColor = new Color(1f, 1f, 1f, 1f);
-                c.m_HighlightedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f);
-                c.m_PressedColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 1f);
-                c.m_SelectedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f);
-                c.m_DisabledColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 0.5019608f);
-                c.colorMultiplier = 1.0f;
-                c.fadeDuration = 0.1f;
-                return c;
-            }
+            ColorBlock c = new ColorBlock();
+            c.m_NormalColor = new Color(1f, 1f, 1f, 1f);
+            c.m_HighlightedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f);
+            c.m_PressedColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 1f);
+            c.m_DisabledColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 0.5019608f);
+            c.m_ColorMultiplier = 1.0f;
+            return c;
         }
     }
 
-    public class Selectable : UIBehaviour,
-        IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler, IMoveHandler
+    public class Selectable : UIBehaviour, IPointerEnterHandler, IPointerExitHandler
     {
-        [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
+        [SerializeField] private ColorBlock m_Colors = ColorBlock.Default();
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
-
-        private bool isPointerInside;
-        private bool isPointerDown;
-        private bool hasSelection;
 
         public ColorBlock colors
         {
@@ -65,14 +52,7 @@ namespace UnityEngine.UI
         public bool interactable
         {
             get { return m_Interactable; }
-            set
-            {
-                if (m_Interactable == value)
-                    return;
-                m_Interactable = value;
-                if (!m_Interactable && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
-                    EventSystem.current.SetSelectedGameObject(null);
-            }
+            set { m_Interactable = value; }
         }
 
         public Image image
@@ -81,7 +61,7 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
-        public virtual bool IsInteractable()
+        protected bool IsInteractable()
         {
             return m_Interactable;
         }
@@ -92,57 +72,12 @@ namespace UnityEngine.UI
                 m_TargetGraphic = GetComponent<Graphic>();
         }
 
-        protected override void OnDisable()
-        {
-            isPointerInside = false;
-            isPointerDown = false;
-            hasSelection = false;
-            base.OnDisable();
-        }
-
-        public virtual void Select()
-        {
-            if (EventSystem.current == null || EventSystem.current.alreadySelecting)
-                return;
-            EventSystem.current.SetSelectedGameObject(gameObject);
-        }
-
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            if (IsInteractable() && EventSystem.current != null)
-                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-            isPointerDown = true;
-        }
-
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left)
-                return;
-            isPointerDown = false;
-        }
-
         public virtual void OnPointerEnter(PointerEventData eventData)
         {
-            isPointerInside = true;
         }
 
         public virtual void OnPointerExit(PointerEventData eventData)
         {
-            isPointerInside = false;
         }
-
-        public virtual void OnSelect(BaseEventData eventData)
-        {
-            hasSelection = true;
-        }
-
-        public virtual void OnDeselect(BaseEventData eventData)
-        {
-            hasSelection = false;
-        }
-
-        public virtual void OnMove(AxisEventData eventData) { }
     }
 }

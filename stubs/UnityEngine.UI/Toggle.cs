@@ -9,12 +9,10 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
-
-        public Graphic graphic;
 
         [SerializeField] private ToggleGroup m_Group;
 
@@ -64,7 +62,7 @@ namespace UnityEngine.UI
                 newGroup.NotifyToggleOn(this);
         }
 
-        public void SetIsOnWithoutNotify(bool value)
+        internal void SetIsOnWithoutNotify(bool value)
         {
             Set(value, false);
         }
@@ -101,11 +99,6 @@ namespace UnityEngine.UI
                 return;
             InternalToggle();
         }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            InternalToggle();
-        }
     }
 
     public class ToggleGroup : UIBehaviour
@@ -132,7 +125,7 @@ namespace UnityEngine.UI
                 throw new ArgumentException(string.Format("Toggle {0} is not part of ToggleGroup {1}", new object[] { toggle, this }));
         }
 
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
+        internal void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
         {
             ValidateToggleIsInGroup(toggle);
             // 其它开关全部关掉
@@ -148,19 +141,19 @@ namespace UnityEngine.UI
             }
         }
 
-        public void UnregisterToggle(Toggle toggle)
+        internal void UnregisterToggle(Toggle toggle)
         {
             if (m_Toggles.Contains(toggle))
                 m_Toggles.Remove(toggle);
         }
 
-        public void RegisterToggle(Toggle toggle)
+        internal void RegisterToggle(Toggle toggle)
         {
             if (!m_Toggles.Contains(toggle))
                 m_Toggles.Add(toggle);
         }
 
-        public void EnsureValidState()
+        private void EnsureValidState()
         {
             if (!allowSwitchOff && !AnyTogglesOn() && m_Toggles.Count != 0)
             {
@@ -178,12 +171,12 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool AnyTogglesOn()
+        internal bool AnyTogglesOn()
         {
             return m_Toggles.Find(x => x.isOn) != null;
         }
 
-        public IEnumerable<Toggle> ActiveToggles()
+        private IEnumerable<Toggle> ActiveToggles()
         {
             return m_Toggles.Where(x => x.isOn);
         }
