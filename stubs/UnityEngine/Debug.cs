@@ -47,6 +47,8 @@ namespace UnityEngine
 
         public static void LogWarningFormat(string format, params object[] args) { Write("Warning", string.Format(format, args)); }
 
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+
         // used by the stand-in for exceptions thrown from messages and coroutines
         internal static void LogException(Exception exception) { Write("Exception", exception); }
     }

@@ -69,6 +69,18 @@ namespace UnityEngine
             return (T)PlayerLoop.Clone(original);
         }
 
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            var copy = (T)PlayerLoop.Clone(original);
+            var t = copy is GameObject go ? go.transform : (copy as Component)?.transform;
+            if (t != null)
+            {
+                t.position = position;
+                t.rotation = rotation;
+            }
+            return copy;
+        }
+
         public static void Destroy(Object obj)
         {
             PlayerLoop.Destroy(obj);

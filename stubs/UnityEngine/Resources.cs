@@ -96,18 +96,23 @@ namespace UnityEngine
 
         static Object LoadFile(string file, Type type)
         {
-            var ext = Path.GetExtension(file).ToLowerInvariant();
-            var name = Path.GetFileNameWithoutExtension(file);
+            return FromBytes(File.ReadAllBytes(file), Path.GetExtension(file), Path.GetFileNameWithoutExtension(file), type);
+        }
+
+        // an asset from a file's content, by its extension (also used for the files of an AssetBundle)
+        internal static Object FromBytes(byte[] data, string ext, string name, Type type)
+        {
+            ext = ext.ToLowerInvariant();
             Object o;
             if (ext == ".prefab")
             {
-                var go = PrefabLoader.Load(File.ReadAllText(file), name);
+                var go = PrefabLoader.Load(System.Text.Encoding.UTF8.GetString(data), name);
                 if (type == typeof(GameObject) || type == typeof(Object)) return go;
                 return go.GetComponent(type);
             }
             if (ext == ".asset")
             {
-                o = AssetLoader.Load(File.ReadAllText(file), type);
+                o = AssetLoader.Load(System.Text.Encoding.UTF8.GetString(data), type);
             }
             else if (s_ImageExt.Contains(ext) && type != typeof(Object) && type != typeof(TextAsset))
             {
@@ -115,7 +120,7 @@ namespace UnityEngine
             }
             else
             {
-                o = new TextAsset(File.ReadAllBytes(file));
+                o = new TextAsset(data);
             }
             if (o != null)
             {
@@ -123,6 +128,11 @@ namespace UnityEngine
                 PlayerLoop.RegisterAsset(o);
             }
             return o;
+        }
+
+        internal static bool Fits(string file, Type type)
+        {
+            return Fits(Path.GetExtension(file).ToLowerInvariant(), type);
         }
 
         // a blank object of a rendering type (sprite, texture, ...): the art is not here
