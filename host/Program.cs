@@ -1,14 +1,35 @@
 using System;
+using UnityEngine;
 
 namespace SELBETO.Host
 {
-    // The start: `dotnet run --project host -- <start> [frames]`.
+    // The start: `dotnet run --project host -- <start> [frames]`. Builds the start's scene (see Scenes) and runs the
+    // stand-in's player loop for the given frames (default 300), or until Application.Quit().
     public static class Program
     {
         public static int Main(string[] args)
         {
-            Console.WriteLine("usage: host <start> [frames]");
-            return args.Length == 0 ? 1 : 0;
+            if (args.Length == 0)
+            {
+                Console.WriteLine("usage: host <start> [frames]");
+                Console.WriteLine("starts: " + string.Join(", ", Scenes.Starts));
+                return 1;
+            }
+            int frames = 300;
+            if (args.Length > 1 && (!int.TryParse(args[1], out frames) || frames < 0))
+            {
+                Console.WriteLine("frames must be a number: " + args[1]);
+                return 1;
+            }
+            Console.WriteLine("host: start " + args[0] + ", " + frames + " frames");
+            if (!Scenes.Build(args[0]))
+            {
+                Console.WriteLine("unknown start: " + args[0] + "; starts: " + string.Join(", ", Scenes.Starts));
+                return 1;
+            }
+            int ran = PlayerLoop.RunFrames(frames);
+            Console.WriteLine("host: ran " + ran + " frames" + (PlayerLoop.QuitRequested ? ", the program quit" : ""));
+            return 0;
         }
     }
 }
