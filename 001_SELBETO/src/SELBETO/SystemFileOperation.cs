@@ -27,7 +27,7 @@ namespace SELBETO
                 }
 
                 pPath.Add(_path);
-                return FileUtilExtensions.ReadFile(pPath.ToString());
+                return FileUtil.ReadFile(pPath.ToString());
             }
         }
 

@@ -132,7 +132,7 @@ namespace SELBETO.UI
             }
             // The name before "#" is read as a file under StreamingAssets and parsed with
             // JsonUtility, so T must be a type JsonUtility can fill.
-            string str = FileUtilExtensions.ReadFile(PathUtil.GetStreamingAssetsPath(), _objName);
+            string str = FileUtil.ReadFile(PathUtil.GetStreamingAssetsPath(), _objName);
             return JsonUtility.FromJson<T>(str);
         }
 
