@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -28,8 +29,8 @@ namespace SELBETO
 
         public TextureDrawingAux(int _width, int _height)
         {
-            width = Mathf.Max(1, _width);
-            height = Mathf.Max(1, _height);
+            width = Math.Max(1, _width);
+            height = Math.Max(1, _height);
             texture = new Texture2D(width, height);
             pixels = new Color[width * height];
         }
@@ -60,11 +61,11 @@ namespace SELBETO
         {
             float dx = _to.x - _from.x;
             float dy = _to.y - _from.y;
-            int steps = Mathf.Max(1, Mathf.CeilToInt(Mathf.Sqrt(dx * dx + dy * dy)));
+            int steps = Math.Max(1, (int)Math.Ceiling(Math.Sqrt(dx * dx + dy * dy)));
             for (int i = 0; i <= steps; i++)
             {
                 float t = (float)i / steps;
-                DrawCircleFill(Mathf.RoundToInt(_from.x + dx * t), Mathf.RoundToInt(_from.y + dy * t), _size, _color, _erase);
+                DrawCircleFill((int)Math.Round(_from.x + dx * t), (int)Math.Round(_from.y + dy * t), _size, _color, _erase);
             }
         }
 
@@ -73,11 +74,11 @@ namespace SELBETO
         /// </summary>
         public void DrawCircleFill(int _x, int _y, int _radius, Color _color, bool _erase)
         {
-            int r = Mathf.Max(0, _radius);
-            int minX = Mathf.Max(0, _x - r);
-            int maxX = Mathf.Min(width - 1, _x + r);
-            int minY = Mathf.Max(0, _y - r);
-            int maxY = Mathf.Min(height - 1, _y + r);
+            int r = Math.Max(0, _radius);
+            int minX = Math.Max(0, _x - r);
+            int maxX = Math.Min(width - 1, _x + r);
+            int minY = Math.Max(0, _y - r);
+            int maxY = Math.Min(height - 1, _y + r);
             for (int y = minY; y <= maxY; y++)
             {
                 for (int x = minX; x <= maxX; x++)
@@ -98,10 +99,10 @@ namespace SELBETO
         /// </summary>
         public void DrawTexture(int _x, int _y, Texture2D _texture)
         {
-            int minX = Mathf.Max(0, _x);
-            int maxX = Mathf.Min(width - 1, _x + _texture.width - 1);
-            int minY = Mathf.Max(0, _y);
-            int maxY = Mathf.Min(height - 1, _y + _texture.height - 1);
+            int minX = Math.Max(0, _x);
+            int maxX = Math.Min(width - 1, _x + _texture.width - 1);
+            int minY = Math.Max(0, _y);
+            int maxY = Math.Min(height - 1, _y + _texture.height - 1);
             for (int y = minY; y <= maxY; y++)
             {
                 for (int x = minX; x <= maxX; x++)
@@ -168,14 +169,6 @@ namespace SELBETO
                 Directory.CreateDirectory(dir);
             }
             File.WriteAllBytes(_filePath, texture.EncodeToPNG());
-        }
-
-        /// <summary>
-        /// 取像素（测试和读取用）
-        /// </summary>
-        public Color GetPixel(int _x, int _y)
-        {
-            return pixels[_y * width + _x];
         }
 
         private void SetPixel(int _x, int _y, Color _color, bool _replace)
