@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace SELBETO
+{
+    /// <summary>
+    /// 按钮信息列表接口
+    /// </summary>
+    public interface IButtonInfoList<T> where T : IButtonInfo
+    {
+        List<T> GetInfoList();
+    }
+}

@@ -1,0 +1,14 @@
+namespace SELBETO
+{
+        /// <summary>
+        /// 状态接口
+        /// </summary>
+        public interface IState
+        {
+                void OnEnter();
+
+                void OnUpdate();
+
+                void OnExit();
+        }
+}
