@@ -5,7 +5,7 @@ namespace SELBETO
     /// <summary>
     /// 按钮信息列表接口
     /// </summary>
-    public interface IButtonInfoList<T> where T : IButtonInfo
+    public interface IButtonInfoList<T>
     {
         List<T> GetInfoList();
     }
