@@ -1,8 +1,6 @@
 using SELBETO;
 using SELBETO.Anatomy;
-using SELBETO.Helper;
 using SELBETO.UI;
-using SELBETO.Utility;
 using System;
 using UnityEditor;
 using UnityEngine;

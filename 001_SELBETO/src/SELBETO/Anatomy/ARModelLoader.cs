@@ -1,5 +1,4 @@
 using LoxodonResources;
-using SELBETO.Anatomy.FileAssert;
 using System;
 using System.Collections;
 using System.Collections.Generic;

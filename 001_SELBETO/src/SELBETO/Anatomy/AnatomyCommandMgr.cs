@@ -1,4 +1,3 @@
-using SELBETO.Anatomy.Command;
 using SELBETO.AppData;
 using UnityEngine.Events;
 

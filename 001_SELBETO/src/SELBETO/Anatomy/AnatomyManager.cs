@@ -2,7 +2,6 @@ using Loxodon.Framework.Contexts;
 using Loxodon.Framework.Messaging;
 using SELBETO;
 using SELBETO.Anatomy;
-using SELBETO.Loom;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,10 +1,8 @@
-using SELBETO.Anatomy.Command;
 using SELBETO.Anatomy.RuntimeGizmos;
 using Loxodon.Framework.Commands;
 using Loxodon.Framework.Contexts;
 using Loxodon.Framework.ViewModels;
 using NeoFPS;
-using SELBETO.Anatomy.TreeHierarchy;
 using UnityEngine;
 using UnityEngine.Events;
 using Loxodon.Framework.Messaging;

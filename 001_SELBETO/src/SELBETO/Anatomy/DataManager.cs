@@ -1,4 +1,3 @@
-using SELBETO.Anatomy.FileAssert;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

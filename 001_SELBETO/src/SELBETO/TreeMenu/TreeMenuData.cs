@@ -1,4 +1,3 @@
-using SELBETO.Widget;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,0 +1,9 @@
+namespace SELBETO
+{
+    /// <summary>
+    /// 模型标签类型
+    /// </summary>
+    public enum ModelTagType
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace SELBETO
+{
+    /// <summary>
+    /// 视图命令
+    /// </summary>
+    public enum ViewOrder
+    {
+        ShowView
+    }
+}
