@@ -14,6 +14,8 @@ namespace SELBETO
         public string ID;
         //类型
         public string Type;
+        //内容
+        public string Content;
 
 
         /// <summary>
@@ -32,8 +34,12 @@ namespace SELBETO
         }
     }
     //标记存储类
+    [Serializable]
     public class InteractObjectData
     {
+        public string BtnAudio;
+        public string BtnPhoto;
+        public string BtnDetail;
         /// <summary>
         /// The list starts empty, so a new instance never holds a null list.
         /// </summary>

@@ -4,25 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace SELBETO
-{
-	[Serializable]
-	public class InteractObjectData
-	{
-		public string BtnAudio;
-		public string BtnPhoto;
-		public string BtnDetail;
-	}
-
-	[Serializable]
-	public class InteractObjectInfo
-	{
-		public string ID;
-		public string Name;
-		public string Content;
-	}
-}
-
 /// <summary>
 /// 选中对象任务栏
 /// </summary>
