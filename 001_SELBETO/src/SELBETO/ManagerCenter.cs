@@ -6,6 +6,7 @@ namespace SELBETO
     ///</summary>
     public class ManagerCenter
     {
+        public const string DISPATCH_TIP = "DISPATCH_TIP";
         public static void Dispatch(AreaCode areaCode, string eventCode, object message = null)
         {
             Dispatch((int)areaCode, eventCode, message);
@@ -15,6 +16,14 @@ namespace SELBETO
             // int.Parse throws FormatException for non-numeric text, e.g. "CAMERA", and
             // OverflowException beyond int range.
             Dispatch(int.Parse(areaCode), eventCode, message);
+        }
+        public static void Dispatch(AreaCode areaCode, int eventCode, object message = null)
+        {
+            Dispatch((int)areaCode, eventCode.ToString(), message);
+        }
+        public static void Dispatch(int areaCode, int eventCode, object message = null)
+        {
+            Dispatch(areaCode, eventCode.ToString(), message);
         }
         public static void Dispatch(int areaCode, string eventCode, object message = null)
         {
