@@ -72,7 +72,7 @@ public class AnatomyExamineScene : PSceneBase
     {
         anatomyViewModel.ModelID = _id;
 
-        ManagerCenter.Dispatch(AreaCode.Scene, "OnSceneChange", SceneManager.AnatomyScene);
+        ManagerCenter.Dispatch(AreaCode.Scene, "OnSceneChange", "AnatomyScene");
 
     }
 }

@@ -101,7 +101,7 @@ public class AnatomyScene : PSceneBase
 
     void OnAnatomySceneQuit()
     {
-        ManagerCenter.Dispatch(AreaCode.Scene, "OnSceneChange", SceneManager.AnatomyExamineScene);
+        ManagerCenter.Dispatch(AreaCode.Scene, "OnSceneChange", "AnatomyExamineScene");
     }
 
     protected void LoadReset()

@@ -60,7 +60,7 @@ public class ExamineLoginScene : PSceneBase
                           {
                               if (error == null)
                               {
-                                  ManagerCenter.Dispatch(AreaCode.Scene, "OnSceneChange", SceneManager.AnatomyExamineScene);
+                                  ManagerCenter.Dispatch(AreaCode.Scene, "OnSceneChange", "AnatomyExamineScene");
                               }
                               else
                               {
