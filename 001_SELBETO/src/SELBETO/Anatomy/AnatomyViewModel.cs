@@ -8,6 +8,11 @@ namespace SELBETO.Anatomy
     /// </summary>
     public class AnatomyViewModel : ViewModelBase
     {
+        //绑定用的字段名
+        public const string MODELINFOMATION = "ModelInfo";
+        public const string INFOPANEL_ENABLE = "InfoPanelVisible";
+        public const string PANELANIMATION = "EnableAnim";
+        public const string LOADEDMODEL_COUNT = "ModelStackCount";
         public string RootPath = string.Empty;
         public string AuthorID = string.Empty;
         public string ModelID = string.Empty;
@@ -46,6 +51,8 @@ namespace SELBETO.Anatomy
         /// 当前被选中的模型对象
         /// </summary>
         public BindableProperty<GameObject> currentClickObject = new BindableProperty<GameObject>();
+
+        public BindableProperty<GameObject> SelectedAnatomyModel = new BindableProperty<GameObject>();
 
         public BindableProperty<bool> InfoPanelVisible = new BindableProperty<bool>();
 
