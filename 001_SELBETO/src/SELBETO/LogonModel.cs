@@ -213,7 +213,7 @@ namespace SELBETO
                     Debug.LogError("Parameter 2 is null!");
                     return flag;
                 }
-                if (param2.IsTimeOut())
+                if (DataTimeExtensions.IsTimeOut(int.Parse(param2)))
                 {
                     string earparam3 = MD5Encrypt(param1 + param2 + fileParam, fileParam + license);
                     Debug.Log("计算文件的校验码：" + earparam3);
