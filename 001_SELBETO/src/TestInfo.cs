@@ -22,7 +22,7 @@ public class TestInfo : MonoBehaviour
         assetBaseInfo = new AssetBaseInfo();
         assetBaseInfo.assetName = "RFID阅读器";
         assetBaseInfo.assetSubject = "RFID教学实操";
-        assetBaseInfo.time = 0.0006;
+        assetBaseInfo.time = 0.0006f;
         assetBaseInfo.examCount = 30;
         assetBaseInfo.errorCount = 0;
         assetBaseInfo.errorRatio = 0;

@@ -25,7 +25,7 @@ namespace SELBETO
             ProgressObject.gameObject.SetActive(true);
             #region 初始化
             //初始化
-            yield return StartCoroutine(ResMgr.Instance.LoadConfig());
+            yield return StartCoroutine(ResMgr.Instance.LoadConfig("AssetBundleConfig.json"));
             //加载清单
             yield return StartCoroutine(ResMgr.Instance.LoadManifest());
             #endregion
