@@ -1,4 +1,5 @@
 using SELBETO;
+using SELBETO.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,5 @@
 using SELBETO;
+using SELBETO.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

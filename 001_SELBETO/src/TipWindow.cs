@@ -1,5 +1,6 @@
 using DG.Tweening;
 using SELBETO;
+using SELBETO.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
