@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using SELBETO;
+using UI = SELBETO.UI;
 using DG.Tweening;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using SELBETO;
+using UI = SELBETO.UI;
 
 /// <summary>
 /// Confirm/cancel box that sits on top of other UI and blocks input beneath it.

@@ -286,7 +286,7 @@ public class PlarformZipWindow : ModelZipUIViewBase
     public override void ShowView(Action _action = null)
     {
         base.ShowView(_action);
-        pc_modelPath = ViewModelBinder.Get<Anatomy.AnatomyViewModel>().LoadModelPath;
+        pc_modelPath = ViewModelBinder.Get<SELBETO.Anatomy.AnatomyViewModel>().LoadModelPath;
         if (!string.IsNullOrEmpty(pc_modelPath))
         {
             // On show, the last loaded model path is used as the desktop main row when it names

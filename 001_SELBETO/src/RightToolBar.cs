@@ -153,7 +153,7 @@ public class RightToolBar : CommonUIBase
         if (buttons.Count <= 0) { return; }
         for (int i = 0; i < buttons.Count; i++)
         {
-            if (buttons[i].Type == ButtonType.Normal)
+            if (buttons[i].Type == ButtonAction.ButtonType.Button)
             {
                 GameObject _btn_big = CreateButton(btn_big);
                 _btn_big.GetComponentInChildren<Text>().text = buttons[i].Name;
@@ -273,7 +273,7 @@ public class RightToolBar : CommonUIBase
         if (buttons.Count <= 0) { return; }
         for (int i = 0; i < buttons.Count; i++)
         {
-            if (buttons[i].Type == ButtonType.Normal)
+            if (buttons[i].Type == ButtonAction.ButtonType.Button)
             {
                 GameObject _btn = CreateButton(btn_child);
                 _btn.GetComponentInChildren<Text>().text = buttons[i].Name;

@@ -1,5 +1,6 @@
 using Loxodon.Framework.Bundles;
 using System.Collections;
+using System.IO;
 using Loxodon.Framework.Asynchronous;
 using Loxodon.Log;
 using UnityEngine;
