@@ -1,6 +1,7 @@
 using UnityEngine;
 using SELBETO;
 using SELBETO.UI;
+using Loxodon.Framework.Contexts;
 
 /// <summary>
 /// Test entry point that wires the UI services and opens the data-bound test window, then lets keys
@@ -17,8 +18,8 @@ public class MVVMTestRoot : MonoBehaviour
 
         // Services are bound before GetService is called below, so the UI manager can be resolved
         // from the container.
-        appContext.GetContainer().Bind<IResLoad>(MonoSingleton<ResourceLoader>.Instance);
-        appContext.GetContainer().Bind<IUIManager>(MonoSingleton<UIManager>.Instance);
+        appContext.GetContainer().Register<IResLoad>(MonoSingleton<ResourceLoader>.Instance);
+        appContext.GetContainer().Register<IUIManager>(MonoSingleton<UIManager>.Instance);
 
         uiManager = appContext.GetService<IUIManager>();
 
