@@ -29,6 +29,9 @@ public class ImageManagerController
     protected List<ThumbInfo> ScreenShotInfoTmpList = new List<ThumbInfo>(); //删除信息数据列表
     protected string configPath = ""; //配置文件
     protected string filePath = "";
+    protected const string ShotScreenFilePrefix = "Thumb_"; //缩略图前缀
+    protected const int ThumbTextureWidth = 384; //缩略图宽（1920的0.2）
+    protected const int ThumbTextureHeight = 216; //缩略图高（1080的0.2）
 
     public ImageManagerController(string _filePath, string _configPath)
     {
