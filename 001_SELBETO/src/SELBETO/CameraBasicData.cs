@@ -13,7 +13,7 @@ namespace SELBETO
         public Vector3 InitAngle = Vector3.zero;
         public Vector3 Position = Vector3.zero;
 
-        public void SetAngle(float _x, float _y, float _z)
+        public void SetAngle(float _x, float _y, float _z = 0)
         {
             InitAngle.x = _x;
             InitAngle.y = _y;
