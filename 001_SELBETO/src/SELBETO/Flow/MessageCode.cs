@@ -10,5 +10,9 @@ namespace SELBETO.Flow
         /// </summary>
         [CodeParameter("NONE", 0)]
         public const string NONE = "NONE";
+        /// <summary>
+        /// 播放提示音，作为区域码派发到节点模块（AreaCode.Node）
+        /// </summary>
+        public const string PLAY_AUDIO = "2";
     }
 }

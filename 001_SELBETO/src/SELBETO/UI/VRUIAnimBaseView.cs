@@ -92,7 +92,7 @@ namespace SELBETO.UI
         public override void HideView(Action _action = null)
         {
             // 通知节点播放隐藏提示音
-            ManagerCenter.Dispatch(MessageCode.PLAY_AUDIO, "HidingUI", false);
+            ManagerCenter.Dispatch(Flow.MessageCode.PLAY_AUDIO, "HidingUI", false);
             // Deactivation is appended after the caller's callback, so the callback runs while the
             // panel is still active.
             _action += () =>
