@@ -92,7 +92,7 @@ namespace SELBETO.UI
         public override void HideView(Action _action = null)
         {
             // 通知节点播放隐藏提示音
-            ManagerCenter.Dispatch(MessageCode.PLAY_AUDIO, "HidingUI", false);
+            ManagerCenter.Dispatch(Flow.MessageCode.PLAY_AUDIO, "HidingUI", false);
             // Deactivation is appended after the caller's callback, so the callback runs while the
             // panel is still active.
             _action += () =>
@@ -132,7 +132,7 @@ namespace SELBETO.UI
             }
             // The name before "#" is read as a file under StreamingAssets and parsed with
             // JsonUtility, so T must be a type JsonUtility can fill.
-            string str = FileUtilExtensions.ReadFile(PathUtil.GetStreamingAssetsPath(), _objName);
+            string str = FileUtil.ReadFile(PathUtil.GetStreamingAssetsPath(), _objName);
             return JsonUtility.FromJson<T>(str);
         }
 
