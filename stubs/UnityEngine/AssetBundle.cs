@@ -61,7 +61,7 @@ namespace UnityEngine
             var list = new List<T>();
             foreach (var n in m_Names)
             {
-                if (!Resources.Fits(n, typeof(T))) continue;
+                if (!Resources.FitsFile(n, typeof(T))) continue;
                 var a = LoadAsset<T>(n);
                 if (a != null && !list.Contains(a)) list.Add(a);
             }

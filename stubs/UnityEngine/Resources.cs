@@ -130,7 +130,7 @@ namespace UnityEngine
             return o;
         }
 
-        internal static bool Fits(string file, Type type)
+        internal static bool FitsFile(string file, Type type)
         {
             return Fits(Path.GetExtension(file).ToLowerInvariant(), type);
         }
