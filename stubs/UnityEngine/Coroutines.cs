@@ -19,6 +19,8 @@ namespace UnityEngine
         internal object m_Waiting;      // what the coroutine waits on
         internal float m_WaitUntil;     // for WaitForSeconds: Time.time to resume at
         internal bool m_Done;
+        internal int m_YieldFrame;      // the frame of the last yield: a wait ends on a later frame at the earliest
+        internal bool m_YieldedAtEnd;   // the last yield was at the end of m_YieldFrame
 
         internal Coroutine() { }
     }

@@ -429,8 +429,12 @@ namespace UnityEngine
                 if (co.m_Owner.m_Destroyed) { Finish(co); continue; }
                 bool eof = co.m_Waiting is WaitForEndOfFrame;
                 if (eof != endOfFrame) continue;
+                // a yield made this frame waits for the next one (WaitForEndOfFrame: for this frame's end)
+                if (co.m_YieldFrame == Time.s_FrameCount && (!eof || co.m_YieldedAtEnd)) continue;
                 if (!Ready(co)) continue;
+                s_AtEndOfFrame = endOfFrame;
                 Advance(co);
+                s_AtEndOfFrame = false;
             }
         }
 
@@ -452,9 +456,13 @@ namespace UnityEngine
         }
 
         // runs the coroutine up to its next yield that waits
+        static bool s_AtEndOfFrame;
+
         static void Advance(Coroutine co)
         {
             co.m_Waiting = null;
+            co.m_YieldFrame = Time.s_FrameCount;
+            co.m_YieldedAtEnd = s_AtEndOfFrame;
             while (co.m_Stack.Count > 0)
             {
                 var top = co.m_Stack.Peek();
