@@ -24,7 +24,7 @@ namespace UnityEngine
                 foreach (var o in PlayerLoop.LiveObjects(typeof(Camera)))
                 {
                     var cam = (Camera)o;
-                    if (cam.enabled && cam.gameObject != null && cam.gameObject.tag == "MainCamera") return cam;
+                    if (cam.enabled && cam.gameObject != null && cam.gameObject.m_Tag == "MainCamera") return cam;
                 }
                 return null;
             }

@@ -4,6 +4,8 @@ namespace UnityEngine
 {
     public sealed class Canvas : Behaviour
     {
+        public Camera worldCamera { get; set; }
+
         public static void ForceUpdateCanvases() { }
     }
 
@@ -37,7 +39,11 @@ namespace UnityEngine
                 if (d < 0f) return false;
                 world = ray.GetPoint(d);
             }
-            localPoint = rect.InverseTransformPoint(world);
+            // into the rectangle's space: undo position, rotation and the scale of it and its parents
+            Vector3 local = Quaternion.Inverse(rect.rotation) * (world - rect.position);
+            Vector3 scale = Vector3.one;
+            for (Transform t = rect; t != null; t = t.parent) scale = Vector3.Scale(scale, t.localScale);
+            localPoint = new Vector2(scale.x != 0f ? local.x / scale.x : 0f, scale.y != 0f ? local.y / scale.y : 0f);
             return true;
         }
     }
