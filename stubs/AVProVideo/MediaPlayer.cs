@@ -66,6 +66,7 @@ namespace RenderHeads.Media.AVProVideo
         public float m_Volume = 1f;
 
         private MediaPlayerEvent events;
+        [NonSerialized]
         private Player player;
 
         public IMediaControl Control { get { return Playback; } }
