@@ -318,10 +318,12 @@ namespace easyar
         /// <summary>Sets the transform's local position, rotation and scale from a pose matrix.</summary>
         public static void SetMatrixOnTransform(Transform t, Matrix4x4 mat)
         {
-            Vector4 c0 = mat.GetColumn(0), c1 = mat.GetColumn(1), c2 = mat.GetColumn(2), c3 = mat.GetColumn(3);
-            t.localPosition = new Vector3(c3.x, c3.y, c3.z);
-            t.localRotation = Quaternion.LookRotation(new Vector3(c2.x, c2.y, c2.z), new Vector3(c1.x, c1.y, c1.z));
-            t.localScale = new Vector3(new Vector3(c0.x, c0.y, c0.z).magnitude, new Vector3(c1.x, c1.y, c1.z).magnitude, new Vector3(c2.x, c2.y, c2.z).magnitude);
+            var right = new Vector3(mat.m00, mat.m10, mat.m20);
+            var up = new Vector3(mat.m01, mat.m11, mat.m21);
+            var forward = new Vector3(mat.m02, mat.m12, mat.m22);
+            t.localPosition = new Vector3(mat.m03, mat.m13, mat.m23);
+            t.localRotation = Quaternion.LookRotation(forward, up);
+            t.localScale = new Vector3(right.magnitude, up.magnitude, forward.magnitude);
         }
     }
 

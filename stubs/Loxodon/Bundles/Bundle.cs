@@ -169,3 +169,31 @@ namespace Loxodon.Framework.Bundles
         }
     }
 }
+
+namespace Loxodon.Framework.Bundles
+{
+    /// <summary>An asset from a file of a bundle folder, made by Unity's stand-in as Resources.Load makes it.</summary>
+    internal static class AssetFiles
+    {
+        public static bool CanLoad(string file, Type type)
+        {
+            return UnityEngine.Resources.FitsFile(file, type);
+        }
+
+        /// <summary>Null when the file doesn't fit the type; a file that can't be read is logged.</summary>
+        public static Object Load(string file, Type type)
+        {
+            if (!CanLoad(file, type))
+                return null;
+            try
+            {
+                return UnityEngine.Resources.FromBytes(File.ReadAllBytes(file), Path.GetExtension(file), Path.GetFileNameWithoutExtension(file), type);
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.LogException(new Exception("Bundle asset " + file + ": " + e.Message, e));
+                return null;
+            }
+        }
+    }
+}
