@@ -1,0 +1,69 @@
+using System.IO;
+using Loxodon.Framework.Bundles;
+using UnityEngine;
+using Xunit;
+
+namespace SELBETO.Tests
+{
+    // Bundles: assets placed in a bundle folder under StreamingAssets/bundles are found and loaded
+    // through the project's own loader, LoxodonResMgr (the IResLoad that GameInstallBase registers),
+    // once the scene has loaded their bundle.
+    [Collection("PlayerLoop")]
+    public class BundleTests
+    {
+        const string Bundle = "bundletests";
+
+        [Fact]
+        public void AssetsInALoadedBundleFolderAreLoadedThroughLoxodonResMgr()
+        {
+            string root = BundleUtil.GetReadOnlyDirectory();
+            string manifestPath = root + BundleSetting.ManifestFilename;
+            string bundleDir = Path.Combine(root, Bundle);
+            string savedManifest = File.Exists(manifestPath) ? File.ReadAllText(manifestPath) : null;
+            try
+            {
+                Directory.CreateDirectory(Path.Combine(bundleDir, "Texts"));
+                Directory.CreateDirectory(Path.Combine(bundleDir, "UI"));
+                File.WriteAllText(Path.Combine(bundleDir, "Texts", "Note.txt"), "from a bundle");
+                File.WriteAllText(Path.Combine(bundleDir, "UI", "BundlePanel.prefab"),
+                    "{ \"name\": \"BundlePanel\", \"children\": [ { \"name\": \"Title\" } ] }");
+                File.WriteAllText(manifestPath,
+                    "{ \"bundleInfos\": [ { \"name\": \"" + Bundle + "\", \"published\": true, \"assets\": [" +
+                    " \"Assets/PackAsset/AppAsset/Texts/Note.txt\", \"Assets/PackAsset/AppAsset/UI/BundlePanel.prefab\" ] } ] }");
+
+                LoxodonResMgr loader = MonoSingleton<LoxodonResMgr>.Instance;
+                loader.Initial();
+
+                // Until the bundle is loaded, its assets are not there.
+                Assert.Null(loader.LoadAsset<TextAsset>("Assets/PackAsset/AppAsset/Texts/Note"));
+
+                bool loaded = false;
+                loader.StartCoroutine(loader.LoadAssetBundle(Bundle, null, () => loaded = true));
+                PlayerLoop.RunFrames(2);
+                Assert.True(loaded);
+
+                // A text asset is asked for by its path without extension, a prefab by its name.
+                TextAsset note = loader.LoadAsset<TextAsset>("Assets/PackAsset/AppAsset/Texts/Note");
+                Assert.NotNull(note);
+                Assert.Equal("from a bundle", note.text);
+
+                GameObject panel = loader.LoadGameObject("BundlePanel");
+                Assert.NotNull(panel);
+                Assert.NotNull(panel.transform.Find("Title"));
+
+                // Once the bundle is given back, its assets are gone again.
+                loader.RemoveAssetBundle(Bundle);
+                Assert.Null(loader.LoadAsset<TextAsset>("Assets/PackAsset/AppAsset/Texts/Note"));
+            }
+            finally
+            {
+                if (savedManifest != null)
+                    File.WriteAllText(manifestPath, savedManifest);
+                else if (File.Exists(manifestPath))
+                    File.Delete(manifestPath);
+                if (Directory.Exists(bundleDir))
+                    Directory.Delete(bundleDir, true);
+            }
+        }
+    }
+}
