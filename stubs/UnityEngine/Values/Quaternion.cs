@@ -133,7 +133,7 @@ namespace UnityEngine
             double d = rad * 180.0 / Math.PI;
             d %= 360.0;
             if (d < 0) d += 360.0;
-            if (d >= 359.9999) d = 0; // keep 360 out of the range
+            if (d >= 359.9999 || d == 0) d = 0; // keep 360 and -0 out of the range
             return (float)d;
         }
 
