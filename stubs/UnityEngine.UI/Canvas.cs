@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.CanvasScaler and GraphicRaycaster: the scaler keeps its settings; the raycaster's
-// event camera is its canvas's camera, and its raycast finds nothing, since nothing is drawn on a screen.
+// Stand-in for UnityEngine.UI.CanvasScaler and GraphicRaycaster: the scaler keeps its settings; the raycaster has
+// no event camera (an overlay canvas) and its raycast finds nothing, since nothing is drawn on a screen.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -25,15 +25,10 @@ namespace UnityEngine.UI
 
     public class GraphicRaycaster : BaseRaycaster
     {
+        // The canvases here are screen-space overlay canvases, which have no event camera.
         public override Camera eventCamera
         {
-            get
-            {
-                Canvas canvas = GetComponent<Canvas>();
-                if (canvas == null)
-                    return null;
-                return canvas.worldCamera;
-            }
+            get { return null; }
         }
 
         // Nothing is drawn, so no graphic is ever hit.
