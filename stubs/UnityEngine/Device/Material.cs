@@ -20,6 +20,8 @@ namespace UnityEngine
         List<string> m_TextureNames = new List<string>();
         List<Texture> m_Textures = new List<Texture>();
 
+        Material() { }
+
         public Material(Shader shader)
         {
             this.shader = shader;

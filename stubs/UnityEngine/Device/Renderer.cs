@@ -1,12 +1,17 @@
 // Stand-in for UnityEngine.Renderer, MeshRenderer, SkinnedMeshRenderer and LineRenderer: nothing is drawn.
 // Materials are kept; as in Unity, reading material/materials first gives this renderer its own copies,
 // while sharedMaterial(s) are the shared ones.
+using System.Runtime.CompilerServices;
+
 namespace UnityEngine
 {
     public class Renderer : Component
     {
+        // Renderers that have their own material copies; kept outside the fields so that a copy made by
+        // Instantiate makes its own copies again.
+        static readonly ConditionalWeakTable<Renderer, object> s_Instanced = new ConditionalWeakTable<Renderer, object>();
+
         Material[] m_Materials = new Material[0];
-        bool m_Instanced;
         bool m_Enabled = true;
 
         public bool enabled
@@ -28,7 +33,7 @@ namespace UnityEngine
         public Material[] sharedMaterials
         {
             get => (Material[])m_Materials.Clone();
-            set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; m_Instanced = false; }
+            set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; s_Instanced.Remove(this); }
         }
 
         public Material material
@@ -52,13 +57,13 @@ namespace UnityEngine
                 Instance();
                 return (Material[])m_Materials.Clone();
             }
-            set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; m_Instanced = true; }
+            set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; s_Instanced.AddOrUpdate(this, null); }
         }
 
         void Instance()
         {
-            if (m_Instanced) return;
-            m_Instanced = true;
+            if (s_Instanced.TryGetValue(this, out _)) return;
+            s_Instanced.AddOrUpdate(this, null);
             for (int i = 0; i < m_Materials.Length; i++)
             {
                 var m = m_Materials[i];

@@ -32,6 +32,8 @@ namespace UnityEngine
         byte[] m_Encoded;
         bool m_EncodedIsJpeg;
 
+        Texture2D() { }
+
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
@@ -212,6 +214,8 @@ namespace UnityEngine
 
     public sealed class RenderTexture : Texture
     {
+        RenderTexture() { }
+
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
