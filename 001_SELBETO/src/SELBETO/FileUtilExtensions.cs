@@ -51,7 +51,7 @@ namespace SELBETO
         /// </summary>
         /// <param name="pathName">全文件路径名</param>
         /// <returns>返回文件内容的字符串</returns>
-        public static string ReadFile(this string pathName)
+        public static string ReadFile(string pathName)
         {
             try
             {
@@ -123,7 +123,7 @@ namespace SELBETO
         /// 读取文件内容,但是不进行压缩
         /// </summary>
         /// <returns></returns>
-        public static string ReadFileNoCompress(this string pathName)
+        public static string ReadFileNoCompress(string pathName)
         {
             if (!Directory.Exists(pathName))
             {
