@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
+    // no usage limit: the code also puts it on classes and enums
     public sealed class SerializeField : Attribute
     {
         public SerializeField() { }

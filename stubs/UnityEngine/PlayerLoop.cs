@@ -83,6 +83,7 @@ namespace UnityEngine
             foreach (var o in s_ToDestroy.ToArray())
                 DestroyNow(o);
             s_ToDestroy.Clear();
+            Input.EndFrame();
         }
 
         /// <summary>Runs n frames, or fewer if Application.Quit() is called. Returns the frames run.</summary>
