@@ -99,7 +99,7 @@ public class AnatomyMobielScene0 : AnatomyScene
 
     void showUI()
     {
-        ManagerCenter.Dispatch(MsgDefines.ShowOrHideMask, MessageData.UIMaskEntry.Show, SceneCommand.WindowAnatomySearch);
+        ManagerCenter.Dispatch(MsgDefines.ShowOrHideMask, (int)MessageData.UIMaskEntry.Show, SceneCommand.WindowAnatomySearch);
 
         ManagerCenter.Dispatch(MsgDefines.BACKUI, MessageData.OPEN_HOME, "MiddleLevel");
         ManagerCenter.Dispatch(MsgDefines.ANATOMY, 1, AnatomyMsg.ShowAnatomyPartList);
@@ -195,7 +195,7 @@ public class AnatomyMobielScene0 : AnatomyScene
 
         if (modelHotPointList != null)
         {
-            if (modelHotPointList.ContainsID(_new.name) == true)
+            if (modelHotPointList.ContainsID(_new.name) != null)
             {
                 // Without multi-select only the latest hot point id is kept. Duplicates are never
                 // added.

@@ -133,7 +133,7 @@ public class AnatomyScene : PSceneBase
         modelExtensionInfoList = AnatomyManager.Instance.CurrentModelControl.ModelExtensionInfoList;
         modelHotPointList = AnatomyManager.Instance.CurrentModelControl.ModelHotPointList;
 
-        if (modelHotPointList != null && modelHotPointList.ContainsID(_new.name) == 1)
+        if (modelHotPointList != null && modelHotPointList.ContainsID(_new.name) != null)
         {
             //通过互动模型，发送新消息
             if (!anatomyViewModel.RightMultiBtnActive.Value)

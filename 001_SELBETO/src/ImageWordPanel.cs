@@ -187,7 +187,7 @@ public class ImageWordPanel : CommonUIBase
     {
         for (int _i = 0; _i < objectList.Count; _i += 1)
         {
-            Destroy(objectList[_i]);
+            GameObject.Destroy(objectList[_i]);
         }
         objectList.Clear();
         // Releases sprites that no destroyed object references any more.

@@ -5,4 +5,8 @@ public enum InfoEditorEnumType
 {
     NORMAL,
     HOTPOINT,
+    InfoEditor = NORMAL,
+    HotpointEditor = HOTPOINT,
+    Modify = HOTPOINT,
+    Otherwise = NORMAL,
 }

@@ -130,7 +130,7 @@ public class ModelToolEditorMgr : IDisposable
         if (_newObj != null)
         {
 
-            ManagerCenter.Dispatch(MsgConst.ShowMsg, MsgParam.TipType.Bubble, "选中模型");
+            ManagerCenter.Dispatch(MsgConst.ShowMsg, (int)MsgParam.TipType.Bubble, "选中模型");
             string s_Name =  _newObj.name;
             if (modelToolViewModel.ModelRealtaionInfoDictionary.ContainsKey(s_Name))
             {

@@ -1,7 +1,7 @@
 using UnityEngine;
 namespace SELBETO
 {
-    public class ImageUtil
+    public static class ImageUtil
     {
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace SELBETO
             return tex;
         }
 
-        public static Texture2D ScaleTexture(Texture2D _texture, float _scale)
+        public static Texture2D ScaleTexture(this Texture2D _texture, float _scale)
         {
             // Sizes are truncated, e.g. 100 * 0.333 gives 33.
             int tW = (int)(_texture.width * _scale);
@@ -106,7 +106,7 @@ namespace SELBETO
             return _texture.EncodeToPNG();
         }
 
-        public static byte[] TextureToJPG(Texture2D _texture)
+        public static byte[] TextureToJPG(this Texture2D _texture)
         {
             return _texture.EncodeToJPG();
         }
@@ -191,7 +191,7 @@ namespace SELBETO
         /// <param name="_offsetX">水印位置:左下角x坐标</param>
         /// <param name="_offsetY">水印位置:左下角y坐标</param>
         /// <returns></returns>
-        public static Texture2D AddWatermark(Texture2D background, Texture2D watermark, int _offsetX, int _offsetY)
+        public static Texture2D AddWatermark(this Texture2D background, Texture2D watermark, int _offsetX, int _offsetY)
         {
             // The background is changed in place and returned. Both textures must be CPU-readable.
             int endi = _offsetX + watermark.width;    //计算要遍历的水印宽度

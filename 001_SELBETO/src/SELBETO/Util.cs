@@ -8,7 +8,7 @@ namespace SELBETO
     /// Static helpers for angles, random numbers, child lookup, layers, screen resolution, time IDs
     /// and colour or vector conversion.
     /// </summary>
-    public class Util
+    public static class Util
     {
         /// <summary>
         /// limits an angle between two values
@@ -64,7 +64,7 @@ namespace SELBETO
         /// </summary>
         /// <returns>The child.</returns>
         /// <param name="childName">Child name.</param>
-        public static Transform FindChildTrans(GameObject parent, string childName)
+        public static Transform FindChildTrans(this GameObject parent, string childName)
         {
             // Transform.Find only looks at direct children, or at a path, so deeper levels are
             // searched depth first below.

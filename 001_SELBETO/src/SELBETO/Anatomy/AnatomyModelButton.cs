@@ -48,7 +48,7 @@ namespace SELBETO.Anatomy
             AnatomyViewModel.LoadReset += OnReset;
             // Undo is enabled only while the selected-object count is above zero; the binding
             // keeps the button in step with later selection changes.
-            AnatomyViewModel.Bind(ANATOMY_VMP.SELECTEDOBJLENGTH, SetCancelButtonEnable);
+            AnatomyViewModel.Bind<int>(ANATOMY_VMP.SELECTEDOBJLENGTH, SetCancelButtonEnable);
             tgGroup = UIObject.GetComponent<ToggleGroup>();
             btn_undo = UIObject.transform.FindChildByName<Button>("Undo");
             // This runs straight after btn_undo is found and before the other lookups, because
@@ -113,7 +113,7 @@ namespace SELBETO.Anatomy
         public override void Dispose()
         {
             base.Dispose();
-            AnatomyViewModel.UnBind(ANATOMY_VMP.SELECTEDOBJLENGTH, SetCancelButtonEnable);
+            AnatomyViewModel.UnBind<int>(ANATOMY_VMP.SELECTEDOBJLENGTH, SetCancelButtonEnable);
             AnatomyViewModel.RightUIBtnActive -= SetActive;
             AnatomyViewModel.LoadReset -= OnReset;
         }

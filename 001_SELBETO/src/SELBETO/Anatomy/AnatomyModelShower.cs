@@ -67,7 +67,7 @@ namespace SELBETO.Anatomy
 				Debug.Log(bundlePath + "/key.data");
 				Root =  new GameObject("Root");
 				// Root has to outlive scene loads, so Unload or UnloadRoot are what remove it.
-				DontDestroyOnLoad(Root);
+				GameObject.DontDestroyOnLoad(Root);
 				var time1 = Time.realtimeSinceStartup;
 				for (int i = 0; i < modelAssetsInfo.ModelAssets.Count; i++)
 				{

@@ -57,8 +57,8 @@ namespace SELBETO.Anatomy
             AnatomyViewModel.HotUIBtnActive = OnEnableHotToggle;
             AnatomyViewModel.AnimUIBtnActive = OnEnableAnimToggle;
             AnatomyViewModel.MenuUIBtnActive = OnEnableMenuBtn;
-            AnatomyViewModel.Bind(ANATOMY_VMP.SYSTEMMODELON, OnEnableAnimButton);
-            AnatomyViewModel.Bind(ANATOMY_VMP.SYSTEMTOOLCOUNT, OnToolBarPosChange);
+            AnatomyViewModel.Bind<bool>(ANATOMY_VMP.SYSTEMMODELON, OnEnableAnimButton);
+            AnatomyViewModel.Bind<int>(ANATOMY_VMP.SYSTEMTOOLCOUNT, OnToolBarPosChange);
 
             btn_anim = UIObject.transform.FindChildByName<Toggle>("Anim");
             btn_anim.onValueChanged.AddListener(OnAnimButton);
@@ -76,7 +76,7 @@ namespace SELBETO.Anatomy
                 Debug.Log("AnatomyToolBar.UpdateView ----------------------------------------------------bind");
                 AnatomyViewModel.SetEnableHotpoint += OnEnableHotpintButton;
                 AnatomyViewModel.SetEnableMarkpoint += OnEnableMarkpointButton;
-                AnatomyViewModel.Bind(ANATOMY_VMP.SYSTEMMODELON, OnEnableAnimButton);
+                AnatomyViewModel.Bind<bool>(ANATOMY_VMP.SYSTEMMODELON, OnEnableAnimButton);
             }
             // Re-applies the position on every show, since the tool count may have changed while
             // the bar was hidden.

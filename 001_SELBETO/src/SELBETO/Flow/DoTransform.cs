@@ -57,14 +57,14 @@ namespace SELBETO.Flow
                     nodeState = NodeState.Success;
                 };
 				// EaseType is sent as its int value and must be cast back to Ease by the receiver.
-				ManagerCenter.Dispatch(InterfaceClassTool.EnumInterfaceClass.NodeInterface, objectControlBaseName + tweenState.ToString(), new MessageData<string, int, float, System.Action>(gameControllerTargetName, (int)EaseType, Duration, OnReset));
+				ManagerCenter.Dispatch((int)InterfaceClassTool.EnumInterfaceClass.NodeInterface, objectControlBaseName + tweenState.ToString(), new MessageData<string, int, float, System.Action>(gameControllerTargetName, (int)EaseType, Duration, OnReset));
 			}
 			else
 			{
 				// Success is set before dispatching, so the node finishes whatever the receiver
 				// does.
 				nodeState = NodeState.Success;
-				ManagerCenter.Dispatch(InterfaceClassTool.EnumInterfaceClass.NodeInterface, objectControlBaseName + tweenState.ToString(), new MessageData<string, int, float>(gameControllerTargetName, (int)EaseType, Duration));
+				ManagerCenter.Dispatch((int)InterfaceClassTool.EnumInterfaceClass.NodeInterface, objectControlBaseName + tweenState.ToString(), new MessageData<string, int, float>(gameControllerTargetName, (int)EaseType, Duration));
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace SELBETO.Flow
 			// base.OnStop already clears these flags.
 			isOnEnter = isOnRun = isOnExit = false;
             // Sends the stop key with no data; the receiver must accept null.
-            ManagerCenter.Dispatch(InterfaceClassTool.EnumInterfaceClass.NodeInterface, objectControlBaseName + "_DOTWEEN_STOP", null);
+            ManagerCenter.Dispatch((int)InterfaceClassTool.EnumInterfaceClass.NodeInterface, objectControlBaseName + "_DOTWEEN_STOP", null);
 		}
 	}
 }
