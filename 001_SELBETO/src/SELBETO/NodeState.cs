@@ -1,4 +1,4 @@
-namespace SELBETO.Flow
+namespace SELBETO
 {
     /// <summary>
     /// 节点运行状态
