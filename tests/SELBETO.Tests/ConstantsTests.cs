@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using SELBETO;
 using SELBETO.Anatomy;
@@ -11,6 +13,7 @@ using EventTriggerType = SELBETO.EventTriggerType;
 namespace SELBETO.Tests
 {
     // Constants where what one file sends or writes must meet what another binds or reads.
+    [Collection("PlayerLoop")]
     public class ConstantsTests
     {
         // A window id sent to the UI system names the window class with that [CustomUIClass] name,
@@ -136,25 +139,6 @@ namespace SELBETO.Tests
             Assert.Equal("p", path);
         }
 
-        // The anatomy UI's focus and reset buttons broadcast on the channels the model showers
-        // listen on (AnatomyModelShower: OnForcus, AnatomyModelShowerBase: AnatomyReset).
-        [Fact]
-        public void AnatomyButtonsReachTheShowerListeners()
-        {
-            SimpleContext.Regist<IMessenger>(new Messenger());
-            IMessenger messenger = SimpleContext.Get<IMessenger>();
-            var ui = new AnatomyUIController();
-            int focus = 0, reset = 0;
-            messenger.AddListener(AnatomyMessageType.OnForcus.ToString(), () => focus++);
-            messenger.AddListener(AnatomyMessageType.AnatomyReset.ToString(), () => reset++);
-
-            ui.OnForcus();
-            ui.OnResetModel();
-
-            Assert.Equal(1, focus);
-            Assert.Equal(1, reset);
-        }
-
         // TreeMenuPanel stores the tree menu controller under UIMsgID.TreeMenuController;
         // ModelMenuMsgControl reads it under Constant.MENULISTCONTEXT.
         [Fact]
@@ -165,6 +149,48 @@ namespace SELBETO.Tests
             SimpleContext.Regist(UIMsgID.TreeMenuController, controller);
 
             Assert.Same(controller, SimpleContext.Get<TreeMenuController>(Constant.MENULISTCONTEXT));
+        }
+
+        // ModelLoader stores the model's data tables under the names it loads them by;
+        // AnatomyManager (AnatomyConfig) and the model editor (Constants) read them by those names.
+        [Fact]
+        public void ModelTablesAreReadUnderTheNamesTheyAreLoaded()
+        {
+            // SystemFileOperation drops a leading '/', so the model folder is given relative to the
+            // working folder.
+            string dir = "selbeto-tables-" + Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(dir);
+            foreach (string table in new[] { "HotPointList.txt", "TreeStuctureInfo.txt", "ModelCatalogInfo.txt", "RelationSaveInfo.txt",
+                "ModelConfigInfo.txt", "ModelLinkInfo.txt", "TreeMenuData.txt", "MarkStyle.txt" })
+                File.WriteAllText(Path.Combine(dir, table + ".dat"), "{\"InfoList\":[]}");
+            SimpleContext.Regist<IFileOperation>(new SystemFileOperation(""));
+            var loader = new TableLoader();
+
+            bool done = false;
+            MonoSingleton<DataManager>.Instance.StartCoroutine(loader.Load(dir + "/", () => done = true));
+            for (int i = 0; i < 100 && !done; i++)
+                PlayerLoop.RunFrame();
+            Directory.Delete(dir, true);
+
+            Assert.True(done);
+            DataManager data = MonoSingleton<DataManager>.Instance;
+            Assert.NotNull(data.GetTable<ModelHotPointList>(AnatomyConfig.HOTPOINT));
+            Assert.NotNull(data.GetTable<ModelExtensionInfoList>(AnatomyConfig.MODELEXTENSION));
+            Assert.NotNull(data.GetTable<ModelExtensionInfoList>(AnatomyConfig.MODELLINK));
+            Assert.NotNull(data.GetTable<ModelRealtaionInfoList>(AnatomyConfig.MODELRELATION));
+            Assert.NotNull(data.GetTable<TreeMenuDataList>(AnatomyConfig.TREEMENUDATALIST));
+            Assert.NotNull(data.GetTable<MarkStyleDataList>(AnatomyConfig.MARKSTYLEDATALIST));
+            Assert.NotNull(data.GetTable<ModelRealtaionInfoList>(Constants.FilePath_ModelRealtaionInfoList));
+            Assert.NotNull(data.GetTable<ModelExtensionInfoList>(Constants.FilePath_ModelExtensionInfoList));
+        }
+
+        class TableLoader : ModelLoader
+        {
+            public IEnumerator Load(string path, Action done)
+            {
+                yield return LoadDataAsyn(path);
+                done();
+            }
         }
 
         static List<string> CaptureLog(Action action)

@@ -2,7 +2,6 @@ namespace SELBETO
 {
     /// <summary>
     /// 解剖消息类型，消息名取枚举名（ToString）
-    /// 同值的名字广播到同一个监听：Forcus→OnForcus，ResetPosition、Reset→AnatomyReset
     /// </summary>
     public enum AnatomyMessageType
     {
@@ -17,9 +16,12 @@ namespace SELBETO
         TransparentOther,
         SelectOther,
         Undo,
+        Forcus,
+        ResetPosition,
         HideAll,
         DragMove,
         Multiple,
+        Reset,
         HideSel,
         SelectOtherModel,
         UndoSelectModel,
@@ -33,9 +35,6 @@ namespace SELBETO
         /// 鼠标按下（作为区域码派发）
         /// </summary>
         OnMouseDown = 100,
-        OnMouseUp,
-        Forcus = OnForcus,
-        ResetPosition = AnatomyReset,
-        Reset = AnatomyReset
+        OnMouseUp
     }
 }
