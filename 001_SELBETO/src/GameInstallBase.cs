@@ -69,7 +69,7 @@ public class GameInstallBase : MonoBehaviour
     protected virtual void InstallUIManager()
     {
         //UI管理器模式设置
-        UIMgr.Instance.SetUIMode(UIMgr.UIModeType.NORMAL_MODE);
+        UIMgr.Instance.SetUIMode(UIMgr.UIModeType.UI2D);
         ManagerCenter.Dispatch(AreaCode.UI, EventString.LoadWindow, UIWindowName.VidoeListWindow);
         ManagerCenter.Dispatch(AreaCode.UI, EventString.LoadWindow, UIWindowName.VideoPlaneWindow);
     }
