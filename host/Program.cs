@@ -29,7 +29,21 @@ namespace SELBETO.Host
             }
             int ran = PlayerLoop.RunFrames(frames);
             Console.WriteLine("host: ran " + ran + " frames" + (PlayerLoop.QuitRequested ? ", the program quit" : ""));
+            Console.WriteLine("host: objects at the end (active scene " + PlayerLoop.ActiveScene + "):");
+            foreach (var root in PlayerLoop.Roots())
+                Print(root.transform, 1);
             return 0;
+        }
+
+        static void Print(Transform t, int depth)
+        {
+            var parts = new System.Collections.Generic.List<string>();
+            foreach (var c in t.GetComponents<Component>())
+                if (!(c is Transform)) parts.Add(c.GetType().Name);
+            Console.WriteLine(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)")
+                + (parts.Count > 0 ? " [" + string.Join(", ", parts) + "]" : ""));
+            foreach (Transform child in t)
+                Print(child, depth + 1);
         }
     }
 }

@@ -57,6 +57,12 @@ namespace UnityEngine
             set { UnityEngine.SceneManagement.SceneManager.s_Active = value; }
         }
 
+        /// <summary>The root objects of the scene, in order (for the host and tests).</summary>
+        public static GameObject[] Roots()
+        {
+            return s_Roots.FindAll(g => !g.m_Destroyed).ToArray();
+        }
+
         /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, end of frame, deferred destroys.</summary>
         public static void RunFrame()
         {
