@@ -17,13 +17,16 @@ namespace UnityEngine.Events
             m_Listeners.Clear();
         }
 
-        // calls each listener; an exception in one is logged and the rest still run, as in Unity
+        // calls the listeners in the order they were added; an exception goes on to the caller, as in Unity
         internal void InvokeAll(params object[] args)
         {
             foreach (var d in m_Listeners.ToArray())
             {
                 try { d.DynamicInvoke(args); }
-                catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+                catch (System.Reflection.TargetInvocationException e) when (e.InnerException != null)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
             }
         }
     }
