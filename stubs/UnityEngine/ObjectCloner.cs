@@ -87,7 +87,21 @@ namespace UnityEngine
             if (f.IsStatic || f.IsLiteral || f.IsInitOnly) return false;
             if ((f.Attributes & FieldAttributes.NotSerialized) != 0) return false;
             if (stub) return true;
-            return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType);
+        }
+
+        // what Unity serializes in a script's field: values, strings, engine objects, [Serializable] classes and
+        // structs, and arrays or lists of those; other fields (delegates, dictionaries, interfaces) keep what the
+        // new object's constructor gave them
+        static bool Serializable(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract) return false;
+            if (t.Assembly == s_Stubs) return t.IsValueType || typeof(UnityEventBase).IsAssignableFrom(t);
+            if (t.Namespace != null && t.Namespace.StartsWith("System")) return false;
+            return (t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsGenericTypeDefinition;
         }
 
         internal static void CopyFields(object src, object dst, Dictionary<Object, Object> map)

@@ -170,8 +170,6 @@ namespace UnityEngine
                 foreach (var c in go.m_Components.ToArray())
                     if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
             }
-            foreach (var a in s_Assets.ToArray())
-                if (!a.m_Destroyed && type.IsInstanceOfType(a)) yield return a;
         }
 
         internal static GameObject FindGameObject(string name)
