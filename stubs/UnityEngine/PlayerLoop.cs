@@ -57,6 +57,12 @@ namespace UnityEngine
             set { UnityEngine.SceneManagement.SceneManager.s_Active = value; }
         }
 
+        /// <summary>The root objects of the scene, in order (for the host and tests).</summary>
+        public static GameObject[] Roots()
+        {
+            return s_Roots.FindAll(g => !g.m_Destroyed).ToArray();
+        }
+
         /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, end of frame, deferred destroys.</summary>
         public static void RunFrame()
         {
@@ -110,6 +116,7 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Assets.Clear();
             s_QuitRequested = false;
+            Input.EndFrame();
             UnityEngine.SceneManagement.SceneManager.s_Loaded.Clear();
             UnityEngine.SceneManagement.SceneManager.s_Active = null;
             Time.s_Time = 0;
@@ -163,8 +170,6 @@ namespace UnityEngine
                 foreach (var c in go.m_Components.ToArray())
                     if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
             }
-            foreach (var a in s_Assets.ToArray())
-                if (!a.m_Destroyed && type.IsInstanceOfType(a)) yield return a;
         }
 
         internal static GameObject FindGameObject(string name)
