@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.CanvasScaler and GraphicRaycaster: the scaler keeps its settings; the raycaster has
-// no event camera (an overlay canvas) and its raycast finds nothing, since nothing is drawn on a screen.
+// Stand-in for UnityEngine.UI.CanvasScaler and GraphicRaycaster: the scaler keeps its settings; the raycaster's
+// event camera is its canvas's camera (none for an overlay canvas), and its raycast finds nothing, since nothing is drawn on a screen.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -25,10 +25,14 @@ namespace UnityEngine.UI
 
     public class GraphicRaycaster : BaseRaycaster
     {
-        // The canvases here are screen-space overlay canvases, which have no event camera.
+        // 画布的相机；覆盖屏幕的画布没有相机
         public override Camera eventCamera
         {
-            get { return null; }
+            get
+            {
+                Canvas canvas = GetComponent<Canvas>();
+                return canvas != null ? canvas.worldCamera : null;
+            }
         }
 
         // Nothing is drawn, so no graphic is ever hit.
