@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using SELBETO;
+using SELBETO.Anatomy;
+using UnityEngine;
+using Xunit;
+
+namespace SELBETO.Tests
+{
+    // Mends of the first commit whose results jobs rest on: the event hub taking the call shapes
+    // the code uses, the zip tool's compress/extract through ZipUtils, the one InteractObjectInfo,
+    // and the anatomy view model's binding keys.
+    public class MendTests
+    {
+        sealed class Probe : IModuleBase
+        {
+            public readonly List<string> Seen = new List<string>();
+            public void Excute(string eventCode, object Message = null)
+            {
+                Seen.Add(eventCode + ":" + Message);
+            }
+        }
+
+        [Fact]
+        public void NumericEventCodesReachTheHandlerBoundToTheirText()
+        {
+            var probe = new Probe();
+            StateModuleManager.Instance.RegistEvent("7", probe);
+            try
+            {
+                // The shapes ImageWordPanel, ImageShowWinow and the scenes use: (AreaCode, int),
+                // (int, int), (AreaCode, byte); the same event sent as text reaches the same handler.
+                ManagerCenter.Dispatch(AreaCode.State, 7, "a");
+                ManagerCenter.Dispatch((int)AreaCode.State, 7, "b");
+                ManagerCenter.Dispatch(AreaCode.State, (byte)7, "c");
+                ManagerCenter.Dispatch(AreaCode.State, "7", "d");
+            }
+            finally
+            {
+                StateModuleManager.Instance.RemoveEvent("7", probe);
+            }
+
+            Assert.Equal(new[] { "7:a", "7:b", "7:c", "7:d" }, probe.Seen);
+        }
+
+        [Fact]
+        public void HidingSoundNoticeReachesTheNodeArea()
+        {
+            var probe = new Probe();
+            NodeModuleManager.Instance.RegistEvent("HidingUI", probe);
+            try
+            {
+                // VRUIAnimBaseView.HideView sends this before it hides the panel; it must not throw.
+                ManagerCenter.Dispatch(SELBETO.Flow.MessageCode.PLAY_AUDIO, "HidingUI", false);
+            }
+            finally
+            {
+                NodeModuleManager.Instance.RemoveEvent("HidingUI", probe);
+            }
+
+            Assert.Equal(new[] { "HidingUI:False" }, probe.Seen);
+        }
+
+        [Fact]
+        public void InteractObjectInfoAndDataKeepEveryFieldThroughJson()
+        {
+            var info = new InteractObjectInfo("id1", "type1", "name1") { Content = "content1" };
+            var data = new InteractObjectData { BtnAudio = "a.mp3", BtnPhoto = "p.jpg", BtnDetail = "d.txt" };
+            data.IObjectInfos.Add(info);
+
+            var back = JsonUtility.FromJson<InteractObjectData>(JsonUtility.ToJson(data));
+
+            Assert.Equal("a.mp3", back.BtnAudio);
+            Assert.Equal("p.jpg", back.BtnPhoto);
+            Assert.Equal("d.txt", back.BtnDetail);
+            var one = Assert.Single(back.IObjectInfos);
+            Assert.Equal(new[] { "id1", "type1", "name1", "content1" }, new[] { one.ID, one.Type, one.Name, one.Content });
+        }
+
+        [Fact]
+        public void AnatomyViewModelKeysBindTheFieldsTheInfoPanelFollows()
+        {
+            var viewModel = new AnatomyViewModel();
+            var log = new List<string>();
+
+            viewModel.Bind<int>(AnatomyViewModel.LOADEDMODEL_COUNT, (o, n) => log.Add("count " + n));
+            viewModel.Bind<bool>(AnatomyViewModel.INFOPANEL_ENABLE, (o, n) => log.Add("panel " + n));
+            viewModel.Bind<bool>(AnatomyViewModel.PANELANIMATION, (o, n) => log.Add("anim " + n));
+            viewModel.Bind<ModelInfomation>(AnatomyViewModel.MODELINFOMATION, (o, n) => log.Add("info " + (n != null)));
+            viewModel.Bind<GameObject>(nameof(viewModel.SelectedAnatomyModel), (o, n) => log.Add("selected " + n.name));
+
+            viewModel.ModelStackCount.Value = 2;       // AnatomyManager, after a model is stacked
+            viewModel.InfoPanelVisible.Value = true;   // AnatomyUIController.OnVisibleInfoPanle
+            viewModel.EnableAnim.Value = true;         // the model showers, for an animated model
+            viewModel.ModelInfo.Value = new ModelInfomation();
+            viewModel.SelectedAnatomyModel.Value = new GameObject("Heart");
+
+            Assert.Equal(new[] { "count 2", "panel True", "anim True", "info True", "selected Heart" }, log);
+        }
+
+        [Fact]
+        public void AssetZipMgrCompressesAFolderAndExtractsItBack()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "mends-zip-" + Guid.NewGuid().ToString("N"));
+            string model = Path.Combine(root, "src", "Heart");
+            Directory.CreateDirectory(Path.Combine(model, "Parts"));
+            File.WriteAllText(Path.Combine(model, "Info.json"), "{\"name\":\"heart\"}");
+            File.WriteAllText(Path.Combine(model, "Parts", "a.txt"), "part a");
+            string outDir = Path.Combine(root, "out");
+            Directory.CreateDirectory(outDir);
+            string zip = Path.Combine(outDir, "Heart_v1.zip");
+            try
+            {
+                var mgr = new AssetZipMgr();
+                mgr.GetZipList(model);
+                PlayerPrefs.SetString("selectZipFolder", outDir);
+                mgr.ZipPath = zip;
+
+                mgr.CompressMulti();
+                Assert.True(SpinWait.SpinUntil(() => mgr.CompressMultiSuccess, 20000), "compression did not finish");
+                Assert.True(File.Exists(zip));
+
+                // No dialog here: the remembered path is the archive to extract.
+                PlayerPrefs.SetString("UnZipPath", zip);
+                Assert.Equal(zip, mgr.SelectUnzipFile());
+                mgr.Decompression();
+                Assert.True(SpinWait.SpinUntil(() => mgr.LoadZipTempPath != null, 20000), "extraction did not finish");
+
+                string extracted = Path.Combine(Application.temporaryCachePath, "Heart");
+                Assert.Equal("{\"name\":\"heart\"}", File.ReadAllText(Path.Combine(extracted, "Info.json")));
+                Assert.Equal("part a", File.ReadAllText(Path.Combine(extracted, "Parts", "a.txt")));
+            }
+            finally
+            {
+                PlayerPrefs.SetString("selectZipFolder", "");
+                PlayerPrefs.SetString("UnZipPath", "");
+                Directory.Delete(root, true);
+                string extracted = Path.Combine(Application.temporaryCachePath, "Heart");
+                if (Directory.Exists(extracted)) Directory.Delete(extracted, true);
+            }
+        }
+    }
+}
