@@ -28,10 +28,15 @@ namespace SELBETO.Tests
             Assert.Equal(new[] { ">a", "a>b", "b>" }, seen);
         }
 
+        private class PlayerViewModel : ViewModelBase
+        {
+            public BindableProperty<float> AnimSeekValue = new BindableProperty<float>();
+        }
+
         [Fact]
         public void ViewModelBindingByFieldNameFollowsThePropertyUntilUnbound()
         {
-            var viewModel = new AnimationViewModel();
+            var viewModel = new PlayerViewModel();
             float last = -1f;
             BindableProperty<float>.ValueChangedHandler handler = (o, n) => last = n;
 
