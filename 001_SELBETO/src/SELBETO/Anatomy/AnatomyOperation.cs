@@ -6,7 +6,7 @@ namespace SELBETO.Anatomy
 
     /// <summary>
     /// 解剖操作器：保存一个模型的全部部件视图和当前选择，
-    /// 监听消息中心的模型操作（隐藏/透明/反选/撤销/聚焦/复位/全部隐藏/拖拽/多选），
+    /// 监听消息中心的模型操作（隐藏/透明/反选/撤销/复位/全部隐藏/拖拽/多选），
     /// 可撤销的操作经命令管理器执行
     /// </summary>
     public class AnatomyOperation : IDisposable
@@ -145,7 +145,9 @@ namespace SELBETO.Anatomy
         }
 
         /// <summary>
-        /// 开始监听消息中心的模型操作（重复调用只监听一次）
+        /// 开始监听消息中心的模型操作（重复调用只监听一次）。
+        /// 解剖界面和模型编辑工具栏用不同的消息名发同一种操作；同值的消息名只监听一次。
+        /// 聚焦（Forcus）和复位时的相机复位由模型展示对象自己监听。
         /// </summary>
         public void AddListener()
         {
@@ -154,24 +156,14 @@ namespace SELBETO.Anatomy
                 return;
             }
             isListening = true;
-            messenger.AddListener(AnatomyMessageType.HideSelected.ToString(), HideSelected);
-            messenger.AddListener(AnatomyMessageType.HideSel.ToString(), HideSelected);
-            messenger.AddListener(AnatomyMessageType.HideOther.ToString(), HideOther);
-            messenger.AddListener(AnatomyMessageType.TransparentSelected.ToString(), TransparentSelected);
-            messenger.AddListener(AnatomyMessageType.TransparentOther.ToString(), TransparentOther);
-            messenger.AddListener(AnatomyMessageType.SelectOther.ToString(), SelectOther);
-            messenger.AddListener(AnatomyMessageType.SelectOtherModel.ToString(), SelectOther);
-            messenger.AddListener(AnatomyMessageType.Undo.ToString(), Undo);
-            messenger.AddListener(AnatomyMessageType.UndoSelectModel.ToString(), Undo);
-            messenger.AddListener(AnatomyMessageType.Forcus.ToString(), Forcus);
-            messenger.AddListener(AnatomyMessageType.ResetPosition.ToString(), ResetPosition);
-            messenger.AddListener(AnatomyMessageType.Reset.ToString(), ResetPosition);
-            messenger.AddListener<bool>(AnatomyMessageType.HideAll.ToString(), HideAll);
-            messenger.AddListener<bool>(AnatomyMessageType.MultiHideModel.ToString(), HideAll);
-            messenger.AddListener<bool>(AnatomyMessageType.DragMove.ToString(), DragMove);
-            messenger.AddListener<bool>(AnatomyMessageType.MultiDragHideModel.ToString(), DragMove);
-            messenger.AddListener<bool>(AnatomyMessageType.Multiple.ToString(), Multiple);
-            messenger.AddListener<bool>(AnatomyMessageType.MultiSelectModel.ToString(), Multiple);
+            foreach (var item in GetActions())
+            {
+                messenger.AddListener(item.Key, item.Value);
+            }
+            foreach (var item in GetBoolActions())
+            {
+                messenger.AddListener<bool>(item.Key, item.Value);
+            }
         }
 
         /// <summary>
@@ -184,24 +176,43 @@ namespace SELBETO.Anatomy
                 return;
             }
             isListening = false;
-            messenger.RemoveListener(AnatomyMessageType.HideSelected.ToString(), HideSelected);
-            messenger.RemoveListener(AnatomyMessageType.HideSel.ToString(), HideSelected);
-            messenger.RemoveListener(AnatomyMessageType.HideOther.ToString(), HideOther);
-            messenger.RemoveListener(AnatomyMessageType.TransparentSelected.ToString(), TransparentSelected);
-            messenger.RemoveListener(AnatomyMessageType.TransparentOther.ToString(), TransparentOther);
-            messenger.RemoveListener(AnatomyMessageType.SelectOther.ToString(), SelectOther);
-            messenger.RemoveListener(AnatomyMessageType.SelectOtherModel.ToString(), SelectOther);
-            messenger.RemoveListener(AnatomyMessageType.Undo.ToString(), Undo);
-            messenger.RemoveListener(AnatomyMessageType.UndoSelectModel.ToString(), Undo);
-            messenger.RemoveListener(AnatomyMessageType.Forcus.ToString(), Forcus);
-            messenger.RemoveListener(AnatomyMessageType.ResetPosition.ToString(), ResetPosition);
-            messenger.RemoveListener(AnatomyMessageType.Reset.ToString(), ResetPosition);
-            messenger.RemoveListener<bool>(AnatomyMessageType.HideAll.ToString(), HideAll);
-            messenger.RemoveListener<bool>(AnatomyMessageType.MultiHideModel.ToString(), HideAll);
-            messenger.RemoveListener<bool>(AnatomyMessageType.DragMove.ToString(), DragMove);
-            messenger.RemoveListener<bool>(AnatomyMessageType.MultiDragHideModel.ToString(), DragMove);
-            messenger.RemoveListener<bool>(AnatomyMessageType.Multiple.ToString(), Multiple);
-            messenger.RemoveListener<bool>(AnatomyMessageType.MultiSelectModel.ToString(), Multiple);
+            foreach (var item in GetActions())
+            {
+                messenger.RemoveListener(item.Key, item.Value);
+            }
+            foreach (var item in GetBoolActions())
+            {
+                messenger.RemoveListener<bool>(item.Key, item.Value);
+            }
+        }
+
+        private Dictionary<string, Action> GetActions()
+        {
+            Dictionary<string, Action> actions = new Dictionary<string, Action>();
+            actions[AnatomyMessageType.HideSelected.ToString()] = HideSelected;
+            actions[AnatomyMessageType.HideSel.ToString()] = HideSelected;
+            actions[AnatomyMessageType.HideOther.ToString()] = HideOther;
+            actions[AnatomyMessageType.TransparentSelected.ToString()] = TransparentSelected;
+            actions[AnatomyMessageType.TransparentOther.ToString()] = TransparentOther;
+            actions[AnatomyMessageType.SelectOther.ToString()] = SelectOther;
+            actions[AnatomyMessageType.SelectOtherModel.ToString()] = SelectOther;
+            actions[AnatomyMessageType.Undo.ToString()] = Undo;
+            actions[AnatomyMessageType.UndoSelectModel.ToString()] = Undo;
+            actions[AnatomyMessageType.ResetPosition.ToString()] = ResetPosition;
+            actions[AnatomyMessageType.Reset.ToString()] = ResetPosition;
+            return actions;
+        }
+
+        private Dictionary<string, Action<bool>> GetBoolActions()
+        {
+            Dictionary<string, Action<bool>> actions = new Dictionary<string, Action<bool>>();
+            actions[AnatomyMessageType.HideAll.ToString()] = HideAll;
+            actions[AnatomyMessageType.MultiHideModel.ToString()] = HideAll;
+            actions[AnatomyMessageType.DragMove.ToString()] = DragMove;
+            actions[AnatomyMessageType.MultiDragHideModel.ToString()] = DragMove;
+            actions[AnatomyMessageType.Multiple.ToString()] = Multiple;
+            actions[AnatomyMessageType.MultiSelectModel.ToString()] = Multiple;
+            return actions;
         }
 
         /// <summary>
@@ -334,15 +345,7 @@ namespace SELBETO.Anatomy
         }
 
         /// <summary>
-        /// 聚焦：转给模型展示对象的聚焦消息
-        /// </summary>
-        private void Forcus()
-        {
-            messenger.Broadcast(AnatomyMessageType.OnForcus.ToString());
-        }
-
-        /// <summary>
-        /// 复位：全部部件回到初始状态（显示、不透明、原位置），清空选择和撤销栈，再复位相机
+        /// 复位：全部部件回到初始状态（显示、不透明、原位置），清空选择和撤销栈
         /// </summary>
         private void ResetPosition()
         {
@@ -352,7 +355,6 @@ namespace SELBETO.Anatomy
                 allModelViews[i].OnReset();
             }
             cmdMgr.OnReset();
-            messenger.Broadcast(AnatomyMessageType.AnatomyReset.ToString());
         }
 
         /// <summary>
