@@ -1,0 +1,145 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using EnhancedUI.EnhancedScroller;
+using SELBETO;
+using SELBETO.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace SELBETO.Tests
+{
+    // The UI the project's code drives: buttons registered through UIViewBase/UIEventListener, the thumbnail
+    // toggles that ImageListView puts in one ToggleGroup, and the logo fade whose OnComplete moves the logo.
+    [Collection("PlayerLoop")]
+    public class UITests
+    {
+        // A panel that registers its buttons the way every window does.
+        private class ButtonsView : UIViewBase
+        {
+            public void RegistClick(string buttonName, Action<object> handler)
+            {
+                RegistButtonClickEvent(buttonName, handler);
+            }
+        }
+
+        // What the input module does for a click: every click handler on the object is called.
+        private static void Click(GameObject go, int clickCount = 1)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current) { clickCount = clickCount };
+            foreach (IPointerClickHandler handler in go.GetComponents<IPointerClickHandler>())
+                handler.OnPointerClick(data);
+        }
+
+        [Fact]
+        public void AButtonRegisteredThroughUIViewBaseRunsItsHandlerOnClick()
+        {
+            PlayerLoop.Reset();
+            GameObject panel = new GameObject("Panel");
+            GameObject ok = new GameObject("Button_OK");
+            ok.transform.SetParent(panel.transform);
+            ok.AddComponent<Button>();
+            ButtonsView view = new ButtonsView { UIObject = panel };
+            List<object> clicks = new List<object>();
+
+            view.RegistClick("Button_OK", p => clicks.Add(p));
+            Click(ok);
+            Click(ok, 2);
+
+            EventData sent = Assert.IsType<EventData>(Assert.Single(clicks));
+            Assert.Same(ok, sent.SendObject);
+        }
+
+        private class NoImages : IImageOperation
+        {
+            public IEnumerator LoadAsynSprite(string _path, Action<float> _p, Action<Sprite> _c)
+            {
+                yield break;
+            }
+        }
+
+        [Fact]
+        public void ImageListThumbnailsAreOneToggleGroup()
+        {
+            PlayerLoop.Reset();
+#pragma warning disable CS0612
+            SimpleContext.Regist<IImageOperation>(new NoImages());
+#pragma warning restore CS0612
+            GameObject prefab = new GameObject("ImageThumbButton");
+            prefab.AddComponent<RectTransform>();
+            prefab.AddComponent<Toggle>();
+            new GameObject("Thumb").transform.SetParent(prefab.transform);
+            prefab.transform.Find("Thumb").gameObject.AddComponent<Image>();
+            prefab.AddComponent<ImageThumbButton>();
+            GameObject list = new GameObject("List");
+            list.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 480);
+            list.AddComponent<ScrollRect>();
+            EnhancedScroller scroller = list.AddComponent<EnhancedScroller>();
+            ToggleGroup group = list.AddComponent<ToggleGroup>();
+            List<string> shown = new List<string>();
+            ImageListView view = new ImageListView(prefab.GetComponent<EnhancedScrollerCellView>(), scroller)
+            {
+                ToggleGroup = group,
+                SetImageAction = shown.Add
+            };
+
+            view.SetData(new List<ImageInfo>
+            {
+                new ImageInfo { Path = "a.png", Thumb = "a_s.png" },
+                new ImageInfo { Path = "b.png", Thumb = "b_s.png" },
+                new ImageInfo { Path = "c.png", Thumb = "c_s.png" }
+            });
+            ImageThumbButton[] cells = scroller.ScrollRect.content.GetComponentsInChildren<ImageThumbButton>();
+            view.SetImage(0);
+            view.SetImage(2);
+
+            Assert.Equal(3, cells.Length);
+            Assert.Equal(new[] { "a.png", "c.png" }, shown);
+            Assert.False(cells[0].toggle.isOn);
+            Assert.False(cells[1].toggle.isOn);
+            Assert.True(cells[2].toggle.isOn);
+        }
+
+        [Fact]
+        public void TheFloatingLogoFadesOutThenMovesAndFadesBackIn()
+        {
+            PlayerLoop.Reset();
+            GameObject canvas = new GameObject("Canvas");
+            GameObject other = new GameObject("Other");
+            other.transform.SetParent(canvas.transform);
+            GameObject go = new GameObject("Logo");
+            go.SetActive(false);
+            go.transform.SetParent(canvas.transform);
+            go.transform.SetAsFirstSibling();
+            RectTransform rect = go.AddComponent<RectTransform>();
+            rect.sizeDelta = new Vector2(100, 50);
+            Image logo = go.AddComponent<Image>();
+            go.AddComponent<CanvasGroup>();
+            go.AddComponent<FloatLogo>();
+            go.SetActive(true);
+            Vector2 start = rect.anchoredPosition;
+
+            PlayerLoop.RunFrames(15);
+            float halfWay = logo.color.a;
+            int frames = 15;
+            while (rect.anchoredPosition == start && frames < 60)
+            {
+                PlayerLoop.RunFrame();
+                frames++;
+            }
+            float faded = logo.color.a;
+            Vector2 moved = rect.anchoredPosition;
+            int sibling = go.transform.GetSiblingIndex();
+            PlayerLoop.RunFrames(32);
+
+            Assert.InRange(halfWay, 0.01f, 0.99f);
+            Assert.InRange(frames, 31, 33);
+            Assert.Equal(0f, faded);
+            Assert.Equal(1, sibling);
+            Assert.Equal(1f, logo.color.a);
+            Assert.Equal(moved, rect.anchoredPosition);
+        }
+    }
+}
