@@ -1,6 +1,7 @@
-// Stand-in for DOTween's core (DG.Tweening: Tween, Tweener, TweenCallback, Ease, RotateMode, DOTween.To/ToAlpha,
-// DOVirtual.Float and the Core delegates DOGetter/DOSetter): tweens run over Unity's simulated time, driven each
-// frame by a hidden component on a DontDestroyOnLoad GameObject made with the first tween.
+// Stand-in for DOTween's core (DG.Tweening: Tween, Tweener, TweenCallback, RotateMode, DOTween.To/ToAlpha,
+// DOVirtual.Float, OnComplete/SetEase, Kill, and the Core delegates DOGetter/DOSetter): tweens run over Unity's
+// simulated time, driven each frame by a hidden component on a DontDestroyOnLoad GameObject made with the first
+// tween; a finished tween leaves the end value and calls OnComplete; Kill(true) completes first.
 using System;
 using System.Collections.Generic;
 using DG.Tweening.Core;

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.UI.CanvasScaler and GraphicRaycaster: the scaler keeps its settings; the raycaster's
-// event camera is its canvas's camera (none for an overlay canvas), and its raycast finds nothing, since nothing is drawn on a screen.
+// event camera is its canvas's camera (none for an overlay canvas), and its raycast finds nothing, since nothing
+// is drawn on a screen.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
