@@ -5,7 +5,7 @@ namespace EnhancedUI
 {
     public class SmallList<T>
     {
-        public T[] data;
+        private T[] data;
 
         public int Count = 0;
 
