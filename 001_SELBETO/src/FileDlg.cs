@@ -1,6 +1,5 @@
 // Stands in for the Windows file dialog (comdlg32 GetOpenFileName/GetSaveFileName with its
-// OPENFILENAME record) and for the user32 foreground-window call that gives the dialog its owner.
-// No dialog can be shown here: the dialog returns no choice, unless the caller has already put a
+// OPENFILENAME record). No dialog can be shown here: the dialog returns no choice, unless the caller has already put a
 // full path into `file`, which is then taken as the choice.
 using System;
 using System.IO;
@@ -88,20 +87,6 @@ namespace SELBETO
             dlg.file = path;
             dlg.fileTitle = Path.GetFileName(path);
             return true;
-        }
-    }
-
-    /// <summary>
-    /// 窗口句柄
-    /// </summary>
-    public static class Windows32DLL
-    {
-        /// <summary>
-        /// 当前前台窗口；没有窗口，返回 IntPtr.Zero（对话框无父窗口）
-        /// </summary>
-        public static IntPtr GetCurForegroundWindow()
-        {
-            return IntPtr.Zero;
         }
     }
 
