@@ -1,6 +1,6 @@
 // Stands in for the Windows file dialog (comdlg32 GetOpenFileName/GetSaveFileName with its
-// OPENFILENAME record). No dialog can be shown here: the dialog returns no choice, unless the caller has already put a
-// full path into `file`, which is then taken as the choice.
+// OPENFILENAME record). No dialog can be shown here: the dialog returns no choice, unless the
+// caller has already put a full path into `file`, which is then taken as the choice.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
