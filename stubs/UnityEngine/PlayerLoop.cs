@@ -104,8 +104,15 @@ namespace UnityEngine
         /// <summary>Destroys every object and resets time, input and quit: a fresh start (for tests).</summary>
         public static void Reset()
         {
-            foreach (var go in s_Roots.ToArray())
-                DestroyNow(go);
+            // OnDisable/OnDestroy may create objects again (singletons reached while shutting down): destroy those too
+            for (int round = 0; round < 10 && s_Roots.Count > 0; round++)
+                foreach (var go in s_Roots.ToArray())
+                    DestroyNow(go);
+            foreach (var go in s_All.ToArray())
+            {
+                foreach (var c in go.m_Components) c.m_Destroyed = true;
+                go.m_Destroyed = true;
+            }
             s_Roots.Clear();
             s_All.Clear();
             s_Behaviours.Clear();

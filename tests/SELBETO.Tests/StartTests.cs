@@ -11,8 +11,15 @@ namespace SELBETO.Tests
 {
     // The start: the host builds a scene's root objects and the player loop runs GameRoot, the install and the scene.
     [Collection("PlayerLoop")]
-    public class StartTests
+    public class StartTests : IDisposable
     {
+        // each test leaves no objects or services behind
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+        }
+
         [DllImport("user32")]
         static extern IntPtr GetForegroundWindow();
 
