@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.Slider and Scrollbar: the value is clamped to its range (Slider: minValue..maxValue,
-// whole numbers if asked; Scrollbar: 0..1) and onValueChanged is raised when it changes.
+// Stand-in for UnityEngine.UI.Slider and Scrollbar: the value is kept within its range (Slider: minValue..maxValue,
+// whole numbers if so set; Scrollbar: 0..1) and onValueChanged is raised when it changes.
 using System;
 using UnityEngine.Events;
 
@@ -12,36 +12,26 @@ namespace UnityEngine.UI
 
         [SerializeField] private float m_MinValue = 0;
         [SerializeField] private float m_MaxValue = 1;
-        [SerializeField] private bool m_WholeNumbers = false;
-        [SerializeField] protected float m_Value;
+        [SerializeField] private bool m_WholeNumbers;
+        [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
         public float minValue
         {
             get { return m_MinValue; }
-            set
-            {
-                if (m_MinValue == value) return;
-                m_MinValue = value;
-                Set(m_Value);
-            }
+            set { m_MinValue = value; Change(m_Value); }
         }
 
         public float maxValue
         {
             get { return m_MaxValue; }
-            set
-            {
-                if (m_MaxValue == value) return;
-                m_MaxValue = value;
-                Set(m_Value);
-            }
+            set { m_MaxValue = value; Change(m_Value); }
         }
 
         public virtual float value
         {
             get { return m_WholeNumbers ? (float)Math.Round(m_Value) : m_Value; }
-            set { Set(value); }
+            set { Change(value); }
         }
 
         public SliderEvent onValueChanged
@@ -50,22 +40,16 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
-        private float ClampValue(float input)
+        // 值限制在范围内，变了才发事件
+        private void Change(float input)
         {
-            float newValue = Mathf.Clamp(input, minValue, maxValue);
+            float v = input < m_MinValue ? m_MinValue : input > m_MaxValue ? m_MaxValue : input;
             if (m_WholeNumbers)
-                newValue = (float)Math.Round(newValue);
-            return newValue;
-        }
-
-        protected virtual void Set(float input, bool sendCallback = true)
-        {
-            float newValue = ClampValue(input);
-            if (m_Value == newValue)
+                v = (float)Math.Round(v);
+            if (v == m_Value)
                 return;
-            m_Value = newValue;
-            if (sendCallback)
-                m_OnValueChanged.Invoke(newValue);
+            m_Value = v;
+            m_OnValueChanged.Invoke(v);
         }
     }
 
@@ -76,19 +60,19 @@ namespace UnityEngine.UI
 
         [SerializeField] private float m_Value;
         [SerializeField] private float m_Size = 0.2f;
-        [SerializeField] private int m_NumberOfSteps = 0;
         [SerializeField] private ScrollEvent m_OnValueChanged = new ScrollEvent();
 
         public float value
         {
-            get
+            get { return m_Value; }
+            set
             {
-                float val = m_Value;
-                if (m_NumberOfSteps > 1)
-                    val = (float)Math.Round(val * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1);
-                return val;
+                float v = Mathf.Clamp01(value);
+                if (v == m_Value)
+                    return;
+                m_Value = v;
+                m_OnValueChanged.Invoke(v);
             }
-            set { Set(value); }
         }
 
         public float size
@@ -101,16 +85,6 @@ namespace UnityEngine.UI
         {
             get { return m_OnValueChanged; }
             set { m_OnValueChanged = value; }
-        }
-
-        private void Set(float input, bool sendCallback = true)
-        {
-            float currentValue = m_Value;
-            m_Value = Mathf.Clamp01(input);
-            if (currentValue == value)
-                return;
-            if (sendCallback)
-                m_OnValueChanged.Invoke(value);
         }
     }
 }

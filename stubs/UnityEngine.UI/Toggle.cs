@@ -1,9 +1,8 @@
 // Stand-in for UnityEngine.UI.Toggle and ToggleGroup: setting isOn raises onValueChanged when the value changes;
-// in a group, switching one toggle on switches the others off, and the last one can't be switched off unless
+// in a group, switching one toggle on switches the others off, and the last one on can't be switched off unless
 // allowSwitchOff.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -14,98 +13,86 @@ namespace UnityEngine.UI
         [Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
 
-        [SerializeField] private ToggleGroup m_Group;
-
         public ToggleEvent onValueChanged = new ToggleEvent();
 
+        [SerializeField] private ToggleGroup m_Group;
         [SerializeField] private bool m_IsOn;
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { SetValue(value, true); }
+        }
 
         public ToggleGroup group
         {
             get { return m_Group; }
             set
             {
-                SetToggleGroup(value, true);
+                Leave();
+                m_Group = value;
+                Join();
             }
-        }
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set { Set(value); }
         }
 
         protected override void OnEnable()
         {
             base.OnEnable();
-            SetToggleGroup(m_Group, false);
+            Join();
         }
 
         protected override void OnDisable()
         {
-            SetToggleGroup(null, false);
+            Leave();
             base.OnDisable();
         }
 
-        private void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
+        // 启用的开关才在组里；开着的开关进组时把组里别的关掉
+        private void Join()
+        {
+            if (m_Group == null || !IsActive())
+                return;
+            m_Group.Add(this);
+            if (m_IsOn)
+                m_Group.SwitchOthersOff(this, true);
+        }
+
+        private void Leave()
         {
             if (m_Group != null)
-                m_Group.UnregisterToggle(this);
-
-            if (setMemberValue)
-                m_Group = newGroup;
-
-            if (newGroup != null && IsActive())
-                newGroup.RegisterToggle(this);
-
-            if (newGroup != null && isOn && IsActive())
-                newGroup.NotifyToggleOn(this);
+                m_Group.Remove(this);
         }
 
-        internal void SetIsOnWithoutNotify(bool value)
-        {
-            Set(value, false);
-        }
-
-        private void Set(bool value, bool sendCallback = true)
+        internal void SetValue(bool value, bool notify)
         {
             if (m_IsOn == value)
                 return;
-
             m_IsOn = value;
             if (m_Group != null && m_Group.IsActive() && IsActive())
             {
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
-                {
-                    m_IsOn = true;
-                    m_Group.NotifyToggleOn(this, sendCallback);
-                }
+                if (m_IsOn)
+                    m_Group.SwitchOthersOff(this, notify);
+                else if (!m_Group.allowSwitchOff && !m_Group.AnyOn())
+                    m_IsOn = true; // 组里最后一个开着的关不掉
             }
-
-            if (sendCallback)
+            if (notify)
                 onValueChanged.Invoke(m_IsOn);
-        }
-
-        private void InternalToggle()
-        {
-            if (!IsActive() || !IsInteractable())
-                return;
-            isOn = !isOn;
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
                 return;
-            InternalToggle();
+            isOn = !isOn;
         }
     }
 
     public class ToggleGroup : UIBehaviour
     {
-        [SerializeField] private bool m_AllowSwitchOff = false;
+        [SerializeField] private bool m_AllowSwitchOff;
 
-        private readonly List<Toggle> m_Toggles = new List<Toggle>();
+        // 组里启用着的开关
+        private readonly List<Toggle> m_Members = new List<Toggle>();
 
         public bool allowSwitchOff
         {
@@ -113,91 +100,52 @@ namespace UnityEngine.UI
             set { m_AllowSwitchOff = value; }
         }
 
+        // 开始时：不许全关就恰好开着一个
         protected override void Start()
         {
-            EnsureValidState();
+            Toggle on = m_Members.Find(t => t.isOn);
+            if (on == null && !m_AllowSwitchOff && m_Members.Count > 0)
+            {
+                on = m_Members[0];
+                on.isOn = true;
+            }
+            if (on != null)
+                SwitchOthersOff(on, true);
             base.Start();
         }
 
-        private void ValidateToggleIsInGroup(Toggle toggle)
+        internal void Add(Toggle toggle)
         {
-            if (toggle == null || !m_Toggles.Contains(toggle))
-                throw new ArgumentException(string.Format("Toggle {0} is not part of ToggleGroup {1}", new object[] { toggle, this }));
+            if (!m_Members.Contains(toggle))
+                m_Members.Add(toggle);
         }
 
-        internal void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
+        internal void Remove(Toggle toggle)
         {
-            ValidateToggleIsInGroup(toggle);
-            // 其它开关全部关掉
-            for (var i = 0; i < m_Toggles.Count; i++)
+            m_Members.Remove(toggle);
+        }
+
+        internal bool AnyOn()
+        {
+            return m_Members.Exists(t => t.isOn);
+        }
+
+        internal void SwitchOthersOff(Toggle on, bool notify)
+        {
+            foreach (Toggle t in m_Members.ToArray())
             {
-                if (m_Toggles[i] == toggle)
-                    continue;
-
-                if (sendCallback)
-                    m_Toggles[i].isOn = false;
-                else
-                    m_Toggles[i].SetIsOnWithoutNotify(false);
+                if (t != on)
+                    t.SetValue(false, notify);
             }
-        }
-
-        internal void UnregisterToggle(Toggle toggle)
-        {
-            if (m_Toggles.Contains(toggle))
-                m_Toggles.Remove(toggle);
-        }
-
-        internal void RegisterToggle(Toggle toggle)
-        {
-            if (!m_Toggles.Contains(toggle))
-                m_Toggles.Add(toggle);
-        }
-
-        private void EnsureValidState()
-        {
-            if (!allowSwitchOff && !AnyTogglesOn() && m_Toggles.Count != 0)
-            {
-                m_Toggles[0].isOn = true;
-                NotifyToggleOn(m_Toggles[0]);
-            }
-
-            List<Toggle> activeToggles = ActiveToggles().ToList();
-            if (activeToggles.Count > 1)
-            {
-                Toggle firstActive = activeToggles[0];
-                for (int i = 1; i < activeToggles.Count; i++)
-                    activeToggles[i].isOn = false;
-                NotifyToggleOn(firstActive);
-            }
-        }
-
-        internal bool AnyTogglesOn()
-        {
-            return m_Toggles.Find(x => x.isOn) != null;
-        }
-
-        private IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_Toggles.Where(x => x.isOn);
         }
 
         public void SetAllTogglesOff(bool sendCallback = true)
         {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
+            bool allow = m_AllowSwitchOff;
             m_AllowSwitchOff = true;
-
-            if (sendCallback)
-            {
-                for (var i = 0; i < m_Toggles.Count; i++)
-                    m_Toggles[i].isOn = false;
-            }
-            else
-            {
-                for (var i = 0; i < m_Toggles.Count; i++)
-                    m_Toggles[i].SetIsOnWithoutNotify(false);
-            }
-
-            m_AllowSwitchOff = oldAllowSwitchOff;
+            foreach (Toggle t in m_Members.ToArray())
+                t.SetValue(false, sendCallback);
+            m_AllowSwitchOff = allow;
         }
     }
 }
