@@ -3,6 +3,9 @@ using System.Security.Cryptography;
 using SELBETO.APP;
 using Xunit;
 
+// The Unity stand-in's player loop is one per process: tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SELBETO.Tests
 {
     // The launch check (AppStart.IsRunApp) refuses every ticket it cannot verify.

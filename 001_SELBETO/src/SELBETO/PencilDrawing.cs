@@ -50,13 +50,13 @@ namespace SELBETO
                 e.triggers = new List<EventTrigger.Entry>(3);
             }
 
-            AddAction(e, EventTriggerType.PointerDown, OnPointerDown);
-            AddAction(e, EventTriggerType.Drag, OnPointerDrag);
-            AddAction(e, EventTriggerType.PointerUp, OnPointerUp);
+            AddAction(e, UnityEngine.EventSystems.EventTriggerType.PointerDown, OnPointerDown);
+            AddAction(e, UnityEngine.EventSystems.EventTriggerType.Drag, OnPointerDrag);
+            AddAction(e, UnityEngine.EventSystems.EventTriggerType.PointerUp, OnPointerUp);
         }
 
         //添加事件监听
-        private void AddAction(EventTrigger _trigger, EventTriggerType eventID, UnityEngine.Events.UnityAction<BaseEventData> action)
+        private void AddAction(EventTrigger _trigger, UnityEngine.EventSystems.EventTriggerType eventID, UnityEngine.Events.UnityAction<BaseEventData> action)
         {
             UnityEngine.Events.UnityAction<BaseEventData> call = new UnityEngine.Events.UnityAction<BaseEventData>(action);
             EventTrigger.Entry entry = new EventTrigger.Entry();
