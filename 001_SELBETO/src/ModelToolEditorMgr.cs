@@ -37,7 +37,7 @@ public class ModelToolEditorMgr : IDisposable
         anatomyViewModel.LoadReset += LoadModelReset;
         anatomyViewModel.LoadModelCompleted += LoadModelCompleted;
 
-        anatomyViewModel.Bind<GameObject>(nameof(anatomyViewModel.SelectedAnatomyModel), SelectModelObject);
+        anatomyViewModel.Bind<GameObject>(nameof(anatomyViewModel.currentSelectObject), SelectModelObject);
 
         anatomyViewModel.CurrentAnatomyModelViews.OnValueChanged += UpdateModelViewList;
         anatomyViewModel.CurrentSelectedAnatomyModelViews.OnValueChanged += UpdateSelectedModelViewList;
@@ -56,7 +56,7 @@ public class ModelToolEditorMgr : IDisposable
     {
         anatomyViewModel.LoadReset -= LoadModelReset;
         anatomyViewModel.LoadModelCompleted -= LoadModelCompleted;
-        anatomyViewModel.UnBind<GameObject>(nameof(anatomyViewModel.SelectedAnatomyModel), SelectModelObject);
+        anatomyViewModel.UnBind<GameObject>(nameof(anatomyViewModel.currentSelectObject), SelectModelObject);
         anatomyViewModel.CurrentAnatomyModelViews.OnValueChanged -= UpdateModelViewList;
         anatomyViewModel.CurrentSelectedAnatomyModelViews.OnValueChanged -= UpdateSelectedModelViewList;
     }

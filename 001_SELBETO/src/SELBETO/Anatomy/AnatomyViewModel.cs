@@ -52,8 +52,6 @@ namespace SELBETO.Anatomy
         /// </summary>
         public BindableProperty<GameObject> currentClickObject = new BindableProperty<GameObject>();
 
-        public BindableProperty<GameObject> SelectedAnatomyModel = new BindableProperty<GameObject>();
-
         public BindableProperty<bool> InfoPanelVisible = new BindableProperty<bool>();
 
         public BindableProperty<bool> UIWindowActive = new BindableProperty<bool>();
