@@ -90,13 +90,13 @@ namespace SELBETO.Tests
             viewModel.Bind<bool>(AnatomyViewModel.INFOPANEL_ENABLE, (o, n) => log.Add("panel " + n));
             viewModel.Bind<bool>(AnatomyViewModel.PANELANIMATION, (o, n) => log.Add("anim " + n));
             viewModel.Bind<ModelInfomation>(AnatomyViewModel.MODELINFOMATION, (o, n) => log.Add("info " + (n != null)));
-            viewModel.Bind<GameObject>(nameof(viewModel.SelectedAnatomyModel), (o, n) => log.Add("selected " + n.name));
+            viewModel.Bind<GameObject>(nameof(viewModel.currentSelectObject), (o, n) => log.Add("selected " + n.name));
 
             viewModel.ModelStackCount.Value = 2;       // AnatomyManager, after a model is stacked
             viewModel.InfoPanelVisible.Value = true;   // AnatomyUIController.OnVisibleInfoPanle
             viewModel.EnableAnim.Value = true;         // the model showers, for an animated model
             viewModel.ModelInfo.Value = new ModelInfomation();
-            viewModel.SelectedAnatomyModel.Value = new GameObject("Heart");
+            viewModel.currentSelectObject.Value = new GameObject("Heart");   // the model list and the showers, on a selection
 
             Assert.Equal(new[] { "count 2", "panel True", "anim True", "info True", "selected Heart" }, log);
         }
