@@ -63,7 +63,6 @@ namespace easyar
         public static Optional<T> Empty { get { return new Optional<T>(); } }
 
         public bool OnSome { get { return hasValue; } }
-        public bool OnNone { get { return !hasValue; } }
 
         public T Value
         {

@@ -27,9 +27,6 @@ namespace UnityEngine
 
         internal static bool s_QuitRequested;
 
-        /// <summary>Frames run so far.</summary>
-        public static int FrameCount { get { return Time.s_FrameCount; } }
-
         /// <summary>True once Application.Quit() was called.</summary>
         public static bool QuitRequested { get { return s_QuitRequested; } }
 

@@ -30,12 +30,6 @@ namespace UnityEngine
             }
         }
 
-        public Material[] sharedMaterials
-        {
-            get => (Material[])m_Materials.Clone();
-            set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; s_Instanced.Remove(this); }
-        }
-
         public Material material
         {
             get

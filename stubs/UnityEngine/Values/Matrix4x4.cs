@@ -10,9 +10,6 @@ namespace UnityEngine
 
         public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
 
-        public Vector4 GetColumn(int index) =>
-            new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
-
         public float this[int row, int column]
         {
             get

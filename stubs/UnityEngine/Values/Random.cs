@@ -15,6 +15,5 @@ namespace UnityEngine
 
         public static float value => (float)s_Random.NextDouble();
 
-        public static void InitState(int seed) { s_Random = new System.Random(seed); }
     }
 }
