@@ -7,7 +7,7 @@ namespace SELBETO.Tests
 {
     // Bundles: assets placed in a bundle folder under StreamingAssets/bundles are found and loaded
     // through the project's own loader, LoxodonResMgr (the IResLoad that GameInstallBase registers),
-    // once the scene has loaded their bundle.
+    // once the scene has loaded their bundle, also through IResLoad.LoadAssetAsyn as the model showers ask.
     [Collection("PlayerLoop")]
     public class BundleTests
     {
@@ -46,6 +46,15 @@ namespace SELBETO.Tests
                 TextAsset note = loader.LoadAsset<TextAsset>("Assets/PackAsset/AppAsset/Texts/Note");
                 Assert.NotNull(note);
                 Assert.Equal("from a bundle", note.text);
+
+                // The model showers ask through IResLoad.LoadAssetAsyn, which LoxodonResMgr takes from the interface.
+                object result = null;
+                float progress = 0;
+                IResLoad resLoad = loader;
+                loader.StartCoroutine(resLoad.LoadAssetAsyn("Assets/PackAsset/AppAsset/Texts/Note", p => progress = p, o => result = o));
+                PlayerLoop.RunFrames(2);
+                Assert.Equal("from a bundle", Assert.IsType<TextAsset>(result).text);
+                Assert.Equal(1f, progress);
 
                 GameObject panel = loader.LoadGameObject("BundlePanel");
                 Assert.NotNull(panel);
