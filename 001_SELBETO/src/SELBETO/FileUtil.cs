@@ -7,7 +7,7 @@ namespace SELBETO
 {
     /// <summary>
     /// 文件工具：读、写、删除文件，创建文件夹
-    /// （FileUtilExtensions 是它的一部分的旧副本）
+    /// （读取交给旧的 FileUtilExtensions）
     /// </summary>
     public static class FileUtil
     {
@@ -17,19 +17,7 @@ namespace SELBETO
         /// <param name="pathName">全路径文件名</param>
         public static byte[] ReadFileWithByte(string pathName)
         {
-            try
-            {
-                if (!File.Exists(pathName))
-                {
-                    Debug.LogError("没有找到这个文件 : " + pathName);
-                    return null;
-                }
-                return File.ReadAllBytes(pathName);
-            }
-            catch (Exception)
-            {
-                return null;
-            }
+            return FileUtilExtensions.ReadFileWithByte(pathName);
         }
 
         /// <summary>
@@ -48,20 +36,7 @@ namespace SELBETO
         /// <param name="pathName">全文件路径名</param>
         public static string ReadFile(this string pathName)
         {
-            try
-            {
-                if (!File.Exists(pathName))
-                {
-                    Debug.LogWarning("没有找到这个文件 : " + pathName);
-                    return null;
-                }
-                return Compress(File.ReadAllText(pathName)).Trim();
-            }
-            catch (Exception e)
-            {
-                Debug.LogErrorFormat("文件读取失败\n{0}\n{1}", pathName, e.Message);
-                return null;
-            }
+            return FileUtilExtensions.ReadFile(pathName);
         }
 
         /// <summary>
@@ -69,39 +44,7 @@ namespace SELBETO
         /// </summary>
         public static string ReadFileNoCompress(this string pathName)
         {
-            if (!File.Exists(pathName))
-            {
-                Debug.LogWarning("没有找到这个文件 : " + pathName);
-                return null;
-            }
-            return File.ReadAllText(pathName, Encoding.UTF8);
-        }
-
-        /// <summary>
-        /// 压缩文本：去掉引号外的空白，转义的引号不算
-        /// </summary>
-        public static string Compress(string json)
-        {
-            StringBuilder sb = new StringBuilder();
-            bool isInQuotes = false;
-            char last = '\0';
-            foreach (char now in json)
-            {
-                if (now == '\0')
-                {
-                    break;
-                }
-                if (last != '\\' && now == '\"')
-                {
-                    isInQuotes = !isInQuotes;
-                }
-                if (!char.IsWhiteSpace(now) || isInQuotes)
-                {
-                    sb.Append(now);
-                }
-                last = now;
-            }
-            return sb.ToString();
+            return FileUtilExtensions.ReadFileNoCompress(pathName);
         }
 
         /// <summary>
