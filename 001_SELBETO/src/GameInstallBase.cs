@@ -70,6 +70,7 @@ public class GameInstallBase : MonoBehaviour
     {
         //UI管理器模式设置
         UIMgr.Instance.SetUIMode(UIMgr.UIModeType.UI2D);
+        ManagerCenter.Dispatch(AreaCode.UI, UIView.INITDATA, "UI");
         ManagerCenter.Dispatch(AreaCode.UI, EventString.LoadWindow, UIWindowName.VidoeListWindow);
         ManagerCenter.Dispatch(AreaCode.UI, EventString.LoadWindow, UIWindowName.VideoPlaneWindow);
     }
