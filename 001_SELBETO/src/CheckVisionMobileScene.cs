@@ -58,7 +58,7 @@ public class CheckVisionMobileScene : PSceneBase
         {
             anatomyViewModel.RootPath = assetpath;
             //打开考核登录界面
-            SceneController.LoadScene("CheckVisionMobileLoginScene");
+            SceneController.LoadScene("ExamineLoginMobileScene");
         });//From Server to Local
     }
 }

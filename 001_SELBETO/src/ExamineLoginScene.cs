@@ -118,7 +118,7 @@ public class ExamineLoginScene : PSceneBase
             
             if (Lisence.CompareUseTime(now, time))
             {
-                PlayerPrefs.SetString("LoginName", anatomyViewModel.AuthorID);
+                PlayerPrefs.SetString("AnatomyAuthor", anatomyViewModel.AuthorID);
                 action?.Invoke(null);
             }
             else

@@ -9,6 +9,6 @@ namespace SELBETO
         public class SceneCode
         {
                 public const string SCENE_RELOAD = "SCENE_RELOAD";
-                public const string SCENE_LOAD = "SCENE_LOAD";
+                public const string SCENE_LOAD = "OnSceneChange";
         }
 }

@@ -44,7 +44,7 @@ namespace SELBETO
                     pPath.Add(mRootPath).Add("/");
                 }
 
-                _path = _path.TrimStart('/');
+                if (!string.IsNullOrEmpty(mRootPath)) _path = _path.TrimStart('/');
                 pPath.Add(_path);
                 var pFullPath = pPath.Value;
                 var pLoader = new WWW(pFullPath);
