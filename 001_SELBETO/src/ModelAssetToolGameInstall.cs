@@ -12,6 +12,10 @@ public class ModelAssetToolGameInstall : AnatomyGameInstall
         base.Awake();
 
         SimpleContext.Regist<IZIP>(new AssetZipMgr());
+    }
+
+    protected override void RegistRayCast()
+    {
         // Registered before the lookup below, and polled each frame after base.Update.
         SimpleContext.Regist<RayCast>(new KeyRayCast());
         rayCast = SimpleContext.Get<RayCast>();
