@@ -112,7 +112,7 @@ public class HotpointModelShower : IDisposable
     /// </summary>
     public void CreateHotpoints()
     {
-        ModelHotPointList hots = DataManager.Instance.GetTable<ModelHotPointList>("MODELHOTPOINT");
+        ModelHotPointList hots = DataManager.Instance.GetTable<ModelHotPointList>(AnatomyConfig.HOTPOINT);
         if (hots == null)
             return;
         foreach (var _hotsInfo in hots.InfoList)

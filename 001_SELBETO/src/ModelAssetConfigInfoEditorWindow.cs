@@ -69,7 +69,7 @@ public class ModelAssetConfigInfoEditorWindow : AnatomyModelToolUIBase {
         dataconfig.NameCN = this.input_nameCN.text;
         dataconfig.NameEN = this.input_nameEN.text;
         dataconfig.Resume = this.input_content.text;
-        this.modelToolEditorMgr.SaveJsonData("ModelBundleInfo.json", dataconfig);
+        this.modelToolEditorMgr.SaveJsonData("Config.txt", dataconfig);
     }
 
     /// <summary>

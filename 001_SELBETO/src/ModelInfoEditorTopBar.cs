@@ -91,7 +91,7 @@ public class ModelInfoEditorTopBar : AnatomyModelToolUIBase
                     }
                 }
                 // All relations are written, even those that match no extension info.
-                modelToolEditorMgr.SaveData<ModelRealtaionInfoList, ModelRealtaionInfo>("ModelRealtaionInfoList", relInfos);
+                modelToolEditorMgr.SaveData<ModelRealtaionInfoList, ModelRealtaionInfo>(Constants.FilePath_ModelRealtaionInfoList + ".dat", relInfos);
             }
             if (extInfos != null)
             {
@@ -99,7 +99,7 @@ public class ModelInfoEditorTopBar : AnatomyModelToolUIBase
                 // with an empty list.
                 if (extInfos.Count > 0)
                 {
-                    modelToolEditorMgr.SaveData<ModelExtensionInfoList, ModelExtensionInfo>("ModelExtensionInfoList", extInfos.Value);
+                    modelToolEditorMgr.SaveData<ModelExtensionInfoList, ModelExtensionInfo>(Constants.FilePath_ModelExtensionInfoList + ".dat", extInfos.Value);
                 }
             }
 
@@ -150,7 +150,7 @@ public class ModelInfoEditorTopBar : AnatomyModelToolUIBase
                 {
                     list.InfoList.Add(a.Value);
                 }
-                modelToolEditorMgr.SaveJsonData<ModelHotPointList>("ModelHotPointList", list);
+                modelToolEditorMgr.SaveJsonData<ModelHotPointList>(AnatomyConfig.HOTPOINT + ".dat", list);
             }
         });
 
