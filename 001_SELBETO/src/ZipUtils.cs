@@ -198,9 +198,9 @@ public class ZipUtils {
                     zip.Dispose();
 
                     if (DecompressionSuccessAction != null) {
-                        // Reports the target joined with the archive name up to its first '.',
-                        // whether or not such a folder was extracted.
-                        var zipFileName = Path.GetFileNameWithoutExtension(strZipPath).Split('.').First();
+                        // Reports the target joined with the archive name up to its first '_',
+                        // the root folder CompressMulti puts the files under.
+                        var zipFileName = Path.GetFileNameWithoutExtension(strZipPath).Split('_').First();
                         var dir = Path.Combine(strUnZipPath, zipFileName);
                         dir = dir.Replace(@"\", "/");
                         DecompressionSuccessAction(dir);
