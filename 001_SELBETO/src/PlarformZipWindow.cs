@@ -154,9 +154,9 @@ public class PlarformZipWindow : ModelZipUIViewBase
             fileList.Add(fileInfo);
         }
         List<ZipFileInfo> fileList2 = SimpleContext.Get<IZIP>().GetZipList(rootPath, fileList);
-        // A non-empty "texiao" preference redirects only the overwrite check: the same file name
+        // A non-empty "OutPath" preference is the folder CompressMulti writes to: the same file name
         // is looked up under that folder instead of next to zipRootPath.
-        string savePath = PlayerPrefs.GetString("texiao");
+        string savePath = PlayerPrefs.GetString("OutPath");
         string zupPath = SimpleContext.Get<IZIP>().ZipPath;
         if (!string.IsNullOrEmpty(savePath))
         {

@@ -153,7 +153,7 @@ namespace SELBETO
                 browsePath = browsePath.Substring(0, browsePath.LastIndexOf("/"));
                 Debug.Log("文件选择路径" + browsePath);
                 // The stored value is the parent of the chosen folder, e.g. "C:/a" for
-                // "C:/a/b/out.zip", and CompressMulti later joins it with the zip file name.
+                // "C:/a/b/out.zip".
                 if (path != Path.GetDirectoryName(browsePath))
                 {
                     PlayerPrefs.SetString("selectZipFolder", Path.GetDirectoryName(browsePath));
@@ -181,7 +181,7 @@ namespace SELBETO
 
             zipFileName = null;
 
-            string path = PlayerPrefs.GetString("selectZipFolder");
+            string path = PlayerPrefs.GetString("OutPath");
 
             Debug.Log("选择的文件夹" + path);
             if (string.IsNullOrEmpty(path))
