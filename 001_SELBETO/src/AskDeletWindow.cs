@@ -36,9 +36,9 @@ public class AskDeletWindow : ModelZipUIViewBase
         base.UpdateView(_uiData);
         if (UIData.GetType() == typeof(MessageData<object,object,Action >))
         {
-            var temp = UIData as MessageData<object,Action>;
+            var temp = UIData as MessageData<object,object,Action>;
             zipFileName.text = (string)temp.Arg1;
-            ConfirmButtonAction = temp.Arg2;
+            ConfirmButtonAction = temp.Arg3;
         }
         else
         {

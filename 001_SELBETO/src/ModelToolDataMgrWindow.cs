@@ -78,7 +78,7 @@ public class ModelToolDataMgrWindow : AnatomyModelToolUIBase
             };
 
             modelToolViewModel.ModelEditorInfo.Value = model;
-            ManagerCenter.Dispatch(AnatomyModelToolConst.OpenWindow, UIViewConst.ModelToolInfoAdd);            
+            ManagerCenter.Dispatch(AnatomyModelToolConst.OpenWindow, UIView.OPEN, UIViewConst.ModelToolInfoAdd);            
         });
         InitModelList();
     }
@@ -208,7 +208,7 @@ public class ModelToolDataMgrWindow : AnatomyModelToolUIBase
     private void UpdateItem(ModelExtensionInfo _old)
     {
         modelToolViewModel.ModelEditorInfo.Value = _old;
-        ManagerCenter.Dispatch(AnatomyModelToolConst.OpenWindow, UIViewConst.ModelToolInfoWindow);
+        ManagerCenter.Dispatch(AnatomyModelToolConst.OpenWindow, UIView.OPEN, UIViewConst.ModelToolInfoWindow);
     }
     /// <summary>
     /// Finds the row by Id; the first match wins, and an unknown Id is ignored.

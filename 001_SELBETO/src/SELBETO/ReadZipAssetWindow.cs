@@ -79,7 +79,7 @@ namespace SELBETO
                     // The load callback re-enables the unpack button and closes the zip window
                     // once the model is in place.
                     isLoading = false;
-                    MonoSingleton<UIManager>.Instance.HideUI("ZipUIView");
+                    MonoSingleton<UIManager>.Instance.HideUI(UIEnum.ZipUIView);
                 });
                 tempUnzipPath = null;
             }
