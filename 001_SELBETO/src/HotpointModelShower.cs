@@ -142,7 +142,6 @@ public class HotpointModelShower : IDisposable
                 hotpoint.transform.up = Util.StringToVector3(g_item.Forward);
                 HotpointModelView hotPointModelView = new HotpointModelView(id, hotpoint.transform);
                 hotPointModelView.Hide();
-                modelToolViewModel.HotpointModelViews.Add(hotPointModelView);
                 Debug.Log("刚创建的热区 " + id);
                 // A duplicate id returns from the whole method, so none of the remaining points in
                 // any entry are created.
@@ -162,6 +161,7 @@ public class HotpointModelShower : IDisposable
                             hotPointModelView.SetColor(modelToolViewModel.MColorCache.GetColor(int.Parse(g_item.Style)));
                     }
                 }
+                modelToolViewModel.HotpointModelViews.Add(hotPointModelView);
             }
         }
     }

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using SELBETO;
+using SELBETO.Anatomy;
+using SELBETO.Host;
+using UnityEngine;
+using Xunit;
+
+namespace SELBETO.Tests
+{
+    // The model tool scenes as the host builds them: the editor's raycast, the tables the editor writes read back by
+    // the viewer's loader, and the zip of a <model>_<platform> folder. Their windows come from the encrypted bundles
+    // and don't open; the scenes stop at that bundle load.
+    [Collection("PlayerLoop")]
+    public class ModelToolTests : IDisposable
+    {
+        public void Dispose()
+        {
+            SimpleContext.Get<ModelToolEditorMgr>()?.Dispose();
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+            ViewModelBinder.Remove<ModelToolViewModel>();
+            ViewModelBinder.Remove<AnatomyViewModel>();
+        }
+
+        static void Start(string start)
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+            Assert.True(Scenes.Build(start));
+            PlayerLoop.RunFrames(3);
+        }
+
+        [Fact]
+        public void ModelAssetToolSceneGetsPastInitSceneWithTheKeyRayCast()
+        {
+            Start("ModelAssetToolScene");
+
+            // InitScene ran: the editor manager took the KeyRayCast the install registered and listens to its key clicks
+            var rayCast = Assert.IsType<KeyRayCast>(SimpleContext.Get<RayCast>());
+            Assert.NotNull(SimpleContext.Get<ModelToolEditorMgr>());
+            Assert.NotNull(rayCast.KeyClickEvent);
+            Assert.NotNull(SimpleContext.Get<IModelLoader>());
+        }
+
+        [Fact]
+        public void TablesTheEditorSavesAreReadBackByAnatomyManagerLoad()
+        {
+            Start("ModelAssetToolScene");
+            // what OpenScene does after the bundle load, where the scene stops
+            MonoSingleton<AnatomyManager>.Instance.OnInitialized();
+            var mgr = SimpleContext.Get<ModelToolEditorMgr>();
+            var anatomy = ViewModelBinder.Get<AnatomyViewModel>();
+            var tool = ViewModelBinder.Get<ModelToolViewModel>();
+
+            // a folder relative to the working directory: the file module gets paths as given
+            string root = "modeltool-" + Guid.NewGuid().ToString("N");
+            string folder = root + "/Heart";
+            try
+            {
+                anatomy.LoadModelPath = folder;
+                // the names ModelAssetConfigInfoEditorWindow and ModelInfoEditorTopBar pass
+                mgr.SaveJsonData("Config.txt", new BundleInfoData { Type = "SINGLE", BundlePath = "heart", NameCN = "心脏" });
+                mgr.SaveData<ModelRealtaionInfoList, ModelRealtaionInfo>(Constants.FilePath_ModelRealtaionInfoList + ".dat",
+                    new List<ModelRealtaionInfo> { new ModelRealtaionInfo { Id = "Atrium", ResumeId = "e1" } });
+                mgr.SaveData<ModelExtensionInfoList, ModelExtensionInfo>(Constants.FilePath_ModelExtensionInfoList + ".dat",
+                    new List<ModelExtensionInfo> { new ModelExtensionInfo { Id = "e1", NameCN = "心房" } });
+                var hots = new ModelHotPointList();
+                hots.InfoList.Add(new HotPointInfoList { Id = "Atrium", HotPointInfos = new List<HotPointInfo> {
+                    new HotPointInfo { Id = "hp-1", Position = "(1.0, 2.0, 3.0)", Forward = "(0.0, 1.0, 0.0)", Type = "hotpoint" },
+                    new HotPointInfo { Id = "hp-2", Position = "(0.0, 0.0, 1.0)", Forward = "(0.0, 1.0, 0.0)", Type = "hotpoint" } } });
+                mgr.SaveJsonData(AnatomyConfig.HOTPOINT + ".dat", hots);
+
+                MonoSingleton<AnatomyManager>.Instance.Load(folder);
+                PlayerLoop.RunFrames(10);
+
+                // the viewer's model has the tables, and the editor took relations and extensions
+                var model = MonoSingleton<AnatomyManager>.Instance.CurrentModelControl;
+                Assert.Equal("心脏", model.ModelInfomation.NameCN);
+                Assert.Equal("e1", Assert.Single(model.ModelRealtaionInfoList.InfoList).ResumeId);
+                Assert.Equal("心房", Assert.Single(model.ModelExtensionInfoList.InfoList).NameCN);
+                Assert.Equal(2, Assert.Single(model.ModelHotPointList.InfoList).HotPointInfos.Count);
+                Assert.Equal("e1", tool.ModelRealtaionInfoDictionary["Atrium"].ResumeId);
+                Assert.Equal("e1", Assert.Single(tool.ModelExtensionInfos.Value).Id);
+
+                // the model's own objects come from its encrypted bundle; with a root in their place,
+                // HotpointModelShower finds the saved hot points and places them under it
+                model.Root = new GameObject("Root");
+                anatomy.LoadModelCompleted();
+                Assert.Equal(new[] { "hp-1", "hp-2" }, tool.HotpointModelViews.Select(v => v.ID).ToArray());
+                var first = tool.HotpointModelViews.First().Trans;
+                Assert.Same(model.Root.transform, first.parent);
+                Assert.Equal(new Vector3(1, 2, 3), first.localPosition);
+                // with the type they were saved with, which the top bar writes back on the next save
+                Assert.Equal("hotpoint", tool.dicHotpointInfo["hp-2"].Type);
+            }
+            finally
+            {
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void ZipOfAModelPlatformFolderExtractsToTheFolderItReports()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "modeltool-zip-" + Guid.NewGuid().ToString("N"));
+            string model = Path.Combine(root, "Heart_win");
+            Directory.CreateDirectory(model);
+            File.WriteAllText(Path.Combine(model, "Config.txt"), "{}");
+            string zip = Path.Combine(root, "Heart_win.zip");
+            string reported = null;
+            try
+            {
+                var mgr = new AssetZipMgr();
+                mgr.GetZipList(model);
+                PlayerPrefs.SetString("OutPath", root);
+                mgr.ZipPath = Path.Combine(model, "Heart_win.zip");
+                mgr.CompressMulti();
+                // the output folder the zip window keeps is where the zip is written
+                Assert.True(SpinWait.SpinUntil(() => mgr.CompressMultiSuccess, 20000), "compression did not finish");
+                Assert.True(File.Exists(zip));
+
+                PlayerPrefs.SetString("UnZipPath", zip);
+                mgr.SelectUnzipFile();
+                mgr.Decompression();
+                Assert.True(SpinWait.SpinUntil(() => mgr.LoadZipTempPath != null, 20000), "extraction did not finish");
+                reported = mgr.LoadZipTempPath;
+                Assert.Equal("{}", File.ReadAllText(Path.Combine(reported, "Config.txt")));
+            }
+            finally
+            {
+                PlayerPrefs.SetString("OutPath", "");
+                PlayerPrefs.SetString("UnZipPath", "");
+                Directory.Delete(root, true);
+                if (reported != null && Directory.Exists(reported)) Directory.Delete(reported, true);
+            }
+        }
+    }
+}
