@@ -106,6 +106,7 @@ namespace SELBETO.Tests
         [Fact]
         public void ZipOfAModelPlatformFolderExtractsToTheFolderItReports()
         {
+            Start("ModelAssetToolScene");
             string root = Path.Combine(Path.GetTempPath(), "modeltool-zip-" + Guid.NewGuid().ToString("N"));
             string model = Path.Combine(root, "Heart_win");
             Directory.CreateDirectory(model);
@@ -114,7 +115,8 @@ namespace SELBETO.Tests
             string reported = null;
             try
             {
-                var mgr = new AssetZipMgr();
+                // the install's zip service
+                var mgr = SimpleContext.Get<IZIP>();
                 mgr.GetZipList(model);
                 PlayerPrefs.SetString("OutPath", root);
                 mgr.ZipPath = Path.Combine(model, "Heart_win.zip");
