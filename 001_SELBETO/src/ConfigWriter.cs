@@ -29,7 +29,7 @@ public class ConfigWriter
             {
                 if (lines[i].StartsWith(subKey))
                 {
-                    lines[i] = string.Format("{0} = {1}", subKey, text);
+                    lines[i] = string.Format("{0}: {1}", subKey, text);
 
                     break;
                 }

@@ -20,7 +20,8 @@ public class GameInstall : GameInstallBase
         if (audioAssetInstall)
         {
             SimpleContext.Regist<IAudioManager>(MonoSingleton<AudioManager>.Instance);
-            SimpleContext.Regist<IAudioLoader>(new AudioLoader(PathUtil.GetStreamingAssetsPath(), "AudioList.txt"));
+            MonoSingleton<AudioManager>.Instance.Initial(AUDIO_ROOT_PATH);
+            SimpleContext.Regist<IAudioLoader>(new AudioLoader(PathUtil.GetStreamingAssetsPath(), AUDIO_ROOT_PATH));
             (SimpleContext.Get<IAudioManager>()).AudioLoader = SimpleContext.Get<IAudioLoader>();
         }
         // GameRoot.Start reads this flag to decide whether to wait for audio loading.

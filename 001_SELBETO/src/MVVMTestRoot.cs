@@ -19,6 +19,7 @@ public class MVVMTestRoot : MonoBehaviour
         // Services are bound before GetService is called below, so the UI manager can be resolved
         // from the container.
         appContext.GetContainer().Register<IResLoad>(MonoSingleton<ResourceLoader>.Instance);
+        SimpleContext.Regist<IResLoad>(MonoSingleton<ResourceLoader>.Instance);
         appContext.GetContainer().Register<IUIManager>(MonoSingleton<UIManager>.Instance);
 
         uiManager = appContext.GetService<IUIManager>();

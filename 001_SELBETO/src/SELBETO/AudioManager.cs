@@ -359,14 +359,13 @@ namespace SELBETO
         /// <param name="_path">包括绝对路径和绝对名称</param>
         public IEnumerator IEPreload(string[] _path, Action<float> _p = null, Action _c = null)
         {
-            // Each entry is expected as "name|..." split on '|'; an entry without '|' throws on
-            // names[1].
+            // Each entry is expected as "name|..." split on '|'.
             for (int i = 0; i < _path.Length; i += 1)
             {
                 // 分割路径中的绝对名称
                 string[] names = _path[i].Split('|');
                 // 判断，没有被预加载：1、clips中不存在；
-                if (!AudioLoader.DicAudioClips.ContainsKey(names[1]))
+                if (!AudioLoader.DicAudioClips.ContainsKey(names[0].Trim()))
                 {
                     // 注意路径拼接：绝对路径+绝对名称
                     string path = PathUtil.GetStreamingAssetsPath() + "/audios" + _path[i];
@@ -377,8 +376,6 @@ namespace SELBETO
                         AudioClip clip = www.GetAudioClip();
                         if (null != clip)
                         {
-                            // The clip is stored under names[0], while the skip check above tests
-                            // names[1].
                             AudioLoader.DicAudioClips.Add(names[0].Trim(), clip);
                         }
                         // The completion callback fires once per loaded entry, not once at the

@@ -21,7 +21,7 @@ namespace SELBETO
                 //节点对应的树
                 private Dictionary<string, IBaseNode> dicNodeTree = new Dictionary<string, IBaseNode>();
                 /// <summary>
-                /// Trees added with an explicit root, in insertion order. StartRunNode copies from
+                /// Trees added, in insertion order. StartRunNode copies from
                 /// this list.
                 /// </summary>
                 List<IBaseNode> nodeTreeList = new List<IBaseNode>();
@@ -169,9 +169,7 @@ namespace SELBETO
 
 
                 /// <summary>
-                /// Builds a tree from the NodeInfoList resource named _id. The root is stored for
-                /// GetNode only and is not added to nodeTreeList, so StartRunNode does not pick it
-                /// up.
+                /// Builds a tree from the NodeInfoList resource named _id.
                 /// </summary>
                 public void AddNodeTree(string _id)
                 {
@@ -196,6 +194,7 @@ namespace SELBETO
 
                         IBaseNode node = listRoot[0];
                         dicNodeTree.Add(_id, node);
+                        nodeTreeList.Add(node);
                 }
 
                 /// <summary>
@@ -228,8 +227,7 @@ namespace SELBETO
                 }
 
                 /// <summary>
-                /// Disposes only the trees held in nodeTreeList. Roots added through
-                /// AddNodeTree(string) are dropped from the map without Dispose.
+                /// Disposes only the trees held in nodeTreeList.
                 /// </summary>
                 public void RemoveAllNodeTree()
                 {

@@ -170,7 +170,7 @@ namespace SELBETO
                     return;
                 }
                 isMsDown = true;
-                ManagerCenter.Dispatch("msDown", "msDown_UI", null);
+                ManagerCenter.Dispatch(CmdConst.CMD_UI, ActionConst.HIDE, null);
                 msDownPos = trans.position;
             }
         }
@@ -195,7 +195,7 @@ namespace SELBETO
                     return;
                 }
                 isMsDown = false;
-                ManagerCenter.Dispatch("msUp", "msUp_UI", null);
+                ManagerCenter.Dispatch(CmdConst.CMD_UI, ActionConst.SHOW, null);
                 msUpPos = trans.position;
                 // The manager gets the positions at press and at release, so the whole move counts
                 // as one step.

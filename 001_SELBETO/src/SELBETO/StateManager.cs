@@ -11,7 +11,7 @@ namespace SELBETO
         {
                 protected Dictionary<string, IState> dicState = new Dictionary<string, IState>();
                 /// <summary>
-                /// Holds the current state. Null until the first EnterState.
+                /// Holds the current state. Null until the first EnterState and after Clear.
                 /// </summary>
                 public IState Laststate;
 
@@ -46,6 +46,7 @@ namespace SELBETO
                         {
                                 Laststate.OnExit();
                         }
+                        Laststate = null;
 
                         dicState.Clear();
                 }

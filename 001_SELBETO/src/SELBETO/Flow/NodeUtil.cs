@@ -53,10 +53,7 @@ namespace SELBETO.Flow
                                 parameters.Add(pi.FieldName, pi.FieldValue);
                             }
                         }
-                        // Only non-public instance fields are filled, so public fields listed in
-                        // the configuration are never assigned, and neither are private fields of
-                        // base classes.
-                        FieldInfo[] fs = System.Type.GetType(tmpKV.Value.NodeType).GetFields(BindingFlags.Instance | BindingFlags.NonPublic);
+                        FieldInfo[] fs = System.Type.GetType(tmpKV.Value.NodeType).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                         for (int inf = 0; inf < fs.Length; inf++)
                         {
                             FieldInfo fi = fs[inf];
@@ -143,9 +140,7 @@ namespace SELBETO.Flow
             foreach(KeyValuePair<string,IBaseNode> KV in allNodes)
 			{
 				NodeInfo _info = allNodeInfo[KV.Key];
-				// Only types whose direct base is CompositeNode get children; a type deriving from
-				// a subclass of CompositeNode is skipped.
-				if(System.Type.GetType(_info.NodeType).BaseType == typeof(CompositeNode))
+				if(System.Type.GetType(_info.NodeType).IsSubclassOf(typeof(CompositeNode)))
 				{
 					CompositeNode cNode = KV.Value as CompositeNode;
 					foreach(string cID in _info.ChildrenNodeID)

@@ -22,6 +22,11 @@ namespace SELBETO.Flow
             MonoSingleton<NodeManager>.Instance.AddNodeTree(TreeID, RunNode);
         }
 
+        void Start()
+        {
+            MonoSingleton<NodeManager>.Instance.StartRunNode();
+        }
+
         public override void OnReset()
         {
             base.OnReset();

@@ -15,7 +15,7 @@ namespace SELBETO.Flow
 
 		public override NodeState OnRun()
 		{
-			nodeState = NodeState.Success;
+			nodeState = NodeState.Executing;
 			taskIndex = 0;
 			// Ticks children from the first each frame; earlier finished children keep returning
 			// Success, so the sequence moves on to the first unfinished one.
@@ -33,8 +33,6 @@ namespace SELBETO.Flow
 				nodeState = NodeState.Success;
 			}
 
-			// A child returning Executing or Failure still returns Success, as nodeState was set
-			// to Success before the loop.
 			return nodeState;
 		}
 

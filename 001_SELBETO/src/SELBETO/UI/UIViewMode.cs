@@ -19,8 +19,11 @@ namespace SELBETO.UI
         /// </summary>
         NoNeedBack,
         NORMAL,
-        STATIC,
-        Simple,
+        /// <summary>
+        /// 静态，即一层层显示（UIDisplayType 的默认模式）
+        /// </summary>
+        STATIC = Normal,
+        Simple = NORMAL + 2,
         PopUp,
         FullScreen,
         SingleView,
