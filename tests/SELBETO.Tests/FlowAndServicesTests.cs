@@ -170,6 +170,8 @@ namespace SELBETO.Tests
         [Fact]
         public void GameInstallSceneLoadsAndPlaysAClipThroughAudioManager()
         {
+            // a saved sound volume, which the install restores
+            PlayerPrefs.SetFloat("SoundVolumeValue", 0.5f);
             Start("CheckVisionScene");
             PlayerLoop.RunFrames(2);
 
@@ -178,7 +180,10 @@ namespace SELBETO.Tests
             PlayerLoop.RunFrames(2);
 
             var source = audio.PlaySound("Sound/Click");
+            float volume = source.volume;
+            PlayerPrefs.SetFloat("SoundVolumeValue", 1f);
             Assert.Equal("Click", source.clip.name);
+            Assert.Equal(0.5f, volume);
         }
 
         [Fact]
