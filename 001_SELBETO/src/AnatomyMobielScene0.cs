@@ -29,6 +29,7 @@ public class AnatomyMobielScene0 : AnatomyScene
         SimpleContext.Regist<IModelLoader>(modelLoader);
         SimpleContext.Regist<AnatomyUIController>(new AnatomyUIController());
         SimpleContext.Regist<ImageManagerController>(new ImageManagerController(ABInfo.ASSET_TEXTURE, ABInfo.ASSET_RESUME));
+        SimpleContext.Regist<IVRARSetup>(new VRARMgr());
 
     }
 
@@ -36,6 +37,7 @@ public class AnatomyMobielScene0 : AnatomyScene
     {
         anatomyViewModel.ClickObject += LoadSelectData;
         CameraControlManager.Instance.OnInit();
+        ManagerCenter.Dispatch(AreaCode.CAMERA, CameraView.ACTIVECAM, CameraTypeKey.CameraTypeBase);
 
         arBookCtrl = new ARBookMenuControl();
         arBookCtrl.MaxSize = ReceiveMsg.initSize;

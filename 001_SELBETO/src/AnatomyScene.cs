@@ -43,6 +43,7 @@ public class AnatomyScene : PSceneBase
     {
         anatomyViewModel.ClickObject += LoadSelectData;
         CameraControlManager.Instance.OnInit();
+        ManagerCenter.Dispatch(AreaCode.CAMERA, CameraView.ACTIVECAM, CameraTypeKey.CameraTypeBase);
 
         markPointCtrl = new AnatomyMarkPointCtrl();
         SimpleContext.Regist<IMarkPointCtrl>(markPointCtrl);

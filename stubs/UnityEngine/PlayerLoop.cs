@@ -120,7 +120,7 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Assets.Clear();
             s_QuitRequested = false;
-            Input.EndFrame();
+            Input.Reset();
             UnityEngine.SceneManagement.SceneManager.s_Loaded.Clear();
             UnityEngine.SceneManagement.SceneManager.s_Active = null;
             Time.s_Time = 0;

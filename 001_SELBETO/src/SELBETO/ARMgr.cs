@@ -198,7 +198,7 @@ namespace SELBETO
                     Debug.LogWarningFormat("当前路径{0}存在模型漏贴图资源缺失", path);
                 }
                 //根据卡片的名字生成物体
-                GameObject targetImagObj = MonoSingleton<ResManager>.Instance.LoadResource<GameObject>("ARPrefabs/ImageTargetPrefab.prefab", true);
+                GameObject targetImagObj = MonoSingleton<ResManager>.Instance.LoadResource<GameObject>("ARPrefabs/ImageTargetPrefab", true);
                 targetImagObj = GameObject.Instantiate(targetImagObj);
                 targetImag = targetImagObj.GetComponent<EasyImageTargetController>();
                 targetImag.TargetName = arCardInfo.imageName;

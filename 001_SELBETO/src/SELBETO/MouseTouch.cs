@@ -7,8 +7,28 @@ namespace SELBETO
 /// </summary>
 public class MouseTouch : TouchEventBase
 {
+    public override void OnUpdate()
+    {
+        mTouchPosition = Input.mousePosition;
+        if (Input.GetMouseButtonDown(0))
+        {
+            mTouchDown = true;
+            if (null != mTouchPressAction) mTouchPressAction(mTouchPosition);
+        }
+        if (Input.GetMouseButtonUp(0))
+        {
+            mTouchDown = false;
+            if (null != mTouchReleaseAction) mTouchReleaseAction(mTouchPosition);
+            OnDragEnd();
+        }
+        if (Input.GetMouseButton(0)) OnDrag();
+        if (Input.GetMouseButton(1)) OnTwist();
+        if (Input.GetMouseButtonUp(1)) OnTwistEnd();
+        OnPinch();
+    }
+
     /// <summary>
-    /// 同时按下左键和右键时触发
+    /// 每帧触发，发送鼠标滚轮的值
     /// </summary>
     void OnPinch()
     {

@@ -106,7 +106,7 @@ namespace SELBETO
             if (isLoading)
             {
                 isLoading = false;
-                MonoSingleton<AnatomyManager>.Instance.Load(modelPath, () => { isLoading = false; });
+                MonoSingleton<AnatomyManager>.Instance.Load(modelPath, () => { isLoading = true; });
             }
         }
 

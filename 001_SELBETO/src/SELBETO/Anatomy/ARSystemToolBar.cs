@@ -41,8 +41,8 @@ namespace SELBETO.Anatomy
         void OnCreate()
         {
             anatomyViewModel = ViewModelBinder.Get<AnatomyViewModel>();
-            // The banner text follows the defaultModelInfo model.
-            anatomyViewModel.Bind<ModelInfomation>("defaultModelInfo", UpdatePanel);
+            // The banner text follows the ModelInfo model.
+            anatomyViewModel.Bind<ModelInfomation>("ModelInfo", UpdatePanel);
             anatomyViewModel.LoadModelCompleted += OnARBtnState;
 
             UIObject = GameObject.Instantiate(Resources.Load<GameObject>("UIPrefab/MainScene/ARSystemToolBar"));
@@ -230,7 +230,7 @@ namespace SELBETO.Anatomy
             if (!disposedValue)
             {
                 GameObject.DestroyImmediate(UIObject);
-                anatomyViewModel.UnBind<ModelInfomation>("defaultModelInfo", UpdatePanel);
+                anatomyViewModel.UnBind<ModelInfomation>("ModelInfo", UpdatePanel);
                 anatomyViewModel.LoadModelCompleted -= OnARBtnState;
                 disposedValue = true;
             }

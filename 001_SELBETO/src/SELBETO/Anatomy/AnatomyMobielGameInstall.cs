@@ -11,6 +11,7 @@ namespace SELBETO.Anatomy
         protected override void InstallResLoad()
         {
             base.InstallResLoad();
+            SimpleContext.Regist<ISendMsgMobile>(new UnityMobileMsgControll());
             AddReceiveMobileMsg();
             SendMobileMsg.SetAndroidStatusBar(0);
         }

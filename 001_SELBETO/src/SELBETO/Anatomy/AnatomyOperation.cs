@@ -6,7 +6,7 @@ namespace SELBETO.Anatomy
 
     /// <summary>
     /// 解剖操作器：保存一个模型的全部部件视图和当前选择，
-    /// 监听消息中心的模型操作（隐藏/透明/反选/撤销/复位/全部隐藏/拖拽/多选），
+    /// 监听消息中心的模型操作（隐藏/透明/反选/撤销/聚焦/复位/全部隐藏/拖拽/多选），
     /// 可撤销的操作经命令管理器执行
     /// </summary>
     public class AnatomyOperation : IDisposable
@@ -147,7 +147,7 @@ namespace SELBETO.Anatomy
         /// <summary>
         /// 开始监听消息中心的模型操作（重复调用只监听一次）。
         /// 解剖界面和模型编辑工具栏用不同的消息名发同一种操作；同值的消息名只监听一次。
-        /// 聚焦（Forcus）和复位时的相机复位由模型展示对象自己监听。
+        /// 聚焦（Forcus）和复位后的相机复位以模型展示对象监听的消息名（OnForcus/AnatomyReset）转发。
         /// </summary>
         public void AddListener()
         {
@@ -198,6 +198,7 @@ namespace SELBETO.Anatomy
             actions[AnatomyMessageType.SelectOtherModel.ToString()] = SelectOther;
             actions[AnatomyMessageType.Undo.ToString()] = Undo;
             actions[AnatomyMessageType.UndoSelectModel.ToString()] = Undo;
+            actions[AnatomyMessageType.Forcus.ToString()] = Forcus;
             actions[AnatomyMessageType.ResetPosition.ToString()] = ResetPosition;
             actions[AnatomyMessageType.Reset.ToString()] = ResetPosition;
             return actions;
@@ -345,7 +346,15 @@ namespace SELBETO.Anatomy
         }
 
         /// <summary>
-        /// 复位：全部部件回到初始状态（显示、不透明、原位置），清空选择和撤销栈
+        /// 聚焦：转给模型展示对象的聚焦消息
+        /// </summary>
+        private void Forcus()
+        {
+            messenger.Broadcast(AnatomyMessageType.OnForcus.ToString());
+        }
+
+        /// <summary>
+        /// 复位：全部部件回到初始状态（显示、不透明、原位置），清空选择和撤销栈，再复位相机
         /// </summary>
         private void ResetPosition()
         {
@@ -355,6 +364,7 @@ namespace SELBETO.Anatomy
                 allModelViews[i].OnReset();
             }
             cmdMgr.OnReset();
+            messenger.Broadcast(AnatomyMessageType.AnatomyReset.ToString());
         }
 
         /// <summary>

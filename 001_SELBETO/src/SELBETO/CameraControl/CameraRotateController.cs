@@ -297,9 +297,7 @@ namespace SELBETO.CameraControl
 
         void Update()
         {
-            // Runs only while mForbidden is true; CameraRotateView also treats a false Forbidden
-            // as input being blocked.
-            if (!mForbidden) return;
+            if (mForbidden) return;
             Apply();
         }
 

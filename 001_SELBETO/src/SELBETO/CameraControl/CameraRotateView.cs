@@ -79,7 +79,7 @@ namespace SELBETO.CameraControl
             {
                 // Each blocking check also clears pending rotation and pan so the camera does not
                 // keep drifting.
-                if (!Controller.Forbidden)
+                if (Controller.Forbidden)
                 {
                     Controller.SetDealX(0);
                     Controller.SetDealY(0);
