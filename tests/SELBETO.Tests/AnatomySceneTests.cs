@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using SELBETO;
+using SELBETO.Anatomy;
+using SELBETO.CameraControl;
+using SELBETO.Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace SELBETO.Tests
+{
+    // The anatomy scenes as the host builds them: the system tool bar, the camera under the mouse, the mobile/AR bridge.
+    // Their OpenScene stops at the encrypted bundle load (encode.config), which is not decoded.
+    [Collection("PlayerLoop")]
+    public class AnatomySceneTests : IDisposable
+    {
+        static readonly EventInfo Logged = typeof(Debug).GetEvent("Logged", BindingFlags.Static | BindingFlags.NonPublic);
+        readonly List<string> exceptions = new List<string>();
+        readonly Action<string, string> onLog;
+
+        // every exception logged during a test is kept
+        public AnatomySceneTests()
+        {
+            onLog = (level, text) => { if (level == "Exception") exceptions.Add(text); };
+            Logged.GetAddMethod(true).Invoke(null, new object[] { onLog });
+        }
+
+        public void Dispose()
+        {
+            Logged.GetRemoveMethod(true).Invoke(null, new object[] { onLog });
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+        }
+
+        static void Start(string start)
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+            Assert.True(Scenes.Build(start));
+            PlayerLoop.RunFrames(3);
+        }
+
+        // the only exception is OpenScene's stop at the bundle load
+        void OnlyTheBundleStop()
+        {
+            Assert.Single(exceptions);
+            Assert.Contains("LoxodonResManager.LoadAssetBundles", exceptions[0]);
+        }
+
+        static Transform UI(string name)
+        {
+            return UIManager.Instance.CanvasObject.transform.Find(name);
+        }
+
+        [Fact]
+        public void AnatomySceneToolBarSlidesTheNamePanelAndThePenHidesTheTools()
+        {
+            Start("AnatomyScene");
+            var bar = UI("SystemToolBar01(Clone)");
+            var panel = (RectTransform)UI("SimpleNamePanel(Clone)");
+            var toggle = bar.FindChildByName<Toggle>("Toggle_UI");
+            var label = bar.FindChildByName<Text>("Toggle_Text");
+            var pen = bar.FindChildByName<Button>("Button_Pen");
+
+            toggle.isOn = false;
+            PlayerLoop.RunFrames(30);
+            Assert.Equal(146f, panel.anchoredPosition.y, 3);
+            Assert.True(pen.gameObject.activeSelf);
+            toggle.isOn = true;
+            PlayerLoop.RunFrames(30);
+            Assert.Equal(80f, panel.anchoredPosition.y, 3);
+            Assert.Equal("复杂", label.text);
+            Assert.False(pen.gameObject.activeSelf);
+
+            toggle.isOn = false;
+            pen.onClick.Invoke();
+            Assert.False(pen.gameObject.activeSelf);
+            Assert.False(toggle.gameObject.activeSelf);
+            OnlyTheBundleStop();
+        }
+
+        static Transform CameraParent()
+        {
+            return Camera.main.transform.parent;
+        }
+
+        [Fact]
+        public void PCSceneCameraFollowsTheMouse()
+        {
+            Start("AnatomyPCScene");
+            // the scene made the orbit camera current
+            Assert.NotNull(CameraManage.Instance.CurrentCamera);
+            var cam = Camera.main.transform;
+
+            // left drag pans the pivot
+            var pivot = CameraParent().position;
+            Input.SimulateMouseButtonDown(0);
+            Input.SimulateAxis("Mouse X", 5);
+            PlayerLoop.RunFrame();
+            Input.SimulateAxis("Mouse X", 5);
+            PlayerLoop.RunFrame();
+            Input.SimulateMouseButtonUp(0);
+            PlayerLoop.RunFrame();
+            Assert.NotEqual(pivot, CameraParent().position);
+
+            // the scroll wheel zooms
+            var distance = cam.localPosition.magnitude;
+            Input.SimulateAxis("Mouse ScrollWheel", 1);
+            PlayerLoop.RunFrames(10);
+            Assert.True(cam.localPosition.magnitude < distance);
+
+            // right drag turns the pivot
+            var turn = CameraParent().rotation;
+            Input.SimulateMouseButtonDown(1);
+            Input.SimulateAxis("Mouse X", 5);
+            PlayerLoop.RunFrame();
+            Input.SimulateMouseButtonUp(1);
+            PlayerLoop.RunFrames(10);
+            Assert.NotEqual(turn, CameraParent().rotation);
+            OnlyTheBundleStop();
+        }
+
+        [Fact]
+        public void ForbiddenCameraIgnoresTheMouse()
+        {
+            Start("AnatomyPCScene");
+            // as VRMgr sets it while AR tracks the picture
+            SimpleContext.Get<ICameraController>().Forbidden = true;
+            var turn = CameraParent().rotation;
+            Input.SimulateMouseButtonDown(1);
+            Input.SimulateAxis("Mouse X", 5);
+            PlayerLoop.RunFrame();
+            Input.SimulateMouseButtonUp(1);
+            PlayerLoop.RunFrames(10);
+            Assert.Equal(turn, CameraParent().rotation);
+        }
+
+        [Fact]
+        public void MobileBridgeShowsModelsVRAndARToolBarsAndQuits()
+        {
+            Start("AnatomyMobielScene0");
+            var receive = UnityEngine.Object.FindObjectOfType<ReceiveMsg>();
+            var viewModel = ViewModelBinder.Get<AnatomyViewModel>();
+            string first = Application.streamingAssetsPath + "/ParisARBook";
+            string second = Application.streamingAssetsPath;
+
+            receive.SetLoadSize(0.5f);
+            Assert.Equal(0.5f, ReceiveMsg.initSize);
+            receive.ShowModel(first);
+            // the end of OpenScene, past the bundle load it stops at
+            MonoSingleton<AnatomyManager>.Instance.OnInitialized();
+            ReceiveMsg.SenceFinish();
+            PlayerLoop.RunFrames(5);
+            Assert.NotNull(UI("SystemToolBar01(Clone)"));
+            Assert.Equal(first, viewModel.LoadModelPath);
+            receive.ShowModel(second);
+            PlayerLoop.RunFrames(5);
+            Assert.Equal(second, viewModel.LoadModelPath);
+
+            receive.ShowAR();
+            PlayerLoop.RunFrames(2);
+            Assert.Null(UI("SystemToolBar01(Clone)"));
+            var ar = UI("ARSystemToolBar(Clone)");
+            Assert.NotNull(ar);
+            viewModel.ModelInfo.Value = new ModelInfomation { NameCN = "心脏" };
+            Assert.Equal("心脏", UIManager.Instance.CanvasObject.transform.Find("SimpleNamePanel(Clone)").GetComponentInChildren<Text>().text);
+
+            // AR -> VR -> AR: the switch button
+            var arButton = ar.FindChildByName<Button>("Button_AR");
+            arButton.onClick.Invoke();
+            PlayerLoop.RunFrames(2);
+            Assert.True(ar.FindChildByName<Button>("Button_Pen").gameObject.activeSelf);
+            arButton.onClick.Invoke();
+            PlayerLoop.RunFrames(2);
+            Assert.NotNull(GameObject.Find("EasyAR_Setup(Clone)"));
+
+            ar.FindChildByName<Button>("Button_Quit").onClick.Invoke();
+            PlayerLoop.RunFrames(2);
+            Assert.Null(UI("ARSystemToolBar(Clone)"));
+            OnlyTheBundleStop();
+        }
+
+        [Fact]
+        public void ToolBarFocusAndResetReachTheModelShowersMessages()
+        {
+            Start("AnatomyScene");
+            var messenger = SimpleContext.Get<IMessenger>();
+            var heard = new List<string>();
+            messenger.AddListener(AnatomyMessageType.OnForcus.ToString(), () => heard.Add("OnForcus"));
+            messenger.AddListener(AnatomyMessageType.AnatomyReset.ToString(), () => heard.Add("AnatomyReset"));
+            using (new AnatomyOperation())
+            {
+                var ui = SimpleContext.Get<AnatomyUIController>();
+                ui.OnForcus();
+                ui.OnResetModel();
+            }
+            Assert.Equal(new[] { "OnForcus", "AnatomyReset" }, heard);
+        }
+    }
+}
