@@ -167,18 +167,25 @@ namespace SELBETO.Tests
             viewModel.ModelInfo.Value = new ModelInfomation { NameCN = "心脏" };
             Assert.Equal("心脏", UIManager.Instance.CanvasObject.transform.Find("SimpleNamePanel(Clone)").GetComponentInChildren<Text>().text);
 
-            // AR -> VR -> AR: the switch button
+            // AR -> VR -> AR: the switch button; AR sets up EasyAR with a target per card of the book
+            var vrar = (VRARMgr)SimpleContext.Get<IVRARSetup>();
             var arButton = ar.FindChildByName<Button>("Button_AR");
             arButton.onClick.Invoke();
             PlayerLoop.RunFrames(2);
+            Assert.Equal(RUNMODEL.VR, vrar.GetState());
             Assert.True(ar.FindChildByName<Button>("Button_Pen").gameObject.activeSelf);
             arButton.onClick.Invoke();
             PlayerLoop.RunFrames(2);
+            Assert.Equal(RUNMODEL.AR, vrar.GetState());
             Assert.NotNull(GameObject.Find("EasyAR_Setup(Clone)"));
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<EasyImageTargetController>().Length);
 
+            // quit: the scene unloads, the bridge quits AR and drops the targets
             ar.FindChildByName<Button>("Button_Quit").onClick.Invoke();
             PlayerLoop.RunFrames(2);
             Assert.Null(UI("ARSystemToolBar(Clone)"));
+            Assert.Equal(RUNMODEL.NULL, vrar.GetState());
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<EasyImageTargetController>());
             OnlyTheBundleStop();
         }
 
