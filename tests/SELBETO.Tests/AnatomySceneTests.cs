@@ -30,14 +30,21 @@ namespace SELBETO.Tests
         public void Dispose()
         {
             Logged.GetRemoveMethod(true).Invoke(null, new object[] { onLog });
+            Clear();
+        }
+
+        // a fresh process: no objects, services or view models (ViewModelBinder keeps them process-wide, with the
+        // handlers an earlier scene subscribed, e.g. the PC scene's Application.Quit on AppQuit)
+        static void Clear()
+        {
             PlayerLoop.Reset();
             SimpleContext.Clear();
+            ((System.Collections.IDictionary)typeof(ViewModelBinder).GetField("dicViewModel", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         }
 
         static void Start(string start)
         {
-            PlayerLoop.Reset();
-            SimpleContext.Clear();
+            Clear();
             Assert.True(Scenes.Build(start));
             PlayerLoop.RunFrames(3);
         }
