@@ -153,6 +153,8 @@ namespace SELBETO.Tests
             string first = Application.streamingAssetsPath + "/ParisARBook";
             string second = Application.streamingAssetsPath;
 
+            // the scene made the orbit camera current
+            Assert.NotNull(CameraManage.Instance.CurrentCamera);
             receive.SetLoadSize(0.5f);
             Assert.Equal(0.5f, ReceiveMsg.initSize);
             receive.ShowModel(first);
@@ -172,7 +174,10 @@ namespace SELBETO.Tests
             var ar = UI("ARSystemToolBar(Clone)");
             Assert.NotNull(ar);
             viewModel.ModelInfo.Value = new ModelInfomation { NameCN = "心脏" };
-            Assert.Equal("心脏", UIManager.Instance.CanvasObject.transform.Find("SimpleNamePanel(Clone)").GetComponentInChildren<Text>().text);
+            // the AR name panel sits on top (sibling 0); the VR one stays behind it
+            var arPanel = UIManager.Instance.CanvasObject.transform.GetChild(0);
+            Assert.Equal("SimpleNamePanel(Clone)", arPanel.name);
+            Assert.Equal("心脏", arPanel.GetComponentInChildren<Text>().text);
 
             // AR -> VR -> AR: the switch button; AR sets up EasyAR with a target per card of the book
             var vrar = (VRARMgr)SimpleContext.Get<IVRARSetup>();
