@@ -104,6 +104,7 @@ namespace SELBETO
         {
             UnloadModel();
             modelList = null;
+            GC.SuppressFinalize(this);
         }
 
         public void AddModel(GameObject _obj)
