@@ -111,9 +111,7 @@ namespace SELBETO.Tests
             var items = list.GetComponentsInChildren<Button>().Select(b => b.gameObject).ToList();
             Assert.Equal(new[] { "心脏", "颅骨" }, items.Select(i => i.GetComponentInChildren<Text>().text));
 
-            // AnatomyScene's own views are not this scene's: until they are shipped, its InitScene stops at them
-            var stop = Record.Exception(() => items[1].GetComponent<Button>().onClick.Invoke());
-            Assert.True(stop == null || stop.StackTrace.Contains("AnatomyScene.InitScene"), stop?.ToString());
+            items[1].GetComponent<Button>().onClick.Invoke();
 
             // the model id is set, SceneController unloaded the list scene and made AnatomyScene
             Assert.Equal("skull", ViewModelBinder.Get<AnatomyViewModel>().ModelID);
