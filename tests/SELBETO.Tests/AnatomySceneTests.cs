@@ -103,9 +103,14 @@ namespace SELBETO.Tests
 
             // left drag pans the pivot
             var pivot = CameraParent().position;
+            Input.SimulateMousePosition(new Vector3(100, 50, 0));
             Input.SimulateMouseButtonDown(0);
             Input.SimulateAxis("Mouse X", 5);
             PlayerLoop.RunFrame();
+            // the press is where the pointer is
+            var touch = SimpleContext.Get<ITouchEvent>();
+            Assert.True(touch.TouchDown);
+            Assert.Equal(new Vector2(100, 50), touch.TouchPosition);
             Input.SimulateAxis("Mouse X", 5);
             PlayerLoop.RunFrame();
             Input.SimulateMouseButtonUp(0);

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SELBETO.Tests
 {
-    // Issue 14: flow graphs started by RootNode, the FSM, the config round trip, drag undo, the audio install, the MVVM sample.
+    // Flow graphs started by RootNode, the FSM, the config round trip, drag undo, the audio install, the MVVM sample.
     [Collection("PlayerLoop")]
     public class FlowAndServicesTests : IDisposable
     {
