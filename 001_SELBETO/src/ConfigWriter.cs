@@ -12,7 +12,7 @@ public class ConfigWriter
     {
         bool setValue = false;
 
-        string[] lines = File.ReadAllLines(path, Encoding.Default);
+        string[] lines = File.ReadAllLines(path, Encoding.UTF8);
 
         for(int i = 0; i < lines.Length; i++)
         {
@@ -36,7 +36,8 @@ public class ConfigWriter
             }
         }
 
-        // Lines are rejoined with CRLF and written without the encoding used for reading.
+        // Lines are rejoined with CRLF and written as UTF-8, the encoding used for reading and the one
+        // ConfigReader reads.
         string outText = string.Join("\r\n", lines);
 
         File.WriteAllText(path, outText);
