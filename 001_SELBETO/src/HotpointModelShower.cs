@@ -69,8 +69,10 @@ public class HotpointModelShower : IDisposable
 
     public void Dispose()
     {
-        // Only these handlers are detached; the raycast and ClickedBtnState subscriptions stay
-        // attached after disposal.
+        // All handlers attached in the constructor are detached here.
+        rayCast.ClickEvent -= ClickedObject;
+        rayCast.ClickEvent -= ClickObject;
+        anatomyViewModel.ClickedBtnState -= ClickedObject;
         anatomyViewModel.SelectModelEvent -= ClickObject;
         modelToolViewModel.HotpointModelViews.OnUpdate -= UpdateHotpoint;
         modelToolViewModel.HotpointModelViews.OnAdd -= AddHotpoint;
@@ -143,10 +145,13 @@ public class HotpointModelShower : IDisposable
                 HotpointModelView hotPointModelView = new HotpointModelView(id, hotpoint.transform);
                 hotPointModelView.Hide();
                 Debug.Log("刚创建的热区 " + id);
-                // A duplicate id returns from the whole method, so none of the remaining points in
-                // any entry are created.
+                // A duplicate id skips only this point, whose copy is destroyed; the remaining points
+                // are still created.
                 if (hotpointViewDic.ContainsKey(id))
-                    return;
+                {
+                    GameObject.Destroy(hotpoint);
+                    continue;
+                }
                 hotpointViewDic.Add(id, hotPointModelView);
 
                 if (!modelToolViewModel.dicHotpointInfo.ContainsKey(hotPointModelView.ID))

@@ -104,6 +104,46 @@ namespace SELBETO.Tests
         }
 
         [Fact]
+        public void HotPointsAfterAnIdSavedTwiceAreStillPlacedOnce()
+        {
+            Start("ModelAssetToolScene");
+            MonoSingleton<AnatomyManager>.Instance.OnInitialized();
+            var mgr = SimpleContext.Get<ModelToolEditorMgr>();
+            var anatomy = ViewModelBinder.Get<AnatomyViewModel>();
+            var tool = ViewModelBinder.Get<ModelToolViewModel>();
+            string root = "modeltool-" + Guid.NewGuid().ToString("N");
+            string folder = root + "/Heart";
+            try
+            {
+                anatomy.LoadModelPath = folder;
+                mgr.SaveJsonData("Config.txt", new BundleInfoData { Type = "SINGLE", BundlePath = "heart", NameCN = "心脏" });
+                // hp-1 saved twice, then hp-2
+                var hots = new ModelHotPointList();
+                hots.InfoList.Add(new HotPointInfoList { Id = "Atrium", HotPointInfos = new List<HotPointInfo> {
+                    new HotPointInfo { Id = "hp-1", Position = "(1.0, 2.0, 3.0)", Forward = "(0.0, 1.0, 0.0)", Type = "hotpoint" },
+                    new HotPointInfo { Id = "hp-1", Position = "(1.0, 2.0, 3.0)", Forward = "(0.0, 1.0, 0.0)", Type = "hotpoint" },
+                    new HotPointInfo { Id = "hp-2", Position = "(0.0, 0.0, 1.0)", Forward = "(0.0, 1.0, 0.0)", Type = "hotpoint" } } });
+                mgr.SaveJsonData(AnatomyConfig.HOTPOINT + ".dat", hots);
+
+                MonoSingleton<AnatomyManager>.Instance.Load(folder);
+                PlayerLoop.RunFrames(10);
+                var model = MonoSingleton<AnatomyManager>.Instance.CurrentModelControl;
+                model.Root = new GameObject("Root");
+                anatomy.LoadModelCompleted();
+                PlayerLoop.RunFrames(1);
+
+                // the point after the duplicate is placed too, and one marker stands for each id
+                Assert.Equal(new[] { "hp-1", "hp-2" }, tool.HotpointModelViews.Select(v => v.ID).ToArray());
+                var parent = model.Root.transform;
+                Assert.Equal(new[] { "hp-1", "hp-2" }, Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).name).ToArray());
+            }
+            finally
+            {
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void ZipOfAModelPlatformFolderExtractsToTheFolderItReports()
         {
             Start("ModelAssetToolScene");
