@@ -71,12 +71,16 @@ public class ImageListView : IEnhancedScrollerDelegate
             cellView.GetComponent<Toggle>().group = ToggleGroup;
             cellView.SetData(_data[dataIndex], SetImageAction);
         }
-        // The first cell stored for an index stays in the map even after the scroller recycles it
-        // for another index.
-        if (!dicImageThumbButton.ContainsKey(dataIndex))
+        // A recycled cell is dropped from the index it showed before, so each index maps to the
+        // cell that currently shows it.
+        foreach (var pair in new List<KeyValuePair<int, ImageThumbButton>>(dicImageThumbButton))
         {
-            dicImageThumbButton.Add(dataIndex, cellView);
+            if (cellView != null && pair.Value == cellView && pair.Key != dataIndex)
+            {
+                dicImageThumbButton.Remove(pair.Key);
+            }
         }
+        dicImageThumbButton[dataIndex] = cellView;
         // return the cell to the scroller
         return cellView;
     }

@@ -103,6 +103,41 @@ namespace SELBETO.Tests
         }
 
         [Fact]
+        public void AfterScrollingTheThumbnailSelectedByIndexShowsThatImage()
+        {
+            PlayerLoop.Reset();
+#pragma warning disable CS0612
+            SimpleContext.Regist<IImageOperation>(new NoImages());
+#pragma warning restore CS0612
+            GameObject prefab = new GameObject("ImageThumbButton");
+            prefab.AddComponent<RectTransform>();
+            prefab.AddComponent<Toggle>();
+            new GameObject("Thumb").transform.SetParent(prefab.transform);
+            prefab.transform.Find("Thumb").gameObject.AddComponent<Image>();
+            prefab.AddComponent<ImageThumbButton>();
+            GameObject list = new GameObject("List");
+            list.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 480);
+            list.AddComponent<ScrollRect>();
+            EnhancedScroller scroller = list.AddComponent<EnhancedScroller>();
+            List<string> shown = new List<string>();
+            ImageListView view = new ImageListView(prefab.GetComponent<EnhancedScrollerCellView>(), scroller)
+            {
+                ToggleGroup = list.AddComponent<ToggleGroup>(),
+                SetImageAction = shown.Add
+            };
+            List<ImageInfo> images = new List<ImageInfo>();
+            foreach (string name in new[] { "a", "b", "c", "d", "e", "f" })
+                images.Add(new ImageInfo { Path = name + ".png", Thumb = name + "_s.png" });
+            view.SetData(images);
+
+            // scrolled to the end: the scroller hands the cells it built for the first rows to the last ones
+            scroller.ReloadData(1f);
+            view.SetImage(2);
+
+            Assert.Equal(new[] { "c.png" }, shown);
+        }
+
+        [Fact]
         public void TheFloatingLogoFadesOutThenMovesAndFadesBackIn()
         {
             PlayerLoop.Reset();
