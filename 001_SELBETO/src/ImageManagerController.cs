@@ -290,14 +290,21 @@ public class ImageManagerController
         info.Time = DateTime.Now.ToString();
         T data = default(T);
         string value = ReadConfig();
+        // An empty config starts a new list, so a noteData left from another config is not
+        // written into it.
         if (string.IsNullOrEmpty(value) || value == null)
         {
             data = new T();
         }
+        else if (noteData is T)
+        {
+            // The loaded list keeps the names edited since it was read.
+            data = (T)noteData;
+        }
         else
         {
-            // The config is reread rather than using noteData, so saving works before any panel
-            // list was built.
+            // The config is reread when noteData is not loaded yet, so saving works before any
+            // panel list was built.
             data = JsonUtility.FromJson<T>(value);
         }
 
