@@ -52,6 +52,7 @@ public class ImageThumbButton : EnhancedScrollerCellView
 
     public void LoadImage()
     {
+        StopAllCoroutines();
         string _path = PathUtil.GetStreamingAssetsPath() + imageInfo.Thumb;
         IEnumerator coroutine = imageOperation.LoadAsynSprite(_path, null,
             p =>
