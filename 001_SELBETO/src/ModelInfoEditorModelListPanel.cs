@@ -67,8 +67,8 @@ public class ModelInfoEditorModelListPanel : AnatomyModelToolUIBase
 
         modelListPanel.gameObject.SetActive(true);
 
-        // Dispose removes the OnValueChanged, info dictionary and currentSelectObject handlers,
-        // but not LoadReset, OnAdd or OnRemove.
+        // Dispose removes the LoadReset, CurrentModelViews, info dictionary and currentSelectObject
+        // handlers.
         anatomyViewModel.LoadReset += OnReset;
         anatomyViewModel.CurrentModelViews.OnValueChanged += UpdateList;
         anatomyViewModel.CurrentModelViews.OnAdd += AddItem;
@@ -100,7 +100,10 @@ public class ModelInfoEditorModelListPanel : AnatomyModelToolUIBase
     public override void Dispose()
     {
         base.Dispose();
+        anatomyViewModel.LoadReset -= OnReset;
         anatomyViewModel.CurrentModelViews.OnValueChanged -= UpdateList;
+        anatomyViewModel.CurrentModelViews.OnAdd -= AddItem;
+        anatomyViewModel.CurrentModelViews.OnRemove -= RemoveItem;
 
         modelToolViewModel.ModelRealtaionInfoDictionary.OnUpdate -= UpdateItemInfo;
         modelToolViewModel.ModelRealtaionInfoDictionary.OnAdd -= AddItemInfo;
@@ -200,6 +203,10 @@ public class ModelInfoEditorModelListPanel : AnatomyModelToolUIBase
         // an entry with neither.
         if (modelToolViewModel.ModelRealtaionInfoDictionary.TryGetValue(_id, out realtaionInfo))
         {
+            if (!string.IsNullOrEmpty(realtaionInfo.NameCN))
+            {
+                tex_Name.text = realtaionInfo.NameCN;
+            }
             if (!string.IsNullOrEmpty(realtaionInfo.ResumeId) || realtaionInfo.ReleationIds.Count > 0)
             {
                 tex_Name.color = Color.red;
