@@ -267,8 +267,8 @@ public class ModelToolDataMgrWindow : AnatomyModelToolUIBase
     }
 
     /// <summary>
-    /// Loads from disk only when the list is empty; otherwise rows are rebuilt from the last loaded
-    /// file, which may differ from what the view model holds.
+    /// Loads from disk only when the list is empty; otherwise rows are rebuilt from the list the
+    /// view model holds.
     /// </summary>
     public override void ShowView(Action _action = null)
     {
@@ -276,6 +276,11 @@ public class ModelToolDataMgrWindow : AnatomyModelToolUIBase
         if (modelToolViewModel.ModelListInfos.Count == 0)
         {
             InitModelList();
+        }
+        else
+        {
+            OnValueChanged(null, modelToolViewModel.ModelListInfos.Value);
+            return;
         }
         if (modelListInfo == null) return;
         var list = modelListInfo.InfoList;
