@@ -36,6 +36,7 @@ public class ModelTreeButtonView : TreeButtonView
         base.SetData(_data);
 
         modelData = TreeViewData.Data;
+        RemoveListener();
         showObjView = ShowObjectManager.Instance.GetObjectView(ID);
         // Indent is four spaces per tree level, e.g. level 2 gives eight spaces before the name.
         var space = "";
@@ -80,17 +81,20 @@ public class ModelTreeButtonView : TreeButtonView
             Name = ID;
         }
         Label.text = space + Name;
-        // Adds the click listener again on every SetData; OnDestroy clears them all with
+        // Sets the click listener again on every SetData; OnDestroy clears it with
         // RemoveAllListeners.
         AddListener();
 
         // The icon is only forced on when the object is hidden; isVisible then takes the object's
         // state.
-        if (!showObjView.State)
+        if (showObjView != null)
         {
-            SetVisibleIconState(true);
+            if (!showObjView.State)
+            {
+                SetVisibleIconState(true);
+            }
+            isVisible = showObjView.State;
         }
-        isVisible = showObjView.State;
     }
 
     /// <summary>
@@ -143,6 +147,7 @@ public class ModelTreeButtonView : TreeButtonView
     }
     private void AddListener()
     {
+        btn_visible.onClick.RemoveAllListeners();
         btn_visible.onClick.AddListener(() =>
         {
             // isVisible follows VisibleChanged events, so each click swaps between hide and show.
