@@ -264,10 +264,10 @@ public class PlarformZipWindow : ModelZipUIViewBase
 
         for (int i = 0; i < _list.Count; i++)
         {
-            // Matches by folder-name containment, not equality, so "arm" counts as present when a
+            // Matches by folder-name equality, so "arm" counts as present when a
             // listed folder is "arm". A null path is reported as existing, which stops an item
             // from being created for it.
-            if (name.Contains(Path.GetFileName(_list[i].name)))
+            if (name == Path.GetFileName(_list[i].name))
             {
                 return true;
             }
@@ -328,7 +328,7 @@ public class PlarformZipWindow : ModelZipUIViewBase
                     // Platforms are zipped one after another: desktop is started by
                     // StartZipAndSave, then each completed compression here starts the next.
                     // platformCount 1 means desktop finished, so Android follows; 2 means Android
-                    // finished, so iOS follows. If a mobile list is empty the chain stops there.
+                    // finished, so iOS follows. An empty Android list passes straight on to iOS.
                     if (platformCount <= 2)
                     {
                         if (platformCount == 1)
@@ -336,6 +336,11 @@ public class PlarformZipWindow : ModelZipUIViewBase
                             if (AndroidModelPathList.Count > 0)
                             {
                                 ZipFile(AndroidModelPathList, (Android));
+                            }
+                            else if (IOSModelPathList.Count > 0)
+                            {
+                                platformCount = 2;
+                                ZipFile(IOSModelPathList, (iOS));
                             }
                         }
                         else if (platformCount == 2)
@@ -681,6 +686,7 @@ public class PlarformZipWindow : ModelZipUIViewBase
     private bool ListModelIsSame()
     {
         //先获取PC端已发布的模型包，通过对比PC端包匹配，确定移动端需要更新的包
+        isSave = true;
         SetModelPathState(AndroidModelPathList);
         SetModelPathState(IOSModelPathList);
         for (int i = 0; i < PcModelPathList.Count; i++)
