@@ -176,10 +176,9 @@ public class RightToolBar : CommonUIBase
                         _btnAction.BtnAction(o, _btn_big, _btn_small);
                     }
 
-                    // Hiding first runs ClearChildButtons, which resets every IsOn to false.
-                    // ShowChildPanel then always sees false and toggles it to true, so a second
-                    // click reopens the panel rather than closing it.
-                    HideChildPanel();
+                    // Hiding here only when there is no sub-menu; ShowChildPanel reads IsOn before
+                    // it hides, so a second click closes the panel.
+                    if (_btnAction.ChildButton == null) { HideChildPanel(); }
                     if (_btnAction.ChildButton != null)
                     {
                         //如果子按钮集合不为空则创建子按钮
@@ -199,7 +198,7 @@ public class RightToolBar : CommonUIBase
                         _btnAction.BtnAction(o, _btn_big, _btn_small);
                     }
 
-                    HideChildPanel();
+                    if (_btnAction.ChildButton == null) { HideChildPanel(); }
                     if (_btnAction.ChildButton != null)
                     {
                         //如果子按钮集合不为空则创建子按钮
@@ -229,6 +228,7 @@ public class RightToolBar : CommonUIBase
     /// </summary>
     private void ShowChildPanel(ButtonAction _btnAction, GameObject _btn, Vector3 _posOffset)
     {
+        bool wasOn = _btnAction.IsOn;
         HideChildPanel();
         // Only the clicked action flips its IsOn; every other top-level action is forced off, so
         // at most one sub-menu counts as open.
@@ -240,7 +240,7 @@ public class RightToolBar : CommonUIBase
             }
             else
             {
-                _btnAction.IsOn = _btnAction.IsOn == false;
+                _btnAction.IsOn = wasOn == false;
             }
         }
         if (_btnAction.IsOn)
@@ -298,9 +298,10 @@ public class RightToolBar : CommonUIBase
             }
             else
             {
-                // Child separators are not tracked in buttonChildList, so ClearChildButtons leaves
-                // them in place.
+                // Child separators are tracked in buttonChildList, so ClearChildButtons removes
+                // them too.
                 GameObject _btn = CreateButton(btn_child_line);
+                buttonChildList.Add(_btn);
             }
         }
     }

@@ -10,6 +10,92 @@ using Xunit;
 
 namespace SELBETO.Tests
 {
+    // Mends whose effect shows in a scene: the right tool bar's sub-menu, a dragged part, a restored view.
+    [Collection("PlayerLoop")]
+    public class SceneMendTests : IDisposable
+    {
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+        }
+
+        // the right tool bar's view as its prefab holds it: templates for the buttons, the separators and the sub-menu
+        static GameObject Child(Transform parent, string name, bool text = false)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent);
+            if (text)
+            {
+                var label = new GameObject("Text");
+                label.AddComponent<UnityEngine.UI.Text>();
+                label.transform.SetParent(go.transform);
+            }
+            return go;
+        }
+
+        static void Click(GameObject go)
+        {
+            var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { clickCount = 1 };
+            foreach (UnityEngine.EventSystems.IPointerClickHandler handler in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>())
+                handler.OnPointerClick(data);
+        }
+
+        [Fact]
+        public void RightToolBarSubMenuClosesOnItsButtonsSecondClick()
+        {
+            PlayerLoop.Reset();
+            var panel = new GameObject("RightToolBar");
+            panel.AddComponent<RectTransform>();
+            var bigBar = Child(panel.transform, "BigBar");
+            var smallBar = Child(panel.transform, "SmallBar");
+            var childPanel = Child(panel.transform, "Panel_child");
+            var childList = Child(panel.transform, "ChildList");
+            foreach (var template in new[] { Child(panel.transform, "btn_big", true), Child(bigBar.transform, "btn_big_line"),
+                Child(panel.transform, "btn_small", true), Child(smallBar.transform, "btn_small_line"),
+                Child(childList.transform, "btn_child", true), Child(childList.transform, "btn_child_line") })
+                template.SetActive(false);
+            Child(panel.transform, "btn_toSmall");
+            Child(panel.transform, "btn_toBig");
+            childPanel.SetActive(false);
+            var saved = UIGlobeVariable.RightButtonActions;
+            UIGlobeVariable.RightButtonActions = new List<ButtonAction>
+            {
+                new ButtonAction("视图", "", new List<ButtonAction>
+                {
+                    new ButtonAction("正面", o => { }),
+                    new ButtonAction { Type = ButtonAction.ButtonType.Line },
+                    new ButtonAction("侧面", o => { }),
+                }),
+            };
+            try
+            {
+                new RightToolBar { UIObject = panel }.InitView();
+                GameObject viewButton = panel.transform.Find("btn_small(Clone)").gameObject;
+
+                Click(viewButton);
+                Assert.True(childPanel.activeSelf);
+                Click(viewButton);
+                PlayerLoop.RunFrame();
+                Assert.False(childPanel.activeSelf);
+
+                // opened again, it holds the menu's two buttons and one separator
+                Click(viewButton);
+                PlayerLoop.RunFrame();
+                Assert.True(childPanel.activeSelf);
+                int shown = 0;
+                for (int i = 0; i < childList.transform.childCount; i++)
+                    if (childList.transform.GetChild(i).gameObject.activeSelf) shown++;
+                Assert.Equal(3, shown);
+            }
+            finally
+            {
+                UIGlobeVariable.RightButtonActions = saved;
+            }
+        }
+    }
+
     // Mends of the first commit whose results jobs rest on: the event hub taking the call shapes
     // the code uses, the zip tool's compress/extract through ZipUtils, the one InteractObjectInfo,
     // and the anatomy view model's binding keys.
