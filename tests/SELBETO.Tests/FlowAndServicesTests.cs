@@ -55,6 +55,45 @@ namespace SELBETO.Tests
         }
 
         [Fact]
+        public void ARBookWithAModelOnTheDeviceFinishesLoadingAndOpensAR()
+        {
+            // one card of the book has its model on the device (the folder and its icon), whose bundles are not loadable here
+            string model = Path.Combine(Application.streamingAssetsPath, "ParisARBook", "heart");
+            Directory.CreateDirectory(model);
+            File.WriteAllBytes(Path.Combine(model, "icon-96.png"), new byte[0]);
+            try
+            {
+                // a fresh process: no view models left by an earlier scene
+                ViewModels().Clear();
+                Start("AnatomyMobielScene0");
+                PlayerLoop.RunFrames(3);
+                var receive = UnityEngine.Object.FindObjectOfType<ReceiveMsg>();
+                var vrar = (VRARMgr)SimpleContext.Get<IVRARSetup>();
+
+                receive.ShowAR();
+                // the end of OpenScene, past the bundle load it stops at
+                MonoSingleton<SELBETO.Anatomy.AnatomyManager>.Instance.OnInitialized();
+                ReceiveMsg.SenceFinish();
+                var log = Run(10);
+
+                // the book's models are gone through, and the AR view the mobile asked for is set up
+                Assert.Contains("AR加载完成耗时", log);
+                Assert.Equal(RUNMODEL.AR, vrar.GetState());
+            }
+            finally
+            {
+                Directory.Delete(model, true);
+                ViewModels().Clear();
+            }
+        }
+
+        // ViewModelBinder keeps the view models process-wide
+        static System.Collections.IDictionary ViewModels()
+        {
+            return (System.Collections.IDictionary)typeof(ViewModelBinder).GetField("dicViewModel", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+        }
+
+        [Fact]
         public void WaitMessageNodeIsReleasedByTheMessageToTheNodeArea()
         {
             PlayerLoop.Reset();

@@ -119,7 +119,7 @@ namespace SELBETO
         public IEnumerator ARModelLoad()
         {
             // Each run handles one model and then calls finishAction(false) so the caller runs it
-            // again. True is reported only when the list is empty.
+            // again. True is reported once the last model is handled, or when the list is empty.
             if (modlePaths.Count > 0)
             {
                 float progress = (float)index / (float)modlePaths.Count;
@@ -156,7 +156,7 @@ namespace SELBETO
                 else
                 {
                     ViewModelBinder.Get<ProgressViewModel>().Progress.Value = 1;
-                    finishAction?.Invoke(false);
+                    finishAction?.Invoke(true);
                 }
             }
             else
