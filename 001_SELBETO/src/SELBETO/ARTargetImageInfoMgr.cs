@@ -44,9 +44,8 @@ namespace SELBETO
 
             var postionStr = UnityEngine.JsonUtility.ToJson(cardInfo);
 
-            // Overwrites any existing config; ASCII encoding turns non-ASCII text such as modelCN
-            // into '?'.
-            File.WriteAllText(modlePath + "/config.json", postionStr, Encoding.ASCII);
+            // Overwrites any existing config; UTF-8 without a BOM keeps non-ASCII text such as modelCN.
+            File.WriteAllText(modlePath + "/config.json", postionStr, new UTF8Encoding(false));
 
             // SaveTexture writes to this path, so SaveARConfigInfo must be called first.
             imgPath = modlePath + "/" + imageName;
