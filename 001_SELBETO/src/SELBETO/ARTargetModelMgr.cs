@@ -139,8 +139,8 @@ namespace SELBETO
             #endregion
 
             // The model is pushed back along z by its farthest depth plus the height of that
-            // renderer, scaled by the new scale.
-            Vector3 postion = new Vector3(0f, 0.11f, -(dist + boundsSizeY) * scale);
+            // renderer, both already measured at the new scale.
+            Vector3 postion = new Vector3(0f, 0.11f, -(dist + boundsSizeY));
 
             if (positionAction != null)
             {
