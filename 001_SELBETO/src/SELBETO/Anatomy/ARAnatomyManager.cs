@@ -24,8 +24,8 @@ namespace SELBETO.Anatomy
             {
                 return;
             }
-            // Requesting the loaded path again sets isLoading but does not add the reset, so every
-            // later request is refused.
+            // Requesting the loaded path again sets isLoading while the callback runs, then clears
+            // it.
             if (string.Compare(_bundleID, currentBundlePath) == 0)
             {
                 Debug.LogFormat("<color=#00ff00>requestLoad reloadSameBundle currentBundlePath=></color> {0}", currentBundlePath);
@@ -34,6 +34,7 @@ namespace SELBETO.Anatomy
                 {
                     _action();
                 }
+                isLoading = false;
             }
             else
             {
