@@ -222,5 +222,28 @@ namespace SELBETO.Tests
             }
             Assert.Equal(new[] { "OnForcus", "AnatomyReset" }, heard);
         }
+
+        [Fact]
+        public void MobileBridgeLoadsAgainAModelWhoseLoadFailed()
+        {
+            Start("AnatomyMobielScene0");
+            var receive = UnityEngine.Object.FindObjectOfType<ReceiveMsg>();
+            var viewModel = ViewModelBinder.Get<AnatomyViewModel>();
+            // the book's folder holds no model config: its load fails
+            string model = Application.streamingAssetsPath + "/ParisARBook";
+            int loads = 0;
+            receive.ShowModel(model);
+            MonoSingleton<AnatomyManager>.Instance.OnInitialized();
+            viewModel.LoadReset += () => loads++;
+            ReceiveMsg.SenceFinish();
+            PlayerLoop.RunFrames(5);
+            Assert.Equal(1, loads);
+
+            // the user asks for the same model again: it is loaded again, not taken for a repeated click
+            receive.ShowModel(model);
+            PlayerLoop.RunFrames(5);
+            Assert.Equal(2, loads);
+            OnlyTheBundleStop();
+        }
     }
 }

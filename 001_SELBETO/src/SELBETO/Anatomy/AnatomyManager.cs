@@ -305,6 +305,14 @@ namespace SELBETO.Anatomy
             // not to open.
             if (bundleInfo == null)
             {
+                currentBundlePath = null;
+                // The model shown before the failed load is unfrozen again and stays current;
+                // SetModelInfo sets its path back.
+                if (mCurrentModelControl != null)
+                {
+                    mCurrentModelControl.UnFreeze();
+                    SetModelInfo(mCurrentModelControl);
+                }
                 if (_action != null) _action();
                 Debug.LogErrorFormat("空资源");
 
@@ -605,9 +613,9 @@ namespace SELBETO.Anatomy
         /// </summary>
 	    private void ClearChildModelShower()
         {
-            // Does nothing with one model or none; otherwise every model, the top one too, is
+            // Does nothing with an empty stack; otherwise every model, the top one too, is
             // unloaded by UnloadRoot.
-            if (stackModelControl.Count > 1)
+            if (stackModelControl.Count > 0)
             {
                 var modelStackArr = stackModelControl.ToArray();
 
