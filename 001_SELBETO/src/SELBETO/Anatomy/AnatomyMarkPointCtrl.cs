@@ -69,7 +69,7 @@ namespace SELBETO.Anatomy
             {
                 // Hotspots whose model view is not in the current view list are skipped, so they
                 // get no markers.
-                var trans = GetViewTransform(info.Id);
+                var trans = info != null ? GetViewTransform(info.Id) : null;
                 if (info != null && trans != null)
                 {
                     foreach (var mark in info.HotPointInfos)
@@ -207,12 +207,9 @@ namespace SELBETO.Anatomy
             }
             else
             {
-                // Deselecting restores all saved textures, yet only this id is removed from the
-                // list, so the others keep their restore entries while showing their normal icon.
-                foreach (var txt in lastTextList)
-                {
-                    dicMRender[txt.Key].material.mainTexture = txt.Value;
-                }
+                // Deselecting restores only this id's saved texture and removes its entry, so
+                // other highlighted markers keep their icon and restore entries.
+                dicMRender[id].material.mainTexture = lastTextList[id];
                 lastTextList.Remove(id);
                 markStateList.Remove(dicMRender[id].name);
             }
