@@ -32,7 +32,7 @@ namespace SELBETO.Anatomy
         {
             trans = transform;
             // The trigger event only exists on objects with a MeshCollider; without one
-            // objectEvent stays null and the subscriptions in OnEnable and OnDisable throw.
+            // objectEvent stays null and the subscriptions in OnEnable and OnDisable are skipped.
             if (gameObject.GetComponent<MeshCollider>() != null)
             {
                 this.objectEvent = gameObject.AddComponent<ObjectTriggerEvent>();
@@ -41,12 +41,14 @@ namespace SELBETO.Anatomy
         }
         protected void OnEnable()
         {
+            if (objectEvent == null) return;
             objectEvent.OnDragHandle += OnDrag;
             objectEvent.OnBeginDragHandle += OnBeginDrag;
             objectEvent.OnEndDragHandle += OnEndDrag;
         }
         protected void OnDisable()
         {
+            if (objectEvent == null) return;
             objectEvent.OnDragHandle -= OnDrag;
             objectEvent.OnBeginDragHandle -= OnBeginDrag;
             objectEvent.OnEndDragHandle -= OnEndDrag;
@@ -57,6 +59,7 @@ namespace SELBETO.Anatomy
         /// </summary>
         protected void OnDestroy()
         {
+            if (objectEvent == null) return;
             objectEvent.OnDragHandle -= OnDrag;
             objectEvent.OnBeginDragHandle -= OnBeginDrag;
             objectEvent.OnEndDragHandle -= OnEndDrag;
@@ -67,7 +70,7 @@ namespace SELBETO.Anatomy
         /// <param name="_data"></param>
         public void Move(Vector3 _data)
         {
-            // Input is scaled by 0.01, so a drag position gets divided by 100 when it is applied.
+            // Input is scaled by 0.01 when it is applied.
             trans.position = _data * 0.01f;
         }
         /// <summary>
@@ -90,7 +93,7 @@ namespace SELBETO.Anatomy
                 // the screen.
                 Vector3 curScreenSpace = new Vector3(pointerEventData.position.x, pointerEventData.position.y, screenSpace.z);
                 Vector3 curPosition = CameraManage.Instance.CurrentCamera.ScreenToWorldPoint(curScreenSpace) + offset;
-                Move(curPosition);
+                trans.position = curPosition;
             }
 
 
