@@ -115,6 +115,7 @@ namespace SELBETO.Anatomy
 		{
 			base.Unload();
 			rayCast.ClickEvent -= ClickObject;
+			rayCast.ClickEvent -= ClickedObject;
 			rayCast.ClickDownEvent -= ClickDown;
 			rayCast.ClickUpEvent -= ClickUp;
 			if (anatomyOperation != null)
@@ -273,7 +274,7 @@ namespace SELBETO.Anatomy
 			Debug.Log("点击解剖物体" + _obj.name);
 			AnatomyMarkPointCtrl markPointCtrl = SimpleContext.Get<IMarkPointCtrl>() as AnatomyMarkPointCtrl;
 			//判断点击的是不是导览线的button，是阿拉伯数字，直接返回
-			if( markPointCtrl.GetMarkType(_obj.name) == "BUTTON")
+			if( markPointCtrl != null && markPointCtrl.GetMarkType(_obj.name) == "BUTTON")
 			{
 				Debug.Log("点击阿拉伯数字" + _obj.name);
 				return;
