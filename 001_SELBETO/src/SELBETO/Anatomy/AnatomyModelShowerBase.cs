@@ -72,6 +72,7 @@ namespace SELBETO.Anatomy
 		public override void Unload()
 		{
 			base.Unload();
+			messager.RemoveListener(AnatomyMessageType.AnatomyReset.ToString(), Reset);
 			messager.RemoveListener(AnatomyMessageType.Unfreezed.ToString(), Reset);
 		}
 		/// <summary>
