@@ -245,5 +245,31 @@ namespace SELBETO.Tests
             Assert.Equal(2, loads);
             OnlyTheBundleStop();
         }
+
+        [Fact]
+        public void AnatomyPartWithSameNamedMeshesTurnsXrayAndBackToItsOwnMaterials()
+        {
+            Start("AnatomyScene");
+            // a part as a model asset holds it: a collider, and two meshes of the same name
+            var part = new GameObject("Heart");
+            part.AddComponent<MeshCollider>();
+            var renderers = new Renderer[2];
+            for (int i = 0; i < 2; i++)
+            {
+                var mesh = new GameObject("Mesh");
+                mesh.transform.SetParent(part.transform);
+                renderers[i] = mesh.AddComponent<MeshRenderer>();
+                renderers[i].sharedMaterial = new Material(Shader.Find("Standard")) { name = "m" + i };
+            }
+
+            // as AnatomyModelShower makes a view of each part
+            var view = new AnatomyModelView(new AnatomyOperation(), part.transform);
+            var own = new[] { renderers[0].materials[0], renderers[1].materials[0] };
+            view.SetTransparent();
+            view.SetOpaque();
+            Assert.Same(own[0], renderers[0].materials[0]);
+            Assert.Same(own[1], renderers[1].materials[0]);
+            OnlyTheBundleStop();
+        }
     }
 }

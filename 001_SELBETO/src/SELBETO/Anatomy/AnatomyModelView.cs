@@ -73,7 +73,7 @@ namespace SELBETO.Anatomy
             {
                 Material[] _mats = meshRenderers[i].materials;
                 ///赋值
-                dicMaterials.Add(meshRenderers[i].gameObject.name, _mats);
+                dicMaterials.Add(meshRenderers[i].GetInstanceID().ToString(), _mats);
                 ///赋值渲染器材质
                 for (int j = 0; j < _mats.Length; j++)
                 {
@@ -103,8 +103,8 @@ namespace SELBETO.Anatomy
         /// <param name="otherLight"></param>
         public void AddOtherLight(AnatomyModelLight otherLight)
         {
-            // Replaces any earlier helper renderer set; only renderers with names not already
-            // stored get added.
+            // Replaces any earlier helper renderer set; only renderers not already stored get
+            // added.
             otherLightRenders = otherLight.renderers;
             if (otherLightRenders != null)
             {
@@ -113,9 +113,9 @@ namespace SELBETO.Anatomy
                     Debug.Log("渲染组件" + otherLightRenders[i].gameObject);
                     Material[] _mats = otherLightRenders[i].materials;
                     ///赋值
-                    if (!dicMaterials.ContainsKey(otherLightRenders[i].gameObject.name))
+                    if (!dicMaterials.ContainsKey(otherLightRenders[i].GetInstanceID().ToString()))
                     {
-                        dicMaterials.Add(otherLightRenders[i].gameObject.name, _mats);
+                        dicMaterials.Add(otherLightRenders[i].GetInstanceID().ToString(), _mats);
                         ///赋值渲染器材质
                         for (int j = 0; j < _mats.Length; j++)
                         {
@@ -180,12 +180,12 @@ namespace SELBETO.Anatomy
 
             for (int i = 0; i < meshRenderers.Length; i++)
             {
-                if (dicMaterials.ContainsKey(meshRenderers[i].gameObject.name))
+                if (dicMaterials.ContainsKey(meshRenderers[i].GetInstanceID().ToString()))
                 {
 
                     // Restores the saved arrays, which also undoes the x-ray swap done in
                     // SetTransparent.
-                    meshRenderers[i].materials = dicMaterials[meshRenderers[i].gameObject.name];
+                    meshRenderers[i].materials = dicMaterials[meshRenderers[i].GetInstanceID().ToString()];
 
                 }
             }
