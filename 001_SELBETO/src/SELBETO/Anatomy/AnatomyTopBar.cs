@@ -76,6 +76,8 @@ namespace SELBETO.Anatomy
             // A click on the drag area toggles between maximized and restored.
             RegistButtonEvent("DragPanel", EventTriggerType.PointerClick, (object p) =>
             {
+                if (isWindowDragged)
+                    return;
                 if (!WinTools.IsMax)
                 {
                     WinTools.SetMax();
@@ -110,7 +112,13 @@ namespace SELBETO.Anatomy
                 }
                 else if (Input.GetMouseButton(0))
                 {
-                    WinTools.DragWindow();
+                    // The window is dragged only once the pointer has moved since the press, so a
+                    // click that does not move still toggles maximize.
+                    if (Input.mousePosition != pressPosition)
+                    {
+                        isWindowDragged = true;
+                        WinTools.DragWindow();
+                    }
                 }
             }
 
@@ -124,6 +132,8 @@ namespace SELBETO.Anatomy
         {
             curTragTime = Time.time;
             isWindowTrag = true;
+            isWindowDragged = false;
+            pressPosition = Input.mousePosition;
 
 
         }
@@ -132,5 +142,7 @@ namespace SELBETO.Anatomy
             isWindowTrag = false;
         }
         bool isMax = false;
+        bool isWindowDragged = false;
+        Vector3 pressPosition;
     }
 }
