@@ -60,7 +60,7 @@ namespace SELBETO.Anatomy
         /// <param name="_rootPath"></param>
         public ModelLoader(string _rootPath) : this()
         {
-            this.rootPath = Environment.CurrentDirectory + @"/";
+            this.rootPath = _rootPath;
         }
 
         /// <summary>
