@@ -26,7 +26,7 @@ namespace SELBETO.Anatomy
         /// </summary>
         int lastIndex = 0;
         /// <summary>
-        /// Last content offset written by GetIDByClickModel; reset to 0 when the user drags, so the
+        /// Last content offset written by GetIDByClickModel; set to NaN when the user drags, so the
         /// next click always scrolls again.
         /// </summary>
         float lastPosition = 0;
@@ -389,9 +389,10 @@ namespace SELBETO.Anatomy
             else
             {
 
-                // Same offset but a different row, for example two rows near the clamped end.
-                // Nothing scrolls, so the stop handler is called directly to apply the selection.
-                if (lastIndex != pos)
+                // Same offset but a different row, for example two rows near the clamped end, or no
+                // button remembered yet. Nothing scrolls, so the stop handler is called directly to
+                // apply the selection.
+                if (lastIndex != pos || lastButtonView == null)
                 {
                     lastIndex = pos;
                     //获得位置后不管菜单状态 如果是未选中状态 需要重新选中
@@ -544,7 +545,7 @@ namespace SELBETO.Anatomy
                 if (!isUpdate)
                 {
                     Debug.Log("用户点击拖动了");
-                    lastPosition = 0;
+                    lastPosition = float.NaN;
                 }
             }
         }
