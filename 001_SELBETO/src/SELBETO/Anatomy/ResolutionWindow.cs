@@ -53,7 +53,7 @@ namespace SELBETO.Anatomy
             int count = 0;
             // Walks Screen.resolutions from the last entry down, so the list is built in reverse
             // of the platform order.
-            for (int i = resolutions.Length - 1; i > 961; i =i-1) 
+            for (int i = resolutions.Length - 1; i >= 0; i =i-1) 
             {
                 // Skips an entry when its width or its height equals the one listed just before
                 // it. w and h start at 1920 and 1080 for the first comparison.
