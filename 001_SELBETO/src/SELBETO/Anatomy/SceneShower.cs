@@ -69,6 +69,7 @@ namespace SELBETO.Anatomy
             AnatomyViewModel.CurrentModelViews.Clear();
             // Unsubscribing keeps a disposed shower from reacting to selections.
             AnatomyViewModel.SelectModelEvent -= ClickObject;
+            SceneManager.sceneLoaded -= OnSceneReloaded;
         }
 
         public override void Freeze()
@@ -125,10 +126,24 @@ namespace SELBETO.Anatomy
         /// </summary>
         public override void UnFreeze()
         {
+            SceneManager.sceneLoaded -= OnSceneReloaded;
+            SceneManager.sceneLoaded += OnSceneReloaded;
             SceneManager.LoadScene(sceneName);
             this.ResetCamera();
             // Animation is turned off on resume while a fresh load turns it on.
             this.AnatomyViewModel.EnableAnim.Value = false;//重置动画
+        }
+
+        private void OnSceneReloaded(Scene scene, LoadSceneMode mode)
+        {
+            SceneManager.sceneLoaded -= OnSceneReloaded;
+            modelViews = new List<IModelView>();
+            MeshCollider[] meshColliders = GameObject.FindObjectsOfType<MeshCollider>();
+            for (int i = 0; i < meshColliders.Length; i++)
+            {
+                modelViews.Add(new HotpointModelView(meshColliders[i].name, meshColliders[i].transform));
+            }
+            AnatomyViewModel.CurrentModelViews.Value = modelViews;
         }
 
         public override void Unload()
@@ -181,12 +196,11 @@ namespace SELBETO.Anatomy
                 }
 
             }
-            // Otherwise the first child is the camera and this object is the pivot; note that the
-            // x and y angles are read the other way round from the branch above.
+            // Otherwise the first child is the camera and this object is the pivot.
             Transform gameObject = go.transform.GetChild(0);
             float initDis = Vector3.Distance(gameObject.position, go.transform.position);
-            float initAngleX = gameObject.localEulerAngles.y;
-            float initAngleY = gameObject.localEulerAngles.x;
+            float initAngleX = gameObject.localEulerAngles.x;
+            float initAngleY = gameObject.localEulerAngles.y;
 
             cameraBasicData.InitDis = initDis;
             cameraBasicData.InitAngle = new Vector3(initAngleX, initAngleY, 0);
