@@ -14,8 +14,8 @@ namespace SELBETO.Anatomy
     {
         private Transform trans;
         /// <summary>
-        /// Keyed by renderer GameObject name; a second renderer with the same name makes Add throw
-        /// in the constructor.
+        /// Keyed by renderer instance ID, so renderers sharing a GameObject name each keep their
+        /// own entry.
         /// </summary>
         private Dictionary<string, Material[]> dicMaterials;//用于透明非透明,因为是批处理，所以有的不用改变透明状态
         private Vector3 initPosition;//初始位置
@@ -65,7 +65,7 @@ namespace SELBETO.Anatomy
                 // Reading materials creates per-renderer instances; storing them lets SetOpaque
                 // restore exactly these objects.
                 Material[] _mats = meshRenderers[i].materials;
-                dicMaterials.Add(meshRenderers[i].gameObject.name, _mats);
+                dicMaterials.Add(meshRenderers[i].GetInstanceID().ToString(), _mats);
             }
             // The scale at construction becomes the "shown" scale, so a view built on a hidden
             // part would restore zero.
@@ -114,13 +114,13 @@ namespace SELBETO.Anatomy
         {
             for (int i = 0; i < meshRenderers.Length; i++)
             {
-                if (dicMaterials.ContainsKey(meshRenderers[i].gameObject.name))
+                if (dicMaterials.ContainsKey(meshRenderers[i].GetInstanceID().ToString()))
                 {
 
                     // Puts back the material arrays saved at construction, matched by renderer
-                    // name.
-                    meshRenderers[i].materials = dicMaterials[meshRenderers[i].gameObject.name];//根据模型的名字名称
-                                                                                                //渲染组件名字和开始加载的时候字典里面的名字
+                    // instance ID.
+                    meshRenderers[i].materials = dicMaterials[meshRenderers[i].GetInstanceID().ToString()];//根据渲染组件的实例ID
+                                                                                                //渲染组件实例ID和开始加载的时候字典里面的ID
                 }
             }
             for (int i = 0; i < meshColliders.Length; i++)
