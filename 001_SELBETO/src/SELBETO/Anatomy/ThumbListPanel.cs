@@ -61,6 +61,11 @@ namespace SELBETO.Anatomy
         /// </summary>
         private List<GameObject> list = new List<GameObject>();
 
+        /// <summary>
+        /// 当前加载协程
+        /// </summary>
+        private Coroutine loadCoroutine;
+
 
         public ThumbListPanel()
         {
@@ -96,7 +101,10 @@ namespace SELBETO.Anatomy
             Debug.Log("缩略图有数据么" + thumbListInfo.InfoList.Count);
             // Items are built in a coroutine on the UI manager so that creation is spread over
             // frames.
+            if (loadCoroutine != null)
+                UIManager.Instance.StopCoroutine(loadCoroutine);
             Coroutine corotine = UIManager.Instance.StartCoroutine(LoadData(thumbListInfo.InfoList));
+            loadCoroutine = corotine;
         }
 
         /// <summary>
@@ -142,6 +150,7 @@ namespace SELBETO.Anatomy
             if (object.Equals(lastData, _data))
                 yield break;
             Clear();
+            lastData = null;
             for (int i = 0; i < _data.Count; i++)
             {
                 GameObject itme = GameObject.Instantiate(thumbItem);
@@ -160,6 +169,7 @@ namespace SELBETO.Anatomy
                 // Reads the image file synchronously on the main thread.
                 Sprite sprite = ImageUtil.Byte2Sprite(FileUtil.ReadFileWithByte(path));
                 thumb.sprite = sprite;
+                list.Add(itme);
                 yield return null;
                 itme.GetComponent<Button>().onClick.AddListener(delegate
                 {
@@ -170,7 +180,6 @@ namespace SELBETO.Anatomy
                         // The panel hides on click whether or not a clip handler is set.
                         HideSelf();
                 });
-                list.Add(itme);
             }
             // lastData is stored only after every item exists, so an interrupted load is not
             // treated as already done.
