@@ -33,8 +33,12 @@ namespace SELBETO.Anatomy
             {
                 text.text = data.Name;
                 string path = anatomyViewModel.LoadModelPath + "/" + data.Path;
-                // Each call starts a new load without stopping the previous one, so on a recycled
-                // slot the load that finishes last sets the image.
+                // Each call stops the previous load before starting a new one, so on a recycled
+                // slot only the latest load sets the image.
+                if (loadSprite != null)
+                {
+                    StopCoroutine(loadSprite);
+                }
                 loadSprite = StartCoroutine(LoadSprite(path, (Sprite sprite) => { thumb.sprite = sprite; }));
             }
         }
