@@ -169,7 +169,7 @@ namespace SELBETO.Anatomy {
                         //模型方式不变，直接调用
                         if (controller != null)
                         {
-                            if (controller.IsMultiSelect()) {
+                            if (!controller.IsMultiSelect()) {
                                 controller.ClearButtonSelect(name);
                             }
                         }
