@@ -18,7 +18,7 @@ namespace SELBETO
 
         public static void Clear()
         {
-            foreach (var item in dicObject)
+            foreach (var item in new List<KeyValuePair<string, object>>(dicObject))
             {
                 dicObject[item.Key] = null;
             }
