@@ -209,8 +209,8 @@ namespace SELBETO.Tests
                 Assert.True(SpinWait.SpinUntil(() => mgr.CompressMultiSuccess, 20000), "compression did not finish");
                 Assert.True(File.Exists(zip));
 
-                // No dialog here: the remembered path is the archive to extract.
-                PlayerPrefs.SetString("UnZipPath", zip);
+                // the archive chosen in the open dialog
+                FileDlgChoice.Next = zip;
                 Assert.Equal(zip, mgr.SelectUnzipFile());
                 mgr.Decompression();
                 Assert.True(SpinWait.SpinUntil(() => mgr.LoadZipTempPath != null, 20000), "extraction did not finish");

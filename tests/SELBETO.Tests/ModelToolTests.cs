@@ -144,6 +144,38 @@ namespace SELBETO.Tests
         }
 
         [Fact]
+        public void ZipOfAFolderHoldingEveryBaseFileIsWritten()
+        {
+            Start("ModelAssetToolScene");
+            string root = Path.Combine(Path.GetTempPath(), "modeltool-base-" + Guid.NewGuid().ToString("N"));
+            // lower case: the check looks the files up under the lowered path, as on Windows
+            string model = Path.Combine(root, "heart_win");
+            Directory.CreateDirectory(Path.Combine(model, "meta"));
+            File.WriteAllText(Path.Combine(model, "Config.txt"), "{}");
+            File.WriteAllText(Path.Combine(model, "meta", "a.txt"), "a");
+            File.WriteAllText(Path.Combine(model, "meta", "b.txt"), "b");
+            // the base files a model zip must hold, a line each, which Init reads
+            string baseList = Application.streamingAssetsPath + AtatomyHCV.BaseFilePath;
+            File.WriteAllText(baseList, "meta/a.txt\nmeta/b.txt\n");
+            try
+            {
+                var mgr = SimpleContext.Get<IZIP>();
+                mgr.Init();
+                mgr.GetZipList(model);
+                mgr.ZipPath = Path.Combine(root, "heart_win.zip");
+                mgr.CompressMulti();
+                // both are in the meta folder: none is reported missing, and the zip is written
+                Assert.True(SpinWait.SpinUntil(() => mgr.CompressMultiSuccess, 20000), "compression did not finish");
+                Assert.True(File.Exists(mgr.ZipPath));
+            }
+            finally
+            {
+                File.Delete(baseList);
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void ZipOfAModelPlatformFolderExtractsToTheFolderItReports()
         {
             Start("ModelAssetToolScene");
@@ -165,7 +197,7 @@ namespace SELBETO.Tests
                 Assert.True(SpinWait.SpinUntil(() => mgr.CompressMultiSuccess, 20000), "compression did not finish");
                 Assert.True(File.Exists(zip));
 
-                PlayerPrefs.SetString("UnZipPath", zip);
+                FileDlgChoice.Next = zip;
                 mgr.SelectUnzipFile();
                 mgr.Decompression();
                 Assert.True(SpinWait.SpinUntil(() => mgr.LoadZipTempPath != null, 20000), "extraction did not finish");

@@ -226,9 +226,15 @@ namespace SELBETO
                 PlayerPrefs.SetString("UnZipPath", path);
 
             }
+            else
+            {
+                // If the dialog is cancelled this still returns the previous path or the fallback
+                // folder, not null, while Decompression then skips extraction.
+                string lastPath = strUnZipPath;
+                strUnZipPath = null;
+                return lastPath;
+            }
 
-            // If the dialog is cancelled this still returns the previous path or the fallback
-            // folder, not null.
             return strUnZipPath;
         }
 
@@ -236,8 +242,8 @@ namespace SELBETO
         public void Decompression()
         {
             zipFileName = null;
-            // strUnZipPath is null only until SelectUnzipFile has run once; afterwards
-            // Decompression uses whatever path it last held.
+            // strUnZipPath is null until a zip file is chosen in SelectUnzipFile, and is reset to
+            // null when its dialog is cancelled.
             if (strUnZipPath != null)
             {
                 string folderPath = Application.temporaryCachePath;
@@ -418,7 +424,9 @@ namespace SELBETO
         {
             for (int i = 0; i < fileNameList.Count; i++)
             {
-                foreach (KeyValuePair<string, bool> pair in baseFileList)
+                // A copy is walked, so a flag can be set and the entry still checked against the
+                // remaining keys.
+                foreach (KeyValuePair<string, bool> pair in new List<KeyValuePair<string, bool>>(baseFileList))
                 {
                     var fileName = fileNameList[i].name.ToLower();
                     fileName = fileName.Replace("\\".ToString(), "/");
@@ -427,7 +435,7 @@ namespace SELBETO
                     if (fileName.Contains(pair.Key))
                     {
                         baseFileList[pair.Key] = true;
-                        break;
+                        continue;
                     }
                     var array = pair.Key.Split('/');
 
@@ -446,14 +454,13 @@ namespace SELBETO
                             if (File.Exists(Path.Combine(fileName, tempK)))
                             {
                                 baseFileList[pair.Key] = true;
-                                break;
+                                continue;
                             }
                             else
                             {
                                 Debug.Log("不包含的地址：" + Path.Combine(fileName, tempK));
-                                // Stops checking this entry against the remaining keys on the
-                                // first prefix match, found or not.
-                                break;
+                                // Moves on to check this entry against the remaining keys.
+                                continue;
                             }
 
                         }
