@@ -235,7 +235,8 @@ namespace SELBETO
                 {
 
                     int index = _path.LastIndexOf(".");
-                    return _path.Substring(0, index).Replace(mRootPath, "").Trim();
+                    string id = _path.Substring(0, index);
+                    return (mRootPath.Length > 0 ? id.Replace(mRootPath, "") : id).Trim();
                 }
 
             }
