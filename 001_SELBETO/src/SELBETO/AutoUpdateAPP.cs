@@ -65,6 +65,10 @@ namespace SELBETO
                                 {
                                     string log = "自动升级:获取新版本信息出错！可能服务器端多个人在使用或上次程序异常退出未修改服务器配置文件！";
                                     UnityEngine.Debug.Log(log);
+                                    if (_aciton != null)
+                                    {
+                                        _aciton(appVirsion.AssetPath);
+                                    }
                                 }
                                 else
                                 {
