@@ -132,9 +132,9 @@ namespace SELBETO
             }
             else if (_unitType == UnitType.CENTIMETER)
             {
-                // Centimeter scales by 0.01, ten times the meter factor, so 150 units reads
-                // 1.500cm.
-                unit = 0.01f;
+                // Centimeter scales by 0.1, a hundred times the meter factor, so 150 units reads
+                // 15.000cm.
+                unit = 0.1f;
                 unitStr = "cm";
             }
         }
