@@ -111,7 +111,7 @@ namespace SELBETO
         /// <param name="p"></param>
         public void OnDrag(RectTransform _parent, RectTransform _target, EventData _p)
         {
-            // Set on the first drag event and never cleared here, since OnEndDrag does nothing.
+            // Set on drag events and cleared in OnEndDrag.
             mIsDraging = true;
             PointerEventData eventData = _p.Eventdata as PointerEventData;
             //计算拖拽偏移
@@ -128,6 +128,7 @@ namespace SELBETO
         /// </summary>
         public void OnEndDrag()
         {
+            mIsDraging = false;
         }
     }
 }
