@@ -81,7 +81,7 @@ namespace SELBETO
                     path = easyar.Utility.AddFileHeader(path);
                     break;
                 case easyar.PathType.StreamingAssets:
-                    path = easyar.Utility.AddFileHeader(path);
+                    path = easyar.Utility.AddFileHeader(Path.Combine(Application.streamingAssetsPath, path));
                     break;
             }
 
