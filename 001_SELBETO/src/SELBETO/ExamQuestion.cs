@@ -129,7 +129,8 @@ namespace SELBETO
         /// <param name="_num"></param>
         public void SetQuestion(int _num)
         {
-            SetQuestion(GetQuestionItem(Num));
+            Num = _num;
+            SetQuestion(GetQuestionItem(_num));
         }
 
         /// <summary>
