@@ -213,7 +213,7 @@ namespace SELBETO
 
         /// <summary>
         /// If the type implements interfaces, only interface keys that are registered get the
-        /// release; when none match, nothing is released and the concrete type is not tried.
+        /// release; when none match, the release goes to the concrete type's registration.
         /// </summary>
         public void ReleaseObject(object _Target)
         {
@@ -221,12 +221,18 @@ namespace SELBETO
             var inter = t.GetInterfaces();
             if (inter.Length > 0)
             {
+                bool released = false;
                 for (int i = 0; i < inter.Length; i += 1)
                 {
                     if (container.ContainsKey(inter[i].ToString()))
                     {
                         ReleaseObject(inter[i], _Target);
+                        released = true;
                     }
+                }
+                if (!released)
+                {
+                    ReleaseObject(t, _Target);
                 }
             }
             else
