@@ -28,9 +28,10 @@ namespace SELBETO.Flow
 				{
 					if (mono_behaviors[i].transform.parent.gameObject == this.gameObject)
 					{
-						// A child MonoBehaviour that is not an IBaseNode is added as null, and a
+						// A child MonoBehaviour that is not an IBaseNode is skipped, and a
 						// child with several node components adds each of them.
-						childnode_list.Add(mono_behaviors[i] as IBaseNode);
+						IBaseNode child_node = mono_behaviors[i] as IBaseNode;
+						if (child_node != null) childnode_list.Add(child_node);
 					}
 				}
 			}
