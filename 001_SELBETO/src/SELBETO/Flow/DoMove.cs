@@ -45,10 +45,11 @@ namespace SELBETO.Flow
 		protected override void Awake()
 		{
 			base.Awake();
-            // A missing name makes GetSceneObject return null, and .transform then throws here in
-            // Awake.
+            // A missing move object name makes GetSceneObject return null, and .transform then throws
+            // here in Awake. The target object is optional.
             MoveObject = GetSceneObject(MoveObjectName).transform;
-            TargetObject = GetSceneObject(TargetObjectName).transform;
+            var target = GetSceneObject(TargetObjectName);
+            TargetObject = target != null ? target.transform : null;
 		}
 
 		void Start()
