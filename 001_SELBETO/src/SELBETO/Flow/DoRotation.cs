@@ -53,14 +53,13 @@ namespace SELBETO.Flow
             {
                 if (IsWait)
                 {
-                    // DORotate sets world rotation but the goal here is the target's local angles,
-                    // so the two match only when the target's parent has no rotation.
-                    RotateObject.transform.DORotate(TargetObject.transform.localEulerAngles, Duration).SetEase(EaseType).OnComplete(() => { nodeState = NodeState.Success; });
+                    // DORotate sets world rotation and the goal here is the target's world angles.
+                    RotateObject.transform.DORotate(TargetObject.transform.eulerAngles, Duration).SetEase(EaseType).OnComplete(() => { nodeState = NodeState.Success; });
                 }
                 else
                 {
                     // Without IsWait the tween uses DOTween's default ease, not EaseType.
-                    Tweener t=RotateObject.transform.DORotate(TargetObject.transform.localEulerAngles, Duration);
+                    Tweener t=RotateObject.transform.DORotate(TargetObject.transform.eulerAngles, Duration);
                 }
 
             }
