@@ -64,8 +64,12 @@ namespace SELBETO.Flow
 
         public override void OnStop()
         {
+            base.OnStop();
             // Kills every tween on the target transform and reports Success.
-            int success = Target.transform.DOKill();
+            if (Target != null)
+            {
+                int success = Target.transform.DOKill();
+            }
             nodeState = NodeState.Success;
         }
     }
