@@ -49,9 +49,9 @@ namespace SELBETO.Flow
 
 			if (successCount <= 0)
 				nodeState = NodeState.Success;
-			// Checked after the success test, so it only wins when every child failed; mixed
-			// Success and Failure stays Executing.
-			if (failCount <= 0)
+			// Checked after the success test; it wins when every child failed, or when all children
+			// finished with a mix of Success and Failure.
+			if (failCount <= 0 || (successCount > 0 && successCount + failCount <= ChildNodeList.Count))
 				nodeState = NodeState.Failure;
 
 			return nodeState;
