@@ -177,6 +177,7 @@ namespace SELBETO.Flow
             {
                 Debug.LogError("[PlayAudio]：没有音频组件！");
             }
+            eventNumber = 0;
             AudioS.PlayDelayed(0);
         }
         /// <summary>
