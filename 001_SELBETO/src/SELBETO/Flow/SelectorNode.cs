@@ -21,17 +21,27 @@ namespace SELBETO.Flow
             }
 
             // Stops at the first child that succeeds; children after it are not ticked that frame.
+            bool allFailed = true;
             foreach (IBaseNode  node in ChildNodeList)
             {
-				if (node.Tick() == NodeState.Success)
+				NodeState childState = node.Tick();
+				if (childState != NodeState.Failure)
+				{
+					allFailed = false;
+				}
+				if (childState == NodeState.Success)
 				{
 					nodeState= NodeState.Success;
 					break;
 				}
             }
 
-            // If no child succeeds, the previous nodeState is returned, which Tick set to
-            // Executing.
+            // If every child fails, Failure is returned; if none succeeds otherwise, the previous
+            // nodeState is returned, which Tick set to Executing.
+            if (allFailed)
+            {
+                nodeState = NodeState.Failure;
+            }
             return nodeState;
         }
 
