@@ -237,5 +237,33 @@ namespace SELBETO.Tests
             window.UIObject.transform.Find("Input/InputField").GetComponent<InputField>().text = "abc";
             Assert.Equal("abc", window.UIObject.transform.Find("UIName/Name").GetComponent<Text>().text);
         }
+
+        [Fact]
+        public void SetAngleWithoutAReferenceObjectSetsTheAngle()
+        {
+            PlayerLoop.Reset();
+            // a scene object the nodes find by its name
+            var part = new GameObject("Part");
+            part.transform.localEulerAngles = new Vector3(0, 30, 0);
+            part.AddComponent<ObjectControlBase>();
+            var root = new GameObject("RootNode");
+            root.SetActive(false);
+            var sequence = new GameObject("SequenceNode");
+            sequence.transform.SetParent(root.transform);
+            var set = new GameObject("SetAngle");
+            set.transform.SetParent(sequence.transform);
+            var angle = set.AddComponent<SetAngle>();
+            angle.TargetObjectName = "Part";
+            // the reference object is optional; a scene leaves its name empty
+            angle.RelativeObjectName = "";
+            angle.Angle = new Vector3(0, 90, 0);
+            var rootNode = root.AddComponent<RootNode>();
+            rootNode.TreeID = "angle";
+            rootNode.RunNode = sequence.AddComponent<SequenceNode>();
+            root.SetActive(true);
+
+            Run(2);
+            Assert.Equal(90f, part.transform.localEulerAngles.y, 3);
+        }
     }
 }

@@ -54,14 +54,14 @@ namespace SELBETO.Flow
             // up.
             TargetObject = GetSceneObject(TargetObjectName);
             RelativeObject = GetSceneObject(RelativeObjectName);
-            // Both objects are required; when either is missing nothing is rotated.
-            if (TargetObject == null || RelativeObject == null)
+            // The target object is required; when it is missing nothing is rotated.
+            if (TargetObject == null)
             {
                 Debug.LogError(ID + "没有指定对应的对象或者旋转中心！");
                 return;
             }
-            // After the check above RelativeObject is always set, so Angle is always added to the
-            // current local rotation and the else branch is never reached.
+            // With a relative object Angle is added to the current local rotation; without one
+            // Angle is applied as the absolute local rotation.
             if (RelativeObject != null)
             {
                 // Adding in Euler space: rotation (0,90,0) plus Angle (0,45,0) gives (0,135,0).
