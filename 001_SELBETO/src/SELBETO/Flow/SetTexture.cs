@@ -54,9 +54,12 @@ namespace SELBETO.Flow
             Material[] materials = mr.materials;
             // MaterialIndex must be within the renderer's material count.
             Mat = materials[MaterialIndex];
-            // The returned texture is not stored, so Tex stays as assigned elsewhere, and when it
-            // is null OnEnter only logs.
-            NodeUtil.GetTexture(TexurePath);
+            // The texture is loaded from the path only when Tex was not assigned elsewhere; when it
+            // is still null OnEnter only logs.
+            if (Tex == null)
+            {
+                Tex = NodeUtil.GetTexture(TexurePath);
+            }
         }
 
         public override void OnEnter()
