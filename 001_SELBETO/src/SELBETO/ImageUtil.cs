@@ -31,8 +31,9 @@ namespace SELBETO
         {
             Debug.Log("CAPTURE:  " + _cam);
             // The 24-bit depth buffer lets the camera depth-test while rendering into this
-            // texture.
-            RenderTexture rt = new RenderTexture((int)_rect.width, (int)_rect.height, 24);
+            // texture. It is screen-sized, so the camera draws as on screen and the rect, in screen
+            // pixels, is read from the same place.
+            RenderTexture rt = new RenderTexture(Screen.width, Screen.height, 24);
             _cam.targetTexture = rt;
             _cam.Render();
             // ReadPixels reads from RenderTexture.active, so this must be set before the read.
