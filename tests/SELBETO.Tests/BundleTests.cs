@@ -1,5 +1,7 @@
 using System.IO;
+using System.Reflection;
 using Loxodon.Framework.Bundles;
+using SELBETO.Host;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +74,30 @@ namespace SELBETO.Tests
                     File.Delete(manifestPath);
                 if (Directory.Exists(bundleDir))
                     Directory.Delete(bundleDir, true);
+            }
+        }
+
+        [Fact]
+        public void TheAnatomySceneLoaderInLocalModeLoadsFromResources()
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+            ((System.Collections.IDictionary)typeof(ViewModelBinder).GetField("dicViewModel", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            try
+            {
+                Assert.True(Scenes.Build("AnatomyScene"));
+                PlayerLoop.RunFrames(3);
+
+                // The developer's switch (开发模式): assets are asked for by their Resources path.
+                var loader = Assert.IsType<LoxodonResManager>(SimpleContext.Get<IResLoad>());
+                loader.SetLocalResource(true);
+                GameObject panel = loader.LoadGameObject("UIView/SimpleNamePanel");
+                Assert.NotNull(panel);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                SimpleContext.Clear();
             }
         }
     }

@@ -88,8 +88,8 @@ namespace SELBETO
                 mResources = mContext.GetService<IResources>();
             }
 
-            // Set last so that, in local mode, ID lookups are skipped and the loaders below get an
-            // empty path.
+            // Set last so that, in local mode, ID lookups are skipped and the loaders below use the
+            // ID as the path.
             mIsLocalResource = _isLocalResource;
         }
 
@@ -104,14 +104,15 @@ namespace SELBETO
 
         public IEnumerator LoadSceneAsyn(string _sceneID, LoadSceneMode _lsm = LoadSceneMode.Single, Action<float> _lp = null, Action _lc = null)
         {
-            // Stays empty in local mode, and also when the ID has no mapped path; unlike the asset
-            // loaders, the load below is still attempted with that empty path.
-            string _scenePath = "";
+            // In local mode the ID is used as the path; when the ID has no mapped path, nothing is
+            // loaded.
+            string _scenePath = _sceneID;
             if (!mIsLocalResource)
             {
                 if (!loxodonResource.TryGetValue(_sceneID, out _scenePath))
                 {
                     Debug.Log("加载场景找不到路径 : " + _sceneID);
+                    yield break;
                 }
             }
             ISceneLoadingResult<Scene> sceneLoading = mResources.LoadSceneAsync(_scenePath, _lsm);
@@ -161,7 +162,7 @@ namespace SELBETO
         /// </summary>
         public T LoadAsset<T>(string _assetPathID) where T : UnityEngine.Object
         {
-            string assetPath = "";
+            string assetPath = _assetPathID;
             if (!mIsLocalResource)
             {
                 if (!loxodonResource.TryGetValue(_assetPathID, out assetPath))
@@ -170,8 +171,7 @@ namespace SELBETO
                 }
             }
 
-            // In local mode assetPath stays empty, so this returns null for every request; a
-            // missing ID also ends here after being logged.
+            // In local mode the ID is used as the path; a missing ID ends here after being logged.
             if (string.IsNullOrEmpty(assetPath))
             {
                 return null;
@@ -190,7 +190,7 @@ namespace SELBETO
         /// </summary>
         public UnityEngine.Object LoadAsset(string _assetPathID)
         {
-            string assetPath = "";
+            string assetPath = _assetPathID;
             if (!mIsLocalResource)
             {
                 if (!loxodonResource.TryGetValue(_assetPathID, out assetPath))
@@ -227,7 +227,7 @@ namespace SELBETO
         /// </summary>
         public IEnumerator LoadAssetAsyn(string _assetName, Action<float> _lp = null, Action<object> _lc = null)
         {
-            string _assetPath = "";
+            string _assetPath = _assetName;
             if (!mIsLocalResource)
             {
                 if (!loxodonResource.TryGetValue(_assetName, out _assetPath))
@@ -271,7 +271,7 @@ namespace SELBETO
         /// </summary>
         public IProgressResult<float, T> LoadAsyncAsset<T>(string _assetPathID) where T : UnityEngine.Object
         {
-            string assetPath = "";
+            string assetPath = _assetPathID;
             if (!mIsLocalResource)
             {
                 if (!loxodonResource.TryGetValue(_assetPathID, out assetPath))
@@ -281,7 +281,7 @@ namespace SELBETO
             }
 
             // Callers must check for null here, since no pending result is created for an unknown
-            // or local ID.
+            // ID.
             if (string.IsNullOrEmpty(assetPath))
             {
                 return null;
