@@ -177,9 +177,9 @@ namespace SELBETO
 
         public IEnumerator LoadSceneAsyn(string _sceneID, LoadSceneMode _lsm = LoadSceneMode.Single, Action<float> _lp = null, Action _lc = null)
         {
-            string path = "";
-            // In local mode no lookup happens and path stays "", so the name given by the caller
-            // is never passed to the loader.
+            string path = mIsLocalResource ? _sceneID : "";
+            // In local mode no lookup happens and the name given by the caller is passed to the
+            // loader as is.
             if (!mIsLocalResource)
             {
                 if (dicAssetPath.ContainsKey(_sceneID))
@@ -225,7 +225,7 @@ namespace SELBETO
         //负责调用Bundle或者本地资源
         public T LoadAsset<T>(string _assetPathID) where T : UnityEngine.Object
         {
-            string path = "";
+            string path = mIsLocalResource ? _assetPathID : "";
             if (!mIsLocalResource)
             {
                 if (dicAssetPath.ContainsKey(_assetPathID))
@@ -239,13 +239,13 @@ namespace SELBETO
             }
             Debug.Log("是不是？" + path);
 
-            // In local mode path is always empty, so this overload returns null.
+            // In local mode the ID given by the caller is used as the path.
             return string.IsNullOrEmpty(path) ? null : mResources.LoadAsset<T>(path);
         }
         //负责调用Bundle或者本地资源
         public UnityEngine.Object LoadAsset(string _assetPathID)
         {
-            string path = "";
+            string path = mIsLocalResource ? _assetPathID : "";
             if (!mIsLocalResource)
             {
                 if (dicAssetPath.ContainsKey(_assetPathID))
@@ -270,7 +270,7 @@ namespace SELBETO
 
         public IEnumerator LoadAssetAsync<T>(string pathID, Action<float> _lp = null, Action<T> _lc = null) where T : UnityEngine.Object
         {
-            string path = "";
+            string path = mIsLocalResource ? pathID : "";
             if (!mIsLocalResource)
             {
                 if (dicAssetPath.ContainsKey(pathID))
@@ -320,9 +320,15 @@ namespace SELBETO
         }
         public IEnumerator LoadAssetBundle(string _abName, Action<float> _lp = null, Action _lc = null)
 		{
-            // An already-tracked bundle returns at once, without progress or completion callbacks.
+            // An already-tracked bundle returns at once after reporting completion.
             if (dicBundles.ContainsKey(_abName))
+            {
+                if (_lc != null)
+                    _lc();
+                if (_lp != null)
+                    _lp(1);
                 yield break;
+            }
 
             IProgressResult<float, IBundle> task = mResources.LoadBundle(_abName);
             while (!task.IsDone)
