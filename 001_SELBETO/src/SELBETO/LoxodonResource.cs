@@ -254,7 +254,7 @@ namespace SELBETO
                 // 获取资源名与类型
                 var arrIndex = str.IndexOf("$");
                 var type = str.Substring(arrIndex + 15);
-                var bundleName = str.Substring(26, arrIndex);
+                var bundleName = str.Substring(26, arrIndex - 26);
 
                 // 如果是预制物则只有名称
                 if (type == "GameObject")
@@ -290,7 +290,7 @@ namespace SELBETO
                         // 获取资源名与类型
                         var arrIndex = str.IndexOf("$");
                         var type = str.Substring(arrIndex + 15);
-                        var bundleName = str.Substring(26, arrIndex);
+                        var bundleName = str.Substring(26, arrIndex - 26);
 
                         // 如果是预制物则只有名称
                         if (type == "GameObject")
