@@ -27,6 +27,7 @@ public abstract class MarkPointBase : IDisposable
     {
         root = _root;
         this.hotPointInfos = hotPointInfos;
+        GC.SuppressFinalize(this);
         OnCreate();
     }
     ~MarkPointBase()
