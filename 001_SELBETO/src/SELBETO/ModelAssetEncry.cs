@@ -46,7 +46,7 @@ namespace SELBETO
             for (int i = 0; i < infos.Length; i++)
             {
                 var path = infos[i].FullName;
-                var www = new WWW(path);
+                var www = new WWW(new Uri(path).AbsoluteUri);
                 yield return www;
                 if (www.error == null)
                 {
