@@ -137,14 +137,16 @@ namespace SELBETO
         /// <param name="_id"></param>
         public void RemoveModelData(string _id)
         {
-            // The by-index entry is not removed here, so GetModelDataByIndex can still return data
-            // that was removed by ID.
+            // The by-index entry of the removed data is dropped together with the by-ID entry.
             if (!this.dicModelData.ContainsKey(_id))
             {
                 Debug.LogError("ID不存在：" + _id);
                 return;
             }
-            // Only the by-ID entry is dropped.
+            // Drop the by-index entry only if it still points to this data.
+            ModelData tempData = this.dicModelData[_id];
+            if (!string.IsNullOrEmpty(tempData.Index) && this.dicModelDataByIndex.ContainsKey(tempData.Index) && this.dicModelDataByIndex[tempData.Index] == tempData)
+                this.dicModelDataByIndex.Remove(tempData.Index);
             this.dicModelData.Remove(_id);
         }
         /// <summary>
