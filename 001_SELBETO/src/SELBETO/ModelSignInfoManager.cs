@@ -85,7 +85,7 @@ namespace SELBETO
         {
             if (dicSignLabel.ContainsKey(_trans))
             {
-                dicSignLabel.Remove(_trans);
+                Hide(_trans);
             }
         }
     }
