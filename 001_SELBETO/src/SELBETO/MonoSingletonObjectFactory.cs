@@ -20,8 +20,7 @@ namespace SELBETO
             dicMono = new Dictionary<Type, GameObject>();
         }
         /// <summary>
-        /// Destroys the GameObject but keeps its entry, so GetObject afterwards reads from a
-        /// destroyed object.
+        /// Destroys the GameObject and removes its entry, so the type can be created again.
         /// </summary>
         public void ReleaseObject(object _obj)
         {
@@ -29,6 +28,7 @@ namespace SELBETO
             if (dicMono.ContainsKey(t))
             {
                 UnityEngine.Object.Destroy(dicMono[t]);
+                dicMono.Remove(t);
             }
         }
 
