@@ -220,6 +220,7 @@ namespace SELBETO
                 {
                         if (dicNodeTree.ContainsKey(_id)) {
                                 bool result = nodeTreeList.Remove(dicNodeTree[_id]);
+                                runNodeTreeList.Remove(dicNodeTree[_id]);
 
                                 dicNodeTree[_id].Dispose();
                                 result = dicNodeTree.Remove(_id);
@@ -235,6 +236,7 @@ namespace SELBETO
                                 nodeTreeList[i].Dispose();
                         }
 
+                        runNodeTreeList.Clear();
                         nodeTreeList.Clear();
                         dicNodeTree.Clear();
                 }
