@@ -78,7 +78,7 @@ namespace SELBETO
                     float _posy = localPos.y;
                     // Shifts the parent-local point by half the screen and clamps it to the screen
                     // rectangle, e.g. local x -100 on a 1920-wide screen gives 860.
-                    Vector2 _tempPos = CheckPos(_posx + Screen.width * 0.5f, _posy - Screen.height * 0.5f, new Vector2(Screen.width, Screen.height));
+                    Vector2 _tempPos = CheckPos(_posx + Screen.width * 0.5f, _posy + Screen.height * 0.5f, new Vector2(Screen.width, Screen.height));
                     // The grab offset keeps the pressed point under the pointer while dragging, so
                     // the panel does not jump to the pointer.
                     _offset.x = _tempPos.x - window.anchoredPosition.x;
@@ -95,7 +95,7 @@ namespace SELBETO
                     float _posx = localPos.x;
                     float _posy = localPos.y;
 
-                    window.anchoredPosition = CheckPos(_posx + Screen.width * 0.5f, _posy - Screen.height * 0.5f, new Vector2(Screen.width, Screen.height)) - _offset;
+                    window.anchoredPosition = CheckPos(_posx + Screen.width * 0.5f, _posy + Screen.height * 0.5f, new Vector2(Screen.width, Screen.height)) - _offset;
                 }
             });
 
