@@ -30,6 +30,10 @@ namespace SELBETO
         private Action<object> mOnDbClick;
         //鼠标按下的时间
         private float msDownTime;
+        //鼠标按下的位置
+        private Vector3 mDownPosition;
+        //是否正在拖拽
+        private bool mIsDragging;
         /// <summary>
         /// 拖拽事件属性成员
         /// </summary>
@@ -167,14 +171,35 @@ namespace SELBETO
             // The press time is stamped before the UI check, so it is updated even when the press
             // is dropped.
             msDownTime = Time.time;
+            mDownPosition = Input.mousePosition;
             // When CheckUIRayCast returns true, the press is not passed on to subscribers.
             if (UIUtil.CheckUIRayCast())
                 return;
             OnClickDownObject();
         }
 
+        private void OnMouseDrag()
+        {
+            if (!mIsDragging)
+            {
+                if (Input.mousePosition == mDownPosition || UIUtil.CheckUIRayCast())
+                    return;
+                mIsDragging = true;
+                if (mOnBeginDragHandle != null)
+                    mOnBeginDragHandle(this.gameObject);
+            }
+            if (mOnDragHandle != null)
+                mOnDragHandle(this.gameObject);
+        }
+
         private void OnMouseUp()
         {
+            if (mIsDragging)
+            {
+                mIsDragging = false;
+                if (mOnEndDragHandle != null)
+                    mOnEndDragHandle(this.gameObject);
+            }
             if (UIUtil.CheckUIRayCast())
                 return;
             OnClickUpObject();
