@@ -108,10 +108,6 @@ namespace SELBETO
                 return null;
             }
             GameObject obj = CreateObject(type, _path);
-            if (obj != null)
-            {
-                dynamicAddObject.Add(obj);
-            }
             return obj;
         }
 
@@ -147,10 +143,6 @@ namespace SELBETO
         {
             Type type = typeof(T);
             GameObject obj = CreateObject(type, _path);
-            if (obj != null)
-            {
-                dynamicAddObject.Add(obj);
-            }
             return obj;
         }
 
