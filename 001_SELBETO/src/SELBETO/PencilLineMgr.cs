@@ -130,8 +130,8 @@ namespace SELBETO
                     {
                         currentLine.lineRenderer.SetVertexCount(3);
                         currentLine.lineRenderer.SetPosition(0, currentLine.points[0]);
-                        currentLine.lineRenderer.SetPosition(1, currentLine.points[1]);
-                        currentLine.lineRenderer.SetPosition(2, currentLine.points[1] - new Vector3(0f, 0f, 0.01f));
+                        currentLine.lineRenderer.SetPosition(1, currentLine.points[currentLine.GetPointsCount() - 1]);
+                        currentLine.lineRenderer.SetPosition(2, currentLine.points[currentLine.GetPointsCount() - 1] - new Vector3(0f, 0f, 0.01f));
                     }
                 }
                 // Only the PencilLine component is removed, so the GameObject stays on screen as
