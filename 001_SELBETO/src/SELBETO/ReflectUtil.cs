@@ -91,15 +91,14 @@ namespace SELBETO
         {
             List<T> commandList = new List<T>();
             commandList.Clear();
-            // Only attributes of exactly CodeClassAttribute are collected, not subclasses. If T is
-            // not compatible with it, `as T` adds null entries.
-            Type[] types = Assembly.GetAssembly(typeof(CodeClassAttribute)).GetTypes();
+            // Only attributes of exactly type T are collected, not subclasses.
+            Type[] types = Assembly.GetAssembly(typeof(T)).GetTypes();
             for (int i = 0; i < types.Length; i++)                                //遍历程序集中的所有类
             {
                 object[] attributes = types[i].GetCustomAttributes(false);   //遍历每个类中的自定义属性，访问者为public的自定义属性
                 for (int j = 0; j < attributes.Length; j++)
                 {
-                    if (attributes[j].GetType() == typeof(CodeClassAttribute))
+                    if (attributes[j].GetType() == typeof(T))
                         commandList.Add(attributes[j] as T);
                 }
             }
