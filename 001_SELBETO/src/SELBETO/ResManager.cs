@@ -63,9 +63,9 @@ namespace SELBETO
 
         public GameObject LoadAssetOnly(string path, bool _isCache = false)
         {
-            // Returns the same instance for a path on every call. Instances are always stored
-            // here, whatever _isCache is.
-            if (assetCache.ContainsKey(path))
+            // Returns the same instance for a path on every call while that instance exists.
+            // Instances are always stored here, whatever _isCache is.
+            if (assetCache.ContainsKey(path) && assetCache[path] != null)
             {
                 return assetCache[path];
             }
@@ -76,7 +76,7 @@ namespace SELBETO
                 Debug.LogError(GetType() + " 没有找到：" + path);
                 return null;
             }
-            assetCache.Add(path, t);
+            assetCache[path] = t;
             return t;
         }
     }
