@@ -60,7 +60,7 @@ namespace SELBETO
 				TextAsset txt = resourceRequest.asset as TextAsset;
 				if (_result != null)
 				{
-					_result(txt.text);
+					_result(txt == null ? null : txt.text);
 				}
 
 				Debug.LogFormat("2:{0}", stringBuilder.Value);
