@@ -94,6 +94,46 @@ namespace SELBETO.Tests
                 UIGlobeVariable.RightButtonActions = saved;
             }
         }
+
+        // the PC anatomy scene makes the orbit camera current, which the parts' drag and the view jump use
+        static void StartPCScene()
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+            Assert.True(SELBETO.Host.Scenes.Build("AnatomyPCScene"));
+            PlayerLoop.RunFrames(3);
+        }
+
+        // a model part as ShowModelLoader makes it: a collider part with its controller and model data
+        static IShowObjectView Part(string id, string index)
+        {
+            var md = new ModelData(id, index);
+            var part = new GameObject(id);
+            part.AddComponent<MeshCollider>();
+            part.AddComponent<ShowObjectController>().OnInit(md);
+            ShowObjectManager.Instance.ModelDataHandle.RegistModelData(id, md);
+            return part.GetComponent<IShowObjectView>();
+        }
+
+        [Fact]
+        public void DraggedPartStaysUnderThePointer()
+        {
+            StartPCScene();
+            Camera cam = CameraManage.Instance.CurrentCamera;
+            IShowObjectView part = Part("p1", "1");
+            part.IsDragEnable = true;
+            part.Transform.position = cam.transform.position + cam.transform.forward * 10f;
+            var trigger = part.GameObject.GetComponent<ObjectTriggerEvent>();
+            Vector3 grab = cam.WorldToScreenPoint(part.Transform.position);
+
+            trigger.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(grab.x, grab.y) });
+            trigger.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(grab.x + 40f, grab.y) });
+
+            Vector3 now = cam.WorldToScreenPoint(part.Transform.position);
+            Assert.Equal(grab.x + 40f, now.x, 2);
+            Assert.Equal(grab.y, now.y, 2);
+            Assert.Equal(grab.z, now.z, 2);
+        }
     }
 
     // Mends of the first commit whose results jobs rest on: the event hub taking the call shapes

@@ -217,7 +217,7 @@ namespace SELBETO
         //拖拽处理
         public void Move(Vector3 _data)
         {
-            trans.position = _data * 10;
+            trans.position = _data;
         }
 
 
