@@ -134,6 +134,26 @@ namespace SELBETO.Tests
             Assert.Equal(grab.y, now.y, 2);
             Assert.Equal(grab.z, now.z, 2);
         }
+
+        [Fact]
+        public void SavedViewSelectsEachOfItsPartsInPlaceOfTheClickedOne()
+        {
+            StartPCScene();
+            var manager = ShowObjectManager.Instance;
+            var highlighted = new Dictionary<string, bool>();
+            foreach (var (id, index) in new[] { ("a", "1"), ("b", "2"), ("c", "3") })
+            {
+                IShowObjectView view = Part(id, index);
+                view.SelectedChanged += on => highlighted[id] = on;
+            }
+
+            manager.SelectObject("a");
+            // the view ModelViewManager restores for a screenshot, saved with b and c selected
+            manager.SetViewState(new ViewData { SelectObjects = "2;3" });
+
+            Assert.Equal("2;3", manager.GetSelectObjectsStrValue());
+            Assert.Equal(new Dictionary<string, bool> { ["a"] = false, ["b"] = true, ["c"] = true }, highlighted);
+        }
     }
 
     // Mends of the first commit whose results jobs rest on: the event hub taking the call shapes

@@ -362,6 +362,10 @@ namespace SELBETO
                 else
                 {//非多选 清除以前的选择
                     // Single select replaces the whole selection with just this object.
+                    for (int i = 0; i < multiSelectionObjects.Count; i++)
+                    {
+                        multiSelectionObjects[i].DisplayNormal();
+                    }
                     multiSelectionObjects.Clear();
                     if (mLastClickedObject != null)
                     {
@@ -913,14 +917,15 @@ namespace SELBETO
             using (PString ps = new PString())
             {
                 ps.Add("");
-                for (int i = 0; i < AllObjectViews.Count - 1; i++)
+                SimpleList<IShowObjectView> shown = new SimpleList<IShowObjectView>();
+                for (int i = 0; i < AllObjectViews.Count; i++)
                 {
                     if (!HideObjectViews.Contains(AllObjectViews[i]))
                     {
-                        ps.Add(AllObjectViews[i].Index).Add(";");
+                        shown.Add(AllObjectViews[i]);
                     }
                 }
-                ps.Add(AllObjectViews[AllObjectViews.Count - 1].Index);
+                ps.Add(ListToString(shown));
                 return ps.Value;
             }
         }
@@ -1002,6 +1007,8 @@ namespace SELBETO
             cameraBasicData.SetPosition(_data.CamPosX, _data.CamPosY, _data.CamPosZ);
             //相机跳转视角
             CameraManage.Instance.SetCameraData(cameraBasicData);
+            // The earlier selection is cleared first, since ShowAll drops the list but not the highlight.
+            UnSelectObject();
             //显示物体
             ShowAll();
             if (!string.IsNullOrEmpty(_data.HideObjects))
@@ -1022,7 +1029,10 @@ namespace SELBETO
             if (!string.IsNullOrEmpty(_data.SelectObjects))
             {
                 Debug.Log("是否把物体进行高亮物体： " + _data.SelectObjects);
+                bool wasMulti = mIsMultiSelection;
+                mIsMultiSelection = true;
                 SelectObjects(GetIDArray(_data.SelectObjects.Split(';')));
+                mIsMultiSelection = wasMulti;
             }
             else
             {
@@ -1047,6 +1057,7 @@ namespace SELBETO
             cameraBasicData.SetAngle(_data.CamAngleX, _data.CamAngleY);
             cameraBasicData.SetPosition(_data.CamPosX, _data.CamPosY, _data.CamPosZ);
             CameraManage.Instance.SetCameraData(cameraBasicData);
+            UnSelectObject();
             ShowAll();
             if (!string.IsNullOrEmpty(_data.HideObjects))
             {
@@ -1061,7 +1072,10 @@ namespace SELBETO
             }
             if (!string.IsNullOrEmpty(_data.SelectObjects))
             {
+                bool wasMulti = mIsMultiSelection;
+                mIsMultiSelection = true;
                 SelectObjects(GetIDArray(_data.SelectObjects.Split(';')));
+                mIsMultiSelection = wasMulti;
             }
             else
             {
