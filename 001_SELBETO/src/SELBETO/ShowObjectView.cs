@@ -93,14 +93,13 @@ namespace SELBETO
         protected override void Start()
         {
             base.Start();
-            // Copies of each renderer's materials are saved per GameObject name, so
-            // SetNoTransparent can put them back after X-ray. Renderers that share a name make Add
-            // throw.
+            // Copies of each renderer's materials are saved per renderer instance, so
+            // SetNoTransparent can put them back after X-ray.
             for (int i = 0; i < GetComponentsInChildren<Renderer>().Length; i++)
             {
                 Renderer _temp_obj = GetComponentsInChildren<Renderer>()[i];
                 Material[] _materials = _temp_obj.materials;
-                dicMaterials.Add(_temp_obj.gameObject.name, _materials);              
+                dicMaterials[_temp_obj.GetInstanceID().ToString()] = _materials;              
                 for (int k = 0; k < _materials.Length; k++)
                 {
                     // The flat list holds the same material instances, so the shader swaps for
@@ -222,9 +221,9 @@ namespace SELBETO
             for (int i = 0; i < meshRenderers.Length; i++)
             {
                 // Renderers without a saved entry keep the X-ray material.
-                if (dicMaterials.ContainsKey(meshRenderers[i].gameObject.name))
+                if (dicMaterials.ContainsKey(meshRenderers[i].GetInstanceID().ToString()))
                 {
-                    meshRenderers[i].materials = dicMaterials[meshRenderers[i].gameObject.name];
+                    meshRenderers[i].materials = dicMaterials[meshRenderers[i].GetInstanceID().ToString()];
                 }
             }
             mTransparentState = false;
