@@ -185,9 +185,9 @@ namespace SELBETO
             // The result includes this view as well, but ShowAll only looks at views whose parent
             // is this transform, so this view is skipped there.
             showObjectViews = GetComponentsInChildren<IShowObjectView>();
-            // Needs a parent transform. parentObjectView is null when the parent has no view, and
+            // parentObjectView is null when there is no parent or the parent has no view, and
             // that is where upward propagation stops.
-            parentObjectView = trans.parent.GetComponent<IShowObjectView>();
+            parentObjectView = trans.parent != null ? trans.parent.GetComponent<IShowObjectView>() : null;
             // Because every view hooks this, a visibility change climbs the hierarchy. Each
             // parent's own VisibleChanged calls its parent in turn.
             mVisibleChanged += UpdateObjectState;
