@@ -17,12 +17,12 @@ namespace SELBETO
         /// <summary>清空</summary>
         public static void Clear()
         {
-            using (Dictionary<string, object>.Enumerator iter = dicObject.GetEnumerator())
+            using (List<string>.Enumerator iter = new List<string>(dicObject.Keys).GetEnumerator())
             {
                 while (iter.MoveNext())
                 {
                     var current = iter.Current;
-                    dicObject[current.Key] = null;
+                    dicObject[current] = null;
                 }
             }
             dicObject.Clear();
