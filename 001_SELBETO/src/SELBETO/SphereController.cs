@@ -44,9 +44,9 @@ namespace SELBETO
 
                 public void Move(Vector3 _data)
                 {
-                        // Position is scaled by 10. A payload of (1, 0, 2) puts the object at (10,
-                        // 0, 20).
-                        transform.position = _data * 10;
+                        // Position is used as given. A payload of (1, 0, 2) puts the object at (1,
+                        // 0, 2).
+                        transform.position = _data;
                 }
 
         }
