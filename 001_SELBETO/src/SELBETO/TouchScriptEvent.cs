@@ -184,11 +184,9 @@ namespace SELBETO
             if (OnScaleAction != null)
             {
                 // The scale is (DeltaScale - 1) * 4, so 1.05 gives 0.2 and 0.95 gives -0.2.
-                // deltascale is refreshed only here, so without a scale listener it stays 0 and
-                // the move branch never runs.
                 OnScaleAction((TwoFingerMoveGesture.DeltaScale - 1f) * 4f);
-                deltascale = TwoFingerMoveGesture.DeltaScale;
             }
+            deltascale = TwoFingerMoveGesture.DeltaScale;
         }
 
         private void twoFingerTransformHandlerEnd(object sender, System.EventArgs e)
