@@ -304,20 +304,35 @@ namespace SELBETO.UI
             eventData.pressPosition = Input.mousePosition;
             eventData.position = Input.mousePosition;
             List<RaycastResult> list = new List<RaycastResult>();
-            // The list is not cleared between raycasters and each pass keeps the last entry, so
-            // the result is the last hit overall, not the topmost one.
+            // The list is cleared for each raycaster and only a hit drawn above the current best
+            // replaces it, so the result is the topmost hit overall.
+            RaycastResult best = default(RaycastResult);
             foreach (var raycast in allGraphRaycaster)
             {
+                list.Clear();
                 raycast.Raycast(eventData, list);
                 if (list.Count > 0)
                 {
                     for (int i = 0; i < list.Count; i++)
                     {
-                        currentUI = list[i].gameObject;
+                        if (currentUI == null || IsAbove(list[i], best))
+                        {
+                            best = list[i];
+                            currentUI = list[i].gameObject;
+                        }
                     }
                 }
             }
             return currentUI;
+        }
+
+        private static bool IsAbove(RaycastResult a, RaycastResult b)
+        {
+            int la = SortingLayer.GetLayerValueFromID(a.sortingLayer);
+            int lb = SortingLayer.GetLayerValueFromID(b.sortingLayer);
+            if (la != lb) return la > lb;
+            if (a.sortingOrder != b.sortingOrder) return a.sortingOrder > b.sortingOrder;
+            return a.depth > b.depth;
         }
     }
 }
