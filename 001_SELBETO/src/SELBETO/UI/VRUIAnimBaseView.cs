@@ -67,7 +67,7 @@ namespace SELBETO.UI
         /// <param name="_action">Action.</param>
         public override void ShowView(Action _action = null)
         {
-            base.ShowView(_action);
+            base.ShowView(interfaceAnimMgr != null ? null : _action);
 
             if (UIObject != null)
             {
