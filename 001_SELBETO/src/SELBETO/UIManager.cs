@@ -699,9 +699,17 @@ namespace SELBETO
                 viewPair.HideView(null);
                 this.UIUpdate -= viewPair.Update;
             }
+            if (StackShowViews.Count > 0)
+            {
+                UIViewBase topView = StackShowViews.Peek();
+                topView.HideView(null);
+                this.UIUpdate -= topView.Update;
+            }
 
             StackShowViews.Clear();
             dicShowViews.Clear();
+            listPopupView.Clear();
+            CancelColliderBg();
 
             // 全部hide过了，开始添加
             // 不管通过任何方式，退出前都已经创建过view了
