@@ -135,8 +135,8 @@ public class UnityAnimationCtrl : MonoBehaviour, IModelAnimation
         }
         animState.speed = 0;
         // The value is normalized. For example, 0.5 on a 4 s clip gives a time of 2 s.
-        // animStateLength is set only by Play(string), so until then every seek lands on 0.
-        animState.time = _value * animStateLength;
+        // The length is read from the current state, so a seek before any play still lands in place.
+        animState.time = _value * animState.length;
 
     }
     public void Play(string _animName)
