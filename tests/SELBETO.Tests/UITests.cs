@@ -6,6 +6,7 @@ using SELBETO;
 using SELBETO.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -135,6 +136,35 @@ namespace SELBETO.Tests
             view.SetImage(2);
 
             Assert.Equal(new[] { "c.png" }, shown);
+        }
+
+        [Fact]
+        public void TheUserWatermarkIsWrittenAgainWhenThePCSceneIsLoadedAgain()
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+            string text;
+            try
+            {
+                Assert.True(SELBETO.Host.Scenes.Build("AnatomyPCScene"));
+                PlayerLoop.RunFrames(3);
+                // what OpenScene does once the model is loaded
+                UserLogo.SetTextMesh("Zhang");
+
+                SceneManager.LoadScene("AnatomyPCScene");
+                PlayerLoop.RunFrames(3);
+                UserLogo.SetTextMesh("Zhang");
+                text = GameObject.Find("UserLogo").GetComponent<TextMesh>().text;
+            }
+            finally
+            {
+                // the PC scene's view models (with its Application.Quit on AppQuit) are not left to later tests
+                PlayerLoop.Reset();
+                SimpleContext.Clear();
+                ((System.Collections.IDictionary)typeof(ViewModelBinder).GetField("dicViewModel", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
+            }
+
+            Assert.Contains("Zhang", text);
         }
 
         [Fact]

@@ -12,6 +12,7 @@ namespace SELBETO
         private void Awake()
         {
            textM = GetComponent<TextMesh>();
+           lastUserName = null;
         }
 
         public static void SetTextMesh(string userName)
