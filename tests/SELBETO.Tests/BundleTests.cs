@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Loxodon.Framework.Bundles;
@@ -139,6 +140,23 @@ namespace SELBETO.Tests
             {
                 PlayerLoop.Reset();
                 SimpleContext.Clear();
+            }
+        }
+
+        [Fact]
+        public void AHotPointWrittenByTheEditorIsReadBackWhereTheDecimalMarkIsAComma()
+        {
+            CultureInfo saved = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                // ModelInfoEditorTopBar stores a hot point's position so; the anatomy marks read it back.
+                string stored = Util.Vector3ToString(new Vector3(1.5f, -2.25f, 0.125f));
+                Assert.Equal(new Vector3(1.5f, -2.25f, 0.125f), Util.StringToVector3(stored));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = saved;
             }
         }
     }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 namespace SELBETO
 {
@@ -218,7 +219,7 @@ namespace SELBETO
                             currentWith = Screen.resolutions[i].width;
                             ratioCount -= 1;
                         }
-                        if (ratioCount <= 0)
+                        if (ratioCount <= 0 && resultIdx != 0)
                         {
                             break;
                         }
@@ -305,15 +306,14 @@ namespace SELBETO
         public static Vector3 StringToVector3(string _posStr)
         {
             // Accepts both "(x,y,z)" as produced by Vector3.ToString and a bare "x,y,z".
-            // float.Parse uses the current culture, so a comma decimal separator would break the
-            // split.
+            // float.Parse uses the invariant culture, so the decimal separator is always '.'.
             _posStr = _posStr.Replace("(", "").Replace(")", "");
             var posStrs = _posStr.Split(char.Parse(","));
 
             Vector3 vec3 = Vector3.zero;
-            vec3.x = float.Parse(posStrs[0]);
-            vec3.y = float.Parse(posStrs[1]);
-            vec3.z = float.Parse(posStrs[2]);
+            vec3.x = float.Parse(posStrs[0], CultureInfo.InvariantCulture);
+            vec3.y = float.Parse(posStrs[1], CultureInfo.InvariantCulture);
+            vec3.z = float.Parse(posStrs[2], CultureInfo.InvariantCulture);
 
             return vec3;
         }
@@ -322,9 +322,9 @@ namespace SELBETO
         {
             var posStrs = new PString();
             // Four decimal places without brackets, which StringToVector3 can read back.
-            posStrs.Add(_vec.x.ToString("f4")).Add(",");
-            posStrs.Add(_vec.y.ToString("f4")).Add(",");
-            posStrs.Add(_vec.z.ToString("f4"));
+            posStrs.Add(_vec.x.ToString("f4", CultureInfo.InvariantCulture)).Add(",");
+            posStrs.Add(_vec.y.ToString("f4", CultureInfo.InvariantCulture)).Add(",");
+            posStrs.Add(_vec.z.ToString("f4", CultureInfo.InvariantCulture));
             return posStrs.Value;
         }
         #endregion
