@@ -149,7 +149,7 @@ namespace SELBETO
 
         public void UpdateView<T>(object _uiData = null) where T : UIViewBase, new()
         {
-            string _uiViewName = typeof(T).ToString();
+            string _uiViewName = typeof(T).Name.ToString();
             UpdateView(_uiViewName, _uiData);
         }
         /// <summary>
