@@ -225,9 +225,9 @@ namespace SELBETO
             {
                 return;
             }
-            // The first folders picked while the list holds at most one row become main; after
-            // that, picks are added as sub-folders.
-            if (itemFileUIObjList.Count > 1)
+            // The first folder picked into an empty list becomes main; after that, picks are
+            // added as sub-folders.
+            if (itemFileUIObjList.Count > 0)
             {
                 CreatItemFileUI(zipPath);
             }
