@@ -37,7 +37,7 @@ namespace SELBETO
         const uint SWP_SHOWWINDOW = 0x0040;
         const int GWL_STYLE = -16;
         const int WS_BORDER = 1;
-        const int WS_POPUP = 0x800000; //窗口样式      
+        const int WS_POPUP = unchecked((int)0x80000000); //窗口样式      
 
         const int SW_SHOWMINIMIZED = 2;//激活窗口并使其图标最小化  
         const int SW_SHOWMAXIMIZED = 3;//激活窗口并使其图标最大化  
