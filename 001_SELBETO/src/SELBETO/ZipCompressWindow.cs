@@ -64,6 +64,8 @@ namespace SELBETO
                         if (strs[1] != "zip")
                         {
                             zipInputName.text = null;
+                            curPath.text = null;
+                            return;
                         }
                         else
                         {
