@@ -178,8 +178,10 @@ public class TreeButton : MonoBehaviour
 	{
 		// Both button listeners are removed here, so OnInit must run again before the cell works
 		// after being re-enabled.
-		_btn.onClick.RemoveAllListeners();
-		_btn_visible.onClick.RemoveAllListeners();
+		if (_btn != null)
+			_btn.onClick.RemoveAllListeners();
+		if (_btn_visible != null)
+			_btn_visible.onClick.RemoveAllListeners();
 		if (ShowObjView == null)
 			return;
 		ShowObjView.VisibleChanged -= SetBtnVisibleIcon;
