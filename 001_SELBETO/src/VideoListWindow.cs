@@ -74,7 +74,10 @@ public class VideoListWindow : CommonUIBase
         List<VideoInfo> videoInfos = UIData as List<VideoInfo>;
         CreatePanelList(videoInfos);
 
-        mainCam = Camera.main;
+        if (mainCam == null)
+        {
+            mainCam = Camera.main;
+        }
     }
 
     #region 私有方法

@@ -139,6 +139,31 @@ namespace SELBETO.Tests
         }
 
         [Fact]
+        public void TheVideoListOpensAgainAfterItWasClosed()
+        {
+            PlayerLoop.Reset();
+            GameObject camera = new GameObject("Main Camera");
+            PlayerLoop.SetTag(camera, "MainCamera");
+            Camera mainCam = camera.AddComponent<Camera>();
+            GameObject panel = new GameObject("VideoListWindow");
+            new GameObject("btn_thumb").transform.SetParent(panel.transform);
+            new GameObject("btn_back").transform.SetParent(panel.transform);
+            VideoListWindow window = new VideoListWindow { UIObject = panel };
+            window.InitView();
+            List<VideoInfo> videos = new List<VideoInfo>();
+
+            // as UIManager shows a view: its data, then ShowView; closed, then opened again
+            window.UpdateView(videos);
+            window.ShowView();
+            window.HideView();
+            window.UpdateView(videos);
+            window.ShowView();
+
+            Assert.True(panel.activeSelf);
+            Assert.True(mainCam.enabled);
+        }
+
+        [Fact]
         public void TheUserWatermarkIsWrittenAgainWhenThePCSceneIsLoadedAgain()
         {
             PlayerLoop.Reset();
