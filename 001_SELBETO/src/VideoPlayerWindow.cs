@@ -216,21 +216,20 @@ public class VideoPlayerWindow : CommonUIBase
     /// </summary>
     private string GetVideoTimeText(float _time)
     {
-        // The *1000/1000 cancels out, so this is Floor(_time). E.g. 5.25 gives 5.
-        float times = Mathf.Floor(_time * 1000 / 1000);              // 此处使用Mathf.Floor(current*1000/1000),是为了兼容以前的写法，推荐直接使用：Mathf.Floor(current)
-        // This is the fractional part times 1000, e.g. 5.25 gives 250. The format "#" prints
-        // nothing for 0, so 0 shows as "0" only through the prefix.
-        float seconds = Mathf.Floor((_time * 1000) % 1000);
+        // The time is taken in milliseconds; this is whole minutes.
+        float times = Mathf.Floor(_time / 1000 / 60);
+        // This is the remaining whole seconds within the minute.
+        float seconds = Mathf.Floor((_time / 1000) % 60);
 
         string m;
         if (times < 10)
-            m = 0 + times.ToString("#");
+            m = 0 + times.ToString("0");
         else
             m = times.ToString("#");
 
         string s;
         if (seconds < 10)
-            s = 0 + seconds.ToString("#");
+            s = 0 + seconds.ToString("0");
         else
             s = seconds.ToString("#");
 
