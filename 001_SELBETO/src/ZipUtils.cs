@@ -99,6 +99,9 @@ public class ZipUtils {
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.RunWorkerCompleted += (o, e) => {
+                if (e.Error != null) {
+                    Debug.LogError(e.Error.Message);
+                }
                 worker.Dispose();
             };
             worker.DoWork += (o, e) => {
@@ -169,6 +172,9 @@ public class ZipUtils {
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.RunWorkerCompleted += (o, e) => {
+                if (e.Error != null) {
+                    Debug.LogError(e.Error.Message);
+                }
                 worker.Dispose();
             };
             worker.DoWork += (o, e) => {
@@ -260,7 +266,7 @@ public class ZipUtils {
             fileInfo.initialDir = initialDir;// 默认路径
             fileInfo.title = "Save File";//标题 
             fileInfo.defExt = _ext;
-            fileInfo.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000008;
+            fileInfo.flags = 0x00080000 | 0x00000800 | 0x00000008;
             if (SaveFileDialog.GetSaveFileName(fileInfo)) {
                 return fileInfo.file;
             }
