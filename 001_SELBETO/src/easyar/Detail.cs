@@ -250,7 +250,7 @@ namespace easyar
             try
             {
                 var array_first_elem = Marshal.UnsafeAddrOfPinnedArrayElement(array, 0);
-                var array_last_elem = new IntPtr(array_first_elem.ToInt64() + IntPtr.Size * (array.Length));
+                var array_last_elem = new IntPtr(array_first_elem.ToInt64() + Marshal.SizeOf(typeof(BlockInfo)) * (array.Length));
                 IntPtr cdata;
                 easyar_ListOfBlockInfo__ctor(array_first_elem, array_last_elem, out cdata);
                 return ar.Add(cdata, easyar_ListOfBlockInfo__dtor);
