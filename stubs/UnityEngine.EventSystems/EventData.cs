@@ -58,6 +58,9 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         private GameObject m_GameObject;
+        public int sortingLayer;
+        public int sortingOrder;
+        public int depth;
 
         public GameObject gameObject
         {

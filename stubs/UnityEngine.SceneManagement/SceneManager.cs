@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement (SceneManager, Scene, LoadSceneMode). Unity's scene files are not here:
 // loading a scene in Single mode destroys the root objects not kept by DontDestroyOnLoad, sets the active scene name
-// and raises PlayerLoop.SceneLoaded, where the host may build that scene's root objects. Async loads take a few
+// and raises PlayerLoop.SceneLoaded, where the host may build that scene's root objects, then sceneLoaded. Async loads take a few
 // frames; progress stops at 0.9 while allowSceneActivation is false.
 using System.Collections.Generic;
 
@@ -26,6 +26,8 @@ namespace UnityEngine.SceneManagement
     {
         internal static readonly List<string> s_Loaded = new List<string>();
         internal static string s_Active;
+
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static void LoadScene(string sceneName)
         {
@@ -69,6 +71,7 @@ namespace UnityEngine.SceneManagement
             }
             if (!s_Loaded.Contains(sceneName)) s_Loaded.Add(sceneName);
             PlayerLoop.RaiseSceneLoaded(sceneName);
+            sceneLoaded?.Invoke(new Scene { m_Name = sceneName }, mode);
         }
     }
 }

@@ -23,6 +23,11 @@ namespace UnityEngine
             PlayerLoop.StopCoroutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            PlayerLoop.StopCoroutine(this, routine);
+        }
+
         public void StopAllCoroutines()
         {
             PlayerLoop.StopAllCoroutines(this);

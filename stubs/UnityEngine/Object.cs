@@ -11,8 +11,16 @@ namespace UnityEngine
         internal bool m_Destroyed;
         internal bool m_DestroyPending;
         internal string m_Name = "";
+        static int s_NextInstanceID;
+        readonly int m_InstanceID = System.Threading.Interlocked.Increment(ref s_NextInstanceID);
 
         public Object() { }
+
+        /// <summary>An id unique to this object for the run.</summary>
+        public int GetInstanceID()
+        {
+            return m_InstanceID;
+        }
 
         public string name
         {

@@ -417,6 +417,11 @@ namespace UnityEngine
                 if (co.m_Owner == mb && co.m_Routine == routine) Finish(co);
         }
 
+        internal static void StopCoroutine(MonoBehaviour mb, Coroutine routine)
+        {
+            if (routine != null && routine.m_Owner == mb && s_Coroutines.Contains(routine)) Finish(routine);
+        }
+
         internal static void StopAllCoroutines(MonoBehaviour mb)
         {
             foreach (var co in s_Coroutines.ToArray())
