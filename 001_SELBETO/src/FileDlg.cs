@@ -1,6 +1,7 @@
 // Stands in for the Windows file dialog (comdlg32 GetOpenFileName/GetSaveFileName with its
 // OPENFILENAME record). No dialog can be shown here: the dialog returns no choice, unless the
-// caller has already put a full path into `file`, which is then taken as the choice.
+// caller has already put a full path into `file`, which is then taken as the choice, or a test
+// has set `FileDlgChoice.Next`, the path the next dialog returns.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -93,10 +94,20 @@ namespace SELBETO
     /// <summary>
     /// 对话框的选择：file 中已有完整路径时就是它，否则（空缓冲区、只有文件名）没有选择
     /// </summary>
-    internal static class FileDlgChoice
+    public static class FileDlgChoice
     {
+        /// <summary>
+        /// 测试设置的下一次对话框的选择，用一次
+        /// </summary>
+        public static string Next;
+
         public static string Get(string _file)
         {
+            if (Next != null)
+            {
+                _file = Next;
+                Next = null;
+            }
             if (_file == null)
             {
                 return null;
