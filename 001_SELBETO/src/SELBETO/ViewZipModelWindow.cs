@@ -52,8 +52,8 @@ namespace SELBETO
 
         private void CreatItemFileUI(string path, bool isMain = false)
         {
-            // Duplicates are matched by folder name, not full path, so a folder with the same or a
-            // containing name elsewhere is skipped.
+            // Duplicates are matched by folder name, not full path, so a folder with the same name
+            // elsewhere is skipped.
             if (!isExistsPath(path))
             {
                 GameObject item = (GameObject)UnityEngine.GameObject.Instantiate(itemFileObj);
@@ -209,7 +209,7 @@ namespace SELBETO
             bool isExists = false;
             for (int i = 0; i < itemFileUIObjList.Count; i++)
             {
-                if (Path.GetFileName(itemFileUIObjList[i].name).Contains(Path.GetFileName(path)))
+                if (Path.GetFileName(itemFileUIObjList[i].name) == Path.GetFileName(path))
                 {
                     isExists = true;
                     break;
