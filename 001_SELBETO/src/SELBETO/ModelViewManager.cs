@@ -118,13 +118,16 @@ namespace SELBETO
 
             //先读取，如果第一次记录，创建一个ConfigObj，再写入
             ModelViewData modelData = null;
-            // The config is read again from disk rather than taken from memory, and it is created
-            // when no snapshot has been saved yet.
+            // The list loaded from this config is kept, with the names edited since; the config is
+            // read from disk only when none is loaded, and it is created when no snapshot has been
+            // saved yet.
             string str = ReadConfig();
             if (string.IsNullOrEmpty(str) || null == str)
             {
                 modelData = new ModelViewData();
             }
+            else if (noteData is ModelViewData)
+                modelData = noteData as ModelViewData;
             else
                 modelData = JsonUtility.FromJson<ModelViewData>(str);
 
