@@ -255,12 +255,12 @@ namespace SELBETO
         public Texture2D CaptureCamera(Camera camera, Rect rect)
         {
             // 创建一个RenderTexture对象
-            RenderTexture rt = new RenderTexture((int)rect.width, (int)rect.height, 0);
+            RenderTexture rt = new RenderTexture(Screen.width, Screen.height, 0);
             // 临时设置相关相机的targetTexture为rt, 并手动渲染相关相机
             camera.targetTexture = rt;
-            // Renders the camera once into a temporary RenderTexture of rect's size and copies
-            // rect out of it. Both sizes are truncated to int, and the caller owns the returned
-            // Texture2D.
+            // Renders the camera once into a temporary screen-sized RenderTexture and copies rect,
+            // in screen pixels, out of it. The rect's size is truncated to int, and the caller
+            // owns the returned Texture2D.
             camera.Render();
 
             // 激活这个rt, 并从中中读取像素。
