@@ -136,6 +136,7 @@ public class ImagePreviewPanel : MonoBehaviour
         // the callback sets the new one.
         OnReset();
 
+        StopAllCoroutines();
         IEnumerator coroutine = imageOperation.LoadAsynSprite(_path, null,
             delegate (Sprite _sprite)
             {
