@@ -28,9 +28,7 @@ namespace SELBETO.Anatomy
 
         public ARModelLoader(string _rootPath):this()
         {
-            // The argument is ignored; the root is always the process's current directory with a
-            // trailing slash.
-            rootPath = System.Environment.CurrentDirectory + @"/";
+            rootPath = _rootPath;
         }
 
         /// <summary>
