@@ -79,7 +79,7 @@ public class TreeButton : MonoBehaviour
 
 		// Icon starts hidden when the object is hidden; later changes arrive through
 		// VisibleChanged.
-		if (!ShowObjView.State)
+		if (ShowObjView != null && !ShowObjView.State)
 		{
 			SetBtnVisibleIcon(false);
 		}
