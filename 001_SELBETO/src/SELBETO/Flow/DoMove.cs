@@ -101,6 +101,7 @@ namespace SELBETO.Flow
 
 		public override void OnStop()
 		{
+			base.OnStop();
 			// Kills all tweens on MoveObject and reports Success, whether or not the move
 			// finished.
 			int success = MoveObject.DOKill();
