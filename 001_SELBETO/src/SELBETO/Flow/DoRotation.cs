@@ -86,6 +86,7 @@ namespace SELBETO.Flow
 
         public override void OnStop()
         {
+            base.OnStop();
             // Kills every tween on this transform and reports Success.
             int success = RotateObject.transform.DOKill();
             nodeState = NodeState.Success;
