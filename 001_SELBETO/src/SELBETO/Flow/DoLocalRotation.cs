@@ -89,6 +89,7 @@ namespace SELBETO.Flow
 
 		public override void OnStop()
 		{
+			base.OnStop();
 			// Kills every tween on the transform, including ones started by other nodes; the node
 			// is then marked Success.
 			int success = RotateObject.transform.DOKill();
