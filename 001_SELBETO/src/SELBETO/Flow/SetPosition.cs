@@ -63,9 +63,9 @@ namespace SELBETO.Flow
             base.OnEnter();
             TargetObject = GetSceneObject(TargetObjectName);
             RelativeObject = GetSceneObject(RelativeObjectName);
-            // Both objects must be found; when either is missing this only logs, and OnRun can
-            // still run.
-            if (TargetObject == null || RelativeObject == null)
+            // The target object must be found; when it is missing this only logs, and OnRun can
+            // still run. The reference object is optional.
+            if (TargetObject == null)
             {
                 Debug.LogError(ID + "没有指定对应的对象或者参照物！");
                 return;
