@@ -155,13 +155,7 @@ namespace SELBETO
                 return null;
             }
 
-            // The inner overload already adds the object to dynamicAddObject, so this adds it a
-            // second time; Destroy then runs twice on the same object.
             GameObject _go = CreateObject(_typeT, _path);
-            if (_go != null)
-            {
-                dynamicAddObject.Add(_go);
-            }
 
             return _go;
         }
@@ -210,10 +204,6 @@ namespace SELBETO
             Type _type = typeof(T);
 
             GameObject _go = CreateObject(_type, _path);
-            if (_go != null)
-            {
-                dynamicAddObject.Add(_go);
-            }
 
             return _go;
         }
