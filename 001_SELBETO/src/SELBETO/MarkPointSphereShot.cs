@@ -47,9 +47,9 @@ namespace SELBETO
             _posStr = _posStr.Replace("(", "").Replace(")", "");
             string[] array = _posStr.Split(',');
             Vector3 zero = Vector3.zero;
-            zero.x = float.Parse(array[0]);
-            zero.y = float.Parse(array[1]);
-            zero.z = float.Parse(array[2]);
+            zero.x = float.Parse(array[0], System.Globalization.CultureInfo.InvariantCulture);
+            zero.y = float.Parse(array[1], System.Globalization.CultureInfo.InvariantCulture);
+            zero.z = float.Parse(array[2], System.Globalization.CultureInfo.InvariantCulture);
             return zero;
         }
     }
