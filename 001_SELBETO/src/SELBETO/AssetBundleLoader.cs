@@ -79,6 +79,14 @@ namespace SELBETO
         {
             if (dicAssetBundle.ContainsKey(_abName))
             {
+                if (_lp != null)
+                {
+                    _lp(1f);
+                }
+                if (_lc != null)
+                {
+                    _lc();
+                }
                 yield break;
             }
             Debug.Log(_abName);
