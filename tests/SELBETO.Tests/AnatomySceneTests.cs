@@ -222,5 +222,54 @@ namespace SELBETO.Tests
             }
             Assert.Equal(new[] { "OnForcus", "AnatomyReset" }, heard);
         }
+
+        [Fact]
+        public void MobileBridgeLoadsAgainAModelWhoseLoadFailed()
+        {
+            Start("AnatomyMobielScene0");
+            var receive = UnityEngine.Object.FindObjectOfType<ReceiveMsg>();
+            var viewModel = ViewModelBinder.Get<AnatomyViewModel>();
+            // the book's folder holds no model config: its load fails
+            string model = Application.streamingAssetsPath + "/ParisARBook";
+            int loads = 0;
+            receive.ShowModel(model);
+            MonoSingleton<AnatomyManager>.Instance.OnInitialized();
+            viewModel.LoadReset += () => loads++;
+            ReceiveMsg.SenceFinish();
+            PlayerLoop.RunFrames(5);
+            Assert.Equal(1, loads);
+
+            // the user asks for the same model again: it is loaded again, not taken for a repeated click
+            receive.ShowModel(model);
+            PlayerLoop.RunFrames(5);
+            Assert.Equal(2, loads);
+            OnlyTheBundleStop();
+        }
+
+        [Fact]
+        public void AnatomyPartWithSameNamedMeshesTurnsXrayAndBackToItsOwnMaterials()
+        {
+            Start("AnatomyScene");
+            // a part as a model asset holds it: a collider, and two meshes of the same name
+            var part = new GameObject("Heart");
+            part.AddComponent<MeshCollider>();
+            var renderers = new Renderer[2];
+            for (int i = 0; i < 2; i++)
+            {
+                var mesh = new GameObject("Mesh");
+                mesh.transform.SetParent(part.transform);
+                renderers[i] = mesh.AddComponent<MeshRenderer>();
+                renderers[i].sharedMaterial = new Material(Shader.Find("Standard")) { name = "m" + i };
+            }
+
+            // as AnatomyModelShower makes a view of each part
+            var view = new AnatomyModelView(new AnatomyOperation(), part.transform);
+            var own = new[] { renderers[0].materials[0], renderers[1].materials[0] };
+            view.SetTransparent();
+            view.SetOpaque();
+            Assert.Same(own[0], renderers[0].materials[0]);
+            Assert.Same(own[1], renderers[1].materials[0]);
+            OnlyTheBundleStop();
+        }
     }
 }

@@ -1,5 +1,8 @@
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using Loxodon.Framework.Bundles;
+using SELBETO.Host;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +75,88 @@ namespace SELBETO.Tests
                     File.Delete(manifestPath);
                 if (Directory.Exists(bundleDir))
                     Directory.Delete(bundleDir, true);
+            }
+        }
+
+        [Fact]
+        public void ABundleAskedForAgainReportsItIsLoaded()
+        {
+            string root = BundleUtil.GetReadOnlyDirectory();
+            string manifestPath = root + BundleSetting.ManifestFilename;
+            string bundleDir = Path.Combine(root, Bundle);
+            string savedManifest = File.Exists(manifestPath) ? File.ReadAllText(manifestPath) : null;
+            try
+            {
+                Directory.CreateDirectory(Path.Combine(bundleDir, "Texts"));
+                File.WriteAllText(Path.Combine(bundleDir, "Texts", "Note.txt"), "from a bundle");
+                File.WriteAllText(manifestPath,
+                    "{ \"bundleInfos\": [ { \"name\": \"" + Bundle + "\", \"published\": true, \"assets\": [" +
+                    " \"Assets/PackAsset/AppAsset/Texts/Note.txt\" ] } ] }");
+
+                LoxodonResMgr loader = MonoSingleton<LoxodonResMgr>.Instance;
+                loader.Initial();
+                loader.StartCoroutine(loader.LoadAssetBundle(Bundle));
+                PlayerLoop.RunFrames(2);
+
+                // A model loaded a second time (ModelLoader) asks for its bundle again: it is already
+                // there, and the caller is told so.
+                bool loaded = false;
+                float progress = 0;
+                loader.StartCoroutine(loader.LoadAssetBundle(Bundle, p => progress = p, () => loaded = true));
+                PlayerLoop.RunFrames(2);
+                Assert.True(loaded);
+                Assert.Equal(1f, progress);
+                loader.RemoveAssetBundle(Bundle);
+            }
+            finally
+            {
+                if (savedManifest != null)
+                    File.WriteAllText(manifestPath, savedManifest);
+                else if (File.Exists(manifestPath))
+                    File.Delete(manifestPath);
+                if (Directory.Exists(bundleDir))
+                    Directory.Delete(bundleDir, true);
+            }
+        }
+
+        [Fact]
+        public void TheAnatomySceneLoaderInLocalModeLoadsFromResources()
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+            ((System.Collections.IDictionary)typeof(ViewModelBinder).GetField("dicViewModel", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            try
+            {
+                Assert.True(Scenes.Build("AnatomyScene"));
+                PlayerLoop.RunFrames(3);
+
+                // The developer's switch (开发模式): assets are asked for by their Resources path.
+                var loader = Assert.IsType<LoxodonResManager>(SimpleContext.Get<IResLoad>());
+                loader.SetLocalResource(true);
+                GameObject panel = loader.LoadGameObject("UIView/SimpleNamePanel");
+                Assert.NotNull(panel);
+            }
+            finally
+            {
+                PlayerLoop.Reset();
+                SimpleContext.Clear();
+            }
+        }
+
+        [Fact]
+        public void AHotPointWrittenByTheEditorIsReadBackWhereTheDecimalMarkIsAComma()
+        {
+            CultureInfo saved = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                // ModelInfoEditorTopBar stores a hot point's position so; the anatomy marks read it back.
+                string stored = Util.Vector3ToString(new Vector3(1.5f, -2.25f, 0.125f));
+                Assert.Equal(new Vector3(1.5f, -2.25f, 0.125f), Util.StringToVector3(stored));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = saved;
             }
         }
     }

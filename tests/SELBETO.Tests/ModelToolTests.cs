@@ -104,6 +104,78 @@ namespace SELBETO.Tests
         }
 
         [Fact]
+        public void HotPointsAfterAnIdSavedTwiceAreStillPlacedOnce()
+        {
+            Start("ModelAssetToolScene");
+            MonoSingleton<AnatomyManager>.Instance.OnInitialized();
+            var mgr = SimpleContext.Get<ModelToolEditorMgr>();
+            var anatomy = ViewModelBinder.Get<AnatomyViewModel>();
+            var tool = ViewModelBinder.Get<ModelToolViewModel>();
+            string root = "modeltool-" + Guid.NewGuid().ToString("N");
+            string folder = root + "/Heart";
+            try
+            {
+                anatomy.LoadModelPath = folder;
+                mgr.SaveJsonData("Config.txt", new BundleInfoData { Type = "SINGLE", BundlePath = "heart", NameCN = "心脏" });
+                // hp-1 saved twice, then hp-2
+                var hots = new ModelHotPointList();
+                hots.InfoList.Add(new HotPointInfoList { Id = "Atrium", HotPointInfos = new List<HotPointInfo> {
+                    new HotPointInfo { Id = "hp-1", Position = "(1.0, 2.0, 3.0)", Forward = "(0.0, 1.0, 0.0)", Type = "hotpoint" },
+                    new HotPointInfo { Id = "hp-1", Position = "(1.0, 2.0, 3.0)", Forward = "(0.0, 1.0, 0.0)", Type = "hotpoint" },
+                    new HotPointInfo { Id = "hp-2", Position = "(0.0, 0.0, 1.0)", Forward = "(0.0, 1.0, 0.0)", Type = "hotpoint" } } });
+                mgr.SaveJsonData(AnatomyConfig.HOTPOINT + ".dat", hots);
+
+                MonoSingleton<AnatomyManager>.Instance.Load(folder);
+                PlayerLoop.RunFrames(10);
+                var model = MonoSingleton<AnatomyManager>.Instance.CurrentModelControl;
+                model.Root = new GameObject("Root");
+                anatomy.LoadModelCompleted();
+                PlayerLoop.RunFrames(1);
+
+                // the point after the duplicate is placed too, and one marker stands for each id
+                Assert.Equal(new[] { "hp-1", "hp-2" }, tool.HotpointModelViews.Select(v => v.ID).ToArray());
+                var parent = model.Root.transform;
+                Assert.Equal(new[] { "hp-1", "hp-2" }, Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).name).ToArray());
+            }
+            finally
+            {
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void ZipOfAFolderHoldingEveryBaseFileIsWritten()
+        {
+            Start("ModelAssetToolScene");
+            string root = Path.Combine(Path.GetTempPath(), "modeltool-base-" + Guid.NewGuid().ToString("N"));
+            // lower case: the check looks the files up under the lowered path, as on Windows
+            string model = Path.Combine(root, "heart_win");
+            Directory.CreateDirectory(Path.Combine(model, "meta"));
+            File.WriteAllText(Path.Combine(model, "Config.txt"), "{}");
+            File.WriteAllText(Path.Combine(model, "meta", "a.txt"), "a");
+            File.WriteAllText(Path.Combine(model, "meta", "b.txt"), "b");
+            // the base files a model zip must hold, a line each, which Init reads
+            string baseList = Application.streamingAssetsPath + AtatomyHCV.BaseFilePath;
+            File.WriteAllText(baseList, "meta/a.txt\nmeta/b.txt\n");
+            try
+            {
+                var mgr = SimpleContext.Get<IZIP>();
+                mgr.Init();
+                mgr.GetZipList(model);
+                mgr.ZipPath = Path.Combine(root, "heart_win.zip");
+                mgr.CompressMulti();
+                // both are in the meta folder: none is reported missing, and the zip is written
+                Assert.True(SpinWait.SpinUntil(() => mgr.CompressMultiSuccess, 20000), "compression did not finish");
+                Assert.True(File.Exists(mgr.ZipPath));
+            }
+            finally
+            {
+                File.Delete(baseList);
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void ZipOfAModelPlatformFolderExtractsToTheFolderItReports()
         {
             Start("ModelAssetToolScene");
@@ -125,7 +197,7 @@ namespace SELBETO.Tests
                 Assert.True(SpinWait.SpinUntil(() => mgr.CompressMultiSuccess, 20000), "compression did not finish");
                 Assert.True(File.Exists(zip));
 
-                PlayerPrefs.SetString("UnZipPath", zip);
+                FileDlgChoice.Next = zip;
                 mgr.SelectUnzipFile();
                 mgr.Decompression();
                 Assert.True(SpinWait.SpinUntil(() => mgr.LoadZipTempPath != null, 20000), "extraction did not finish");

@@ -6,6 +6,7 @@ using SELBETO;
 using SELBETO.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -100,6 +101,95 @@ namespace SELBETO.Tests
             Assert.False(cells[0].toggle.isOn);
             Assert.False(cells[1].toggle.isOn);
             Assert.True(cells[2].toggle.isOn);
+        }
+
+        [Fact]
+        public void AfterScrollingTheThumbnailSelectedByIndexShowsThatImage()
+        {
+            PlayerLoop.Reset();
+#pragma warning disable CS0612
+            SimpleContext.Regist<IImageOperation>(new NoImages());
+#pragma warning restore CS0612
+            GameObject prefab = new GameObject("ImageThumbButton");
+            prefab.AddComponent<RectTransform>();
+            prefab.AddComponent<Toggle>();
+            new GameObject("Thumb").transform.SetParent(prefab.transform);
+            prefab.transform.Find("Thumb").gameObject.AddComponent<Image>();
+            prefab.AddComponent<ImageThumbButton>();
+            GameObject list = new GameObject("List");
+            list.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 480);
+            list.AddComponent<ScrollRect>();
+            EnhancedScroller scroller = list.AddComponent<EnhancedScroller>();
+            List<string> shown = new List<string>();
+            ImageListView view = new ImageListView(prefab.GetComponent<EnhancedScrollerCellView>(), scroller)
+            {
+                ToggleGroup = list.AddComponent<ToggleGroup>(),
+                SetImageAction = shown.Add
+            };
+            List<ImageInfo> images = new List<ImageInfo>();
+            foreach (string name in new[] { "a", "b", "c", "d", "e", "f" })
+                images.Add(new ImageInfo { Path = name + ".png", Thumb = name + "_s.png" });
+            view.SetData(images);
+
+            // scrolled to the end: the scroller hands the cells it built for the first rows to the last ones
+            scroller.ReloadData(1f);
+            view.SetImage(2);
+
+            Assert.Equal(new[] { "c.png" }, shown);
+        }
+
+        [Fact]
+        public void TheVideoListOpensAgainAfterItWasClosed()
+        {
+            PlayerLoop.Reset();
+            GameObject camera = new GameObject("Main Camera");
+            PlayerLoop.SetTag(camera, "MainCamera");
+            Camera mainCam = camera.AddComponent<Camera>();
+            GameObject panel = new GameObject("VideoListWindow");
+            new GameObject("btn_thumb").transform.SetParent(panel.transform);
+            new GameObject("btn_back").transform.SetParent(panel.transform);
+            VideoListWindow window = new VideoListWindow { UIObject = panel };
+            window.InitView();
+            List<VideoInfo> videos = new List<VideoInfo>();
+
+            // as UIManager shows a view: its data, then ShowView; closed, then opened again
+            window.UpdateView(videos);
+            window.ShowView();
+            window.HideView();
+            window.UpdateView(videos);
+            window.ShowView();
+
+            Assert.True(panel.activeSelf);
+            Assert.True(mainCam.enabled);
+        }
+
+        [Fact]
+        public void TheUserWatermarkIsWrittenAgainWhenThePCSceneIsLoadedAgain()
+        {
+            PlayerLoop.Reset();
+            SimpleContext.Clear();
+            string text;
+            try
+            {
+                Assert.True(SELBETO.Host.Scenes.Build("AnatomyPCScene"));
+                PlayerLoop.RunFrames(3);
+                // what OpenScene does once the model is loaded
+                UserLogo.SetTextMesh("Zhang");
+
+                SceneManager.LoadScene("AnatomyPCScene");
+                PlayerLoop.RunFrames(3);
+                UserLogo.SetTextMesh("Zhang");
+                text = GameObject.Find("UserLogo").GetComponent<TextMesh>().text;
+            }
+            finally
+            {
+                // the PC scene's view models (with its Application.Quit on AppQuit) are not left to later tests
+                PlayerLoop.Reset();
+                SimpleContext.Clear();
+                ((System.Collections.IDictionary)typeof(ViewModelBinder).GetField("dicViewModel", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
+            }
+
+            Assert.Contains("Zhang", text);
         }
 
         [Fact]
