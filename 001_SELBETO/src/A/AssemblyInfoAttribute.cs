@@ -1,6 +1,6 @@
 using System;
 
-namespace A
+namespace AssemblyMarkers
 {
     class AssemblyInfoAttribute : Attribute
     {
