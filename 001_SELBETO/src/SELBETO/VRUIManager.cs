@@ -149,7 +149,7 @@ namespace SELBETO
 
         public void UpdateView<T>(object _uiData = null) where T : UIViewBase, new()
         {
-            string _uiViewName = typeof(T).Name.ToString();
+            string _uiViewName = typeof(T).Name;
             UpdateView(_uiViewName, _uiData);
         }
         /// <summary>
@@ -167,7 +167,7 @@ namespace SELBETO
 
         public void HideUIView<T>(Action _action = null) where T : UIViewBase, new()
         {
-            string _uiViewName = typeof(T).Name.ToString();
+            string _uiViewName = typeof(T).Name;
             HideUIView(_uiViewName, _action);
         }
 
