@@ -198,7 +198,7 @@ namespace SELBETO
 
             // Completion is reported through the ZipSuccess callback, which sets
             // CompressMultiSuccess.
-            bool retValue = ZipUtils.CompressMulti(fileNameList, fileNameChildList, ZipPath, true);
+            ZipUtils.CompressMulti(fileNameList, fileNameChildList, ZipPath, true);
         }
 
         //选择解压文件
@@ -252,7 +252,7 @@ namespace SELBETO
 
                 // Extraction always goes to the temporary cache folder; the extracted location
                 // comes back through the LoadZip callback as LoadZipTempPath.
-                bool retValue = ZipUtils.Decompression(strUnZipPath, folderPath, true);
+                ZipUtils.Decompression(strUnZipPath, folderPath, true);
             }
         }
 

@@ -110,7 +110,6 @@ namespace SELBETO
             //只让数据栈保留最大数量
             if (Count > maxCount)
             {
-                T removeItem = list[0];
                 list.RemoveAt(0);
             }
             list.Add(item);

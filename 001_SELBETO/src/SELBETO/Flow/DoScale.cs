@@ -68,7 +68,7 @@ namespace SELBETO.Flow
             // Kills every tween on the target transform and reports Success.
             if (Target != null)
             {
-                int success = Target.transform.DOKill();
+                Target.transform.DOKill();
             }
             nodeState = NodeState.Success;
         }
