@@ -123,7 +123,7 @@ public class ImageShowWinow : CommonUIBase
         }
 
         ManagerCenter.Dispatch((int)AreaCode.UI, 1, new MessageData<object, object>(ConstBase.MessageBoxWinow_Show, masg));
-        ManagerCenter.Dispatch((int)AreaCode.INPUT, 4868, (object)HotAreaControlConst.FullScreen_ShowOnlyPress);
+        ManagerCenter.Dispatch((int)AreaCode.INPUT, 4868, HotAreaControlConst.FullScreen_ShowOnlyPress);
     }
 
     void SetImageSaveAction(bool isOk)
@@ -133,7 +133,7 @@ public class ImageShowWinow : CommonUIBase
 
     void Show(object p)
     {
-        ManagerCenter.Dispatch((int)AreaCode.INPUT, 4868, (object)HotAreaControlConst.FullScreen_ShowOnlyPress);
+        ManagerCenter.Dispatch((int)AreaCode.INPUT, 4868, HotAreaControlConst.FullScreen_ShowOnlyPress);
         SetImageSaveAction(false);
     }
 }

@@ -37,7 +37,7 @@ public class ModelInfoEditorSelectLoadFilePanel : ModelZipUIViewBase
             // cases.
             if (unzipPath.Contains(ConfigPATH.UNOTIME_LONGNAME))
             {
-                ManagerCenter.Dispatch(MsgConst.ShowMsgWindow, "", (object)new MessageData<object, object>(ConfigPATH.UNOTIME_LONGNAME, unzipPath));
+                ManagerCenter.Dispatch(MsgConst.ShowMsgWindow, "", new MessageData<object, object>(ConfigPATH.UNOTIME_LONGNAME, unzipPath));
             }
             MonoSingleton<UIManager>.Instance.HideUI(SELBETO.UI.UIPath.ModelInfoEditorSelectLoadFileWindow,null);
         });
