@@ -203,15 +203,15 @@ namespace SELBETO.Anatomy
         {
             // Clearing first drops the previous model's data so entries from two models never mix.
             MonoSingleton<DataManager>.Instance.Clear();
-            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelHotPointList>(_assetPath, "HotPointList.txt");
+            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelHotPointList>(_assetPath, AnatomyConfig.HOTPOINT);
             yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelTreeStuctureInfo>(_assetPath, "TreeStuctureInfo.txt");
             yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelCatalogInfo>(_assetPath, "ModelCatalogInfo.txt");
-            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelRealtaionInfoList>(_assetPath, "RelationSaveInfo.txt");
-            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelExtensionInfoList>(_assetPath, "ModelConfigInfo.txt");
+            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelRealtaionInfoList>(_assetPath, AnatomyConfig.MODELRELATION);
+            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelExtensionInfoList>(_assetPath, AnatomyConfig.MODELEXTENSION);
             // Link info uses the same list type as config info but is read from its own file.
-            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelExtensionInfoList>(_assetPath,  "ModelLinkInfo.txt");
-            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<TreeMenuDataList>(_assetPath, "TreeMenuData.txt");
-            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<MarkStyleDataList>(_assetPath,  "MarkStyle.txt");
+            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<ModelExtensionInfoList>(_assetPath,  AnatomyConfig.MODELLINK);
+            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<TreeMenuDataList>(_assetPath, AnatomyConfig.TREEMENUDATALIST);
+            yield return MonoSingleton<DataManager>.Instance.LoadAsynData<MarkStyleDataList>(_assetPath,  AnatomyConfig.MARKSTYLEDATALIST);
         }
     }
 
