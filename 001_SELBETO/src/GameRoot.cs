@@ -47,7 +47,7 @@ public class GameRoot : MonoBehaviour
         if (audioLoad)
         {
             // The first scene loads only after the audio list has loaded.
-            yield return SimpleContext.Get<IAudioLoader>().LoadAsynFest("AudioList.txt");
+            yield return SimpleContext.Get<IAudioLoader>().LoadAsynFest(AUDIO_LIST);
         }
         sceneController.LoadScene(SceneName);
     }

@@ -283,7 +283,7 @@ public class ImageManagerController
         info.ID = Util.CreateIDByTime();
 
         string _path = Path.Combine(path, info.ID);
-        string _thumbPath = Path.Combine(path, "Thumb_" + info.ID);
+        string _thumbPath = Path.Combine(path, ShotScreenFilePrefix + info.ID);
         info.Name = _fileName;
         info.Path = _path;
         info.ThumbPath = _thumbPath;

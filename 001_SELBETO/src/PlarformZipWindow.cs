@@ -588,7 +588,7 @@ public class PlarformZipWindow : ModelZipUIViewBase
         {
             return "对象为null";
         }
-        if (!path.Contains("StandaloneWindows64"))
+        if (!path.Contains(StandaloneWindows64))
         {
             illegalStr = path; 
             Debug.LogErrorFormat("对象：{0} 不存在 ：{1}平台", path, StandaloneWindows64);
@@ -753,7 +753,7 @@ public class PlarformZipWindow : ModelZipUIViewBase
                 // Only top-level files whose names contain "StandaloneWindows64" are shared,
                 // leaving out names with "ab_" or "metadata" in any case. Existing targets are
                 // overwritten, and copying goes to the mobile row at the same index.
-                if (fileName.Contains("StandaloneWindows64"))
+                if (fileName.Contains(StandaloneWindows64))
                 {
                     if (!fileName.ToLower().Contains("ab_"))
                     {
