@@ -31,7 +31,7 @@ public class TreeMenu : System.IDisposable, IEnhancedScrollerDelegate
 
     private void CreateMenuGroup(List<IModeData> _data, Transform _root)
     {
-        menuGroup = GameObject.Instantiate(MenuPanel) as GameObject;
+        menuGroup = GameObject.Instantiate(MenuPanel);
         menuGroup.transform.SetParent(_root.transform.parent);
         for (int i = 0; i < _data.Count; i++)
         {
@@ -43,7 +43,7 @@ public class TreeMenu : System.IDisposable, IEnhancedScrollerDelegate
             {
                 prefabName = "BtnCloseClildIcon";
             }
-            GameObject menu = GameObject.Instantiate(SELBETO.Util.FindChildTrans(MenuPanel, prefabName).gameObject) as GameObject;
+            GameObject menu = GameObject.Instantiate(SELBETO.Util.FindChildTrans(MenuPanel, prefabName).gameObject);
             menu.transform.SetParent(menuGroup.transform);
             menu.name = _data[i].ID;
 

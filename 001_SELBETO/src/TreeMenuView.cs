@@ -32,7 +32,7 @@ public class TreeMenuView
         for (int i = 0; i < _data.Count; i++)
         {
             IModeData imdb = _data[i];
-            GameObject menu = TreeButton.Instantiate(MenuPanel) as GameObject;
+            GameObject menu = TreeButton.Instantiate(MenuPanel);
             menu.transform.SetParent(MenuPanel.transform);
             menu.name = _data[i].ID;
             menu.transform.localPosition = Vector3.zero;

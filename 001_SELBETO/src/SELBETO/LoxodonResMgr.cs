@@ -264,8 +264,7 @@ namespace SELBETO
             GameObject source = this.LoadAsset<GameObject>(_path);
             if (source == null)
                 return null;
-            GameObject obj = GameObject.Instantiate(source) as GameObject;
-            return obj;
+            return GameObject.Instantiate(source);
         }
 
         public IEnumerator LoadAssetAsync<T>(string pathID, Action<float> _lp = null, Action<T> _lc = null) where T : UnityEngine.Object

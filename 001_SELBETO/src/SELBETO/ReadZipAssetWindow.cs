@@ -120,7 +120,7 @@ namespace SELBETO
             }
             else
             {
-                GameObject tempText = (GameObject)UnityEngine.GameObject.Instantiate(text.gameObject);
+                GameObject tempText = UnityEngine.GameObject.Instantiate(text.gameObject);
                 tempText.SetActive(true);
                 tempText.transform.SetParent(parent);
                 tempText.transform.localScale = UnityEngine.Vector3.one;

@@ -52,7 +52,7 @@ namespace SELBETO
             Debug.Log(path);
             GameObject prefab = LoadResource<GameObject>(path, _isCache);
             // A new copy is made on every call; _isCache caches only the prefab.
-            GameObject t = prefab == null ? null : GameObject.Instantiate(prefab) as GameObject;
+            GameObject t = prefab == null ? null : GameObject.Instantiate(prefab);
             if (t == null)
             {
                 Debug.LogError(GetType() + " 没有找到：" + path);
@@ -70,7 +70,7 @@ namespace SELBETO
                 return assetCache[path];
             }
             GameObject prefab = LoadResource<GameObject>(path, _isCache);
-            GameObject t = prefab == null ? null : GameObject.Instantiate(prefab) as GameObject;
+            GameObject t = prefab == null ? null : GameObject.Instantiate(prefab);
             if (t == null)
             {
                 Debug.LogError(GetType() + " 没有找到：" + path);

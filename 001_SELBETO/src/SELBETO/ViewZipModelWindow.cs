@@ -56,7 +56,7 @@ namespace SELBETO
             // elsewhere is skipped.
             if (!isExistsPath(path))
             {
-                GameObject item = (GameObject)UnityEngine.GameObject.Instantiate(itemFileObj);
+                GameObject item = UnityEngine.GameObject.Instantiate(itemFileObj);
                 item.transform.SetParent(parentItem);
                 item.transform.localScale = UnityEngine.Vector3.one;
                 item.SetActive(true);
