@@ -22,7 +22,7 @@ public class InteractiveObjectControlBase:MonoBehaviour
         trans = transform;
         if (gameObject.GetComponent<MeshCollider>() != null)
         {
-            objectEvent = (ITriggerEvent)gameObject.AddComponent<ObjectTriggerEvent>();
+            objectEvent = gameObject.AddComponent<ObjectTriggerEvent>();
         }
     }
     
