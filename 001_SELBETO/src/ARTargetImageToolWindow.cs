@@ -230,7 +230,7 @@ public class ARTargetImageToolWindow : MonoBehaviour
                     targetImageQuadMat.material.mainTexture = img;
                     // The quad keeps width 1 and scales its height by the image aspect: a 1000x500
                     // image gives a height of 0.5.
-                    targetImageQuadMat.transform.localScale = new Vector3(1, (float)img.height / (float)img.width, 1f);
+                    targetImageQuadMat.transform.localScale = new Vector3(1, (float)img.height / img.width, 1f);
                 }
             }
         }

@@ -122,7 +122,7 @@ namespace SELBETO
             // again. True is reported once the last model is handled, or when the list is empty.
             if (modlePaths.Count > 0)
             {
-                float progress = (float)index / (float)modlePaths.Count;
+                float progress = (float)index / modlePaths.Count;
                 // The models share 90% of the bar. With 4 models at index 1, progress is 0.25 and
                 // off is 0.225, so this model moves the bar from 0.25 to 0.475. The last 10% jumps
                 // to 1 at the end.

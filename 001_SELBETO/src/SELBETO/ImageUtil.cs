@@ -83,7 +83,7 @@ namespace SELBETO
                 {
                     // Sampling uses normalized UVs j/width and i/height. For a 4-pixel-wide
                     // target, u is 0, 0.25, 0.5 and 0.75.
-                    Color newColor = _texture.GetPixelBilinear((float)j / (float)tex.width, (float)i / (float)tex.height);
+                    Color newColor = _texture.GetPixelBilinear((float)j / tex.width, (float)i / tex.height);
                     tex.SetPixel(j, i, newColor);
                 }
             }

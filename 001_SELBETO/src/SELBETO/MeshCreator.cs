@@ -61,10 +61,10 @@ namespace SELBETO
                 // 顶点信息
                 for (var i = 0; i < pNumVertices; i++)
                 {
-                    var pDelta = 2.0f * Mathf.PI * (float) i / pNumVertices;
+                    var pDelta = 2.0f * Mathf.PI * i / pNumVertices;
                     var pCosDelta = Mathf.Sin(pDelta);
                     var pSinDelta = Mathf.Cos(pDelta);
-                    var pDeltaNext = 2.0f * Mathf.PI * (float) (i + 1) / pNumVertices;
+                    var pDeltaNext = 2.0f * Mathf.PI * (i + 1) / pNumVertices;
                     var pCosDeltaNext = Mathf.Sin(pDeltaNext);
                     var pSinDeltaNext = Mathf.Cos(pDeltaNext);
 

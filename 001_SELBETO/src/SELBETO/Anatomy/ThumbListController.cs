@@ -37,7 +37,7 @@ namespace SELBETO.Anatomy
         public int GetNumberOfCells(EnhancedScroller scroller)
         {
             // The row count rounds up, so 7 items at 3 per row give 3 rows.
-            return Mathf.CeilToInt((float)thumbDataList.Count / (float)numberOfCellsPerRow);
+            return Mathf.CeilToInt((float)thumbDataList.Count / numberOfCellsPerRow);
         }
 
         public float GetCellViewSize(EnhancedScroller scroller, int dataIndex)

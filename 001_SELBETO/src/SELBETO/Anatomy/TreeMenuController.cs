@@ -91,7 +91,7 @@ namespace SELBETO.Anatomy {
                     break;
                 }
             }
-            return (float)index / (float)menuCellList.Count;
+            return (float)index / menuCellList.Count;
         }
 
          /// <summary>
