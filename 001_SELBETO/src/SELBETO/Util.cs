@@ -194,7 +194,7 @@ namespace SELBETO
             int len = Screen.resolutions.Length;
             // Integer division, so for a 1920x1080 entry maxRatio is 1. It is used as a countdown
             // of distinct widths, not as a real ratio.
-            int maxRatio = (int)Screen.resolutions[0].width / Screen.resolutions[0].height;
+            int maxRatio = Screen.resolutions[0].width / Screen.resolutions[0].height;
             if (_flag == true)
             {  //全屏设置为最好，不需要考虑任何宽比问题
                 // The expression 0 == 1 is always false, so SetResolution is called in windowed
