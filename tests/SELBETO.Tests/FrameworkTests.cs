@@ -8,9 +8,9 @@ using Xunit;
 
 namespace SELBETO.Tests
 {
-    // The framework's own types that jobs rest on: bindable properties and binding by field name,
-    // observable collections, the messenger and the anatomy operations it drives, file helpers,
-    // the stroke history of the drawing tools.
+    // The framework's own types the program's features rest on: bindable properties and binding
+    // by field name, observable collections, the messenger and the anatomy operations it drives,
+    // file helpers, the stroke history of the drawing tools.
     public class FrameworkTests
     {
         [Fact]

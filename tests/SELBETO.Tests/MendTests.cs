@@ -156,7 +156,7 @@ namespace SELBETO.Tests
         }
     }
 
-    // Mends of the first commit whose results jobs rest on: the event hub taking the call shapes
+    // Mends whose results the program's features rest on: the event hub taking the call shapes
     // the code uses, the zip tool's compress/extract through ZipUtils, the one InteractObjectInfo,
     // and the anatomy view model's binding keys.
     public class MendTests
