@@ -1,5 +1,5 @@
 // Stand-in for the rest of EasyAR's partial class easyar.Detail, whose other part is the project's
-// 001_SELBETO/src/easyar/Detail.cs. A partial class is one class of one assembly, so this file is
+// src/easyar/Detail.cs. A partial class is one class of one assembly, so this file is
 // built into the project (SELBETO.csproj), not into Stubs. It declares the engine's native entry
 // points that Detail.cs calls (they are never reached: there is no engine here, so no native
 // object and no callback ever comes), the functor and optional structs, and the helpers.
