@@ -61,8 +61,8 @@ namespace SELBETO.Tests
             }
         }
 
-        [Fact]
-        public void ImageListThumbnailsAreOneToggleGroup()
+        // the image window's thumbnail list: a cell prefab and a scroller 480 high
+        static EnhancedScroller ImageScroller(out EnhancedScrollerCellView cell)
         {
             PlayerLoop.Reset();
 #pragma warning disable CS0612
@@ -78,9 +78,18 @@ namespace SELBETO.Tests
             list.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 480);
             list.AddComponent<ScrollRect>();
             EnhancedScroller scroller = list.AddComponent<EnhancedScroller>();
+            cell = prefab.GetComponent<EnhancedScrollerCellView>();
+            return scroller;
+        }
+
+        [Fact]
+        public void ImageListThumbnailsAreOneToggleGroup()
+        {
+            EnhancedScroller scroller = ImageScroller(out EnhancedScrollerCellView cell);
+            GameObject list = scroller.gameObject;
             ToggleGroup group = list.AddComponent<ToggleGroup>();
             List<string> shown = new List<string>();
-            ImageListView view = new ImageListView(prefab.GetComponent<EnhancedScrollerCellView>(), scroller)
+            ImageListView view = new ImageListView(cell, scroller)
             {
                 ToggleGroup = group,
                 SetImageAction = shown.Add
@@ -106,22 +115,10 @@ namespace SELBETO.Tests
         [Fact]
         public void AfterScrollingTheThumbnailSelectedByIndexShowsThatImage()
         {
-            PlayerLoop.Reset();
-#pragma warning disable CS0612
-            SimpleContext.Regist<IImageOperation>(new NoImages());
-#pragma warning restore CS0612
-            GameObject prefab = new GameObject("ImageThumbButton");
-            prefab.AddComponent<RectTransform>();
-            prefab.AddComponent<Toggle>();
-            new GameObject("Thumb").transform.SetParent(prefab.transform);
-            prefab.transform.Find("Thumb").gameObject.AddComponent<Image>();
-            prefab.AddComponent<ImageThumbButton>();
-            GameObject list = new GameObject("List");
-            list.AddComponent<RectTransform>().sizeDelta = new Vector2(160, 480);
-            list.AddComponent<ScrollRect>();
-            EnhancedScroller scroller = list.AddComponent<EnhancedScroller>();
+            EnhancedScroller scroller = ImageScroller(out EnhancedScrollerCellView cell);
+            GameObject list = scroller.gameObject;
             List<string> shown = new List<string>();
-            ImageListView view = new ImageListView(prefab.GetComponent<EnhancedScrollerCellView>(), scroller)
+            ImageListView view = new ImageListView(cell, scroller)
             {
                 ToggleGroup = list.AddComponent<ToggleGroup>(),
                 SetImageAction = shown.Add
