@@ -92,7 +92,7 @@ namespace SELBETO.Flow
 			base.OnStop();
 			// Kills every tween on the transform, including ones started by other nodes; the node
 			// is then marked Success.
-			int success = RotateObject.transform.DOKill();
+			RotateObject.transform.DOKill();
 			nodeState = NodeState.Success;
 		}
 	}

@@ -104,7 +104,7 @@ namespace SELBETO.Flow
 			base.OnStop();
 			// Kills all tweens on MoveObject and reports Success, whether or not the move
 			// finished.
-			int success = MoveObject.DOKill();
+			MoveObject.DOKill();
 			nodeState = NodeState.Success;
 		}
 	}

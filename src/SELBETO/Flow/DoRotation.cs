@@ -88,7 +88,7 @@ namespace SELBETO.Flow
         {
             base.OnStop();
             // Kills every tween on this transform and reports Success.
-            int success = RotateObject.transform.DOKill();
+            RotateObject.transform.DOKill();
             nodeState = NodeState.Success;
         }
     }
