@@ -45,6 +45,15 @@ namespace SELBETO.Tests
                 PlayerLoop.RunFrames(2);
                 Assert.True(loaded);
 
+                // A model loaded a second time (ModelLoader) asks for its bundle again: it is already
+                // there, and the caller is told so.
+                loaded = false;
+                float again = 0;
+                loader.StartCoroutine(loader.LoadAssetBundle(Bundle, p => again = p, () => loaded = true));
+                PlayerLoop.RunFrames(2);
+                Assert.True(loaded);
+                Assert.Equal(1f, again);
+
                 // A text asset is asked for by its path without extension, a prefab by its name.
                 TextAsset note = loader.LoadAsset<TextAsset>("Assets/PackAsset/AppAsset/Texts/Note");
                 Assert.NotNull(note);
@@ -66,47 +75,6 @@ namespace SELBETO.Tests
                 // Once the bundle is given back, its assets are gone again.
                 loader.RemoveAssetBundle(Bundle);
                 Assert.Null(loader.LoadAsset<TextAsset>("Assets/PackAsset/AppAsset/Texts/Note"));
-            }
-            finally
-            {
-                if (savedManifest != null)
-                    File.WriteAllText(manifestPath, savedManifest);
-                else if (File.Exists(manifestPath))
-                    File.Delete(manifestPath);
-                if (Directory.Exists(bundleDir))
-                    Directory.Delete(bundleDir, true);
-            }
-        }
-
-        [Fact]
-        public void ABundleAskedForAgainReportsItIsLoaded()
-        {
-            string root = BundleUtil.GetReadOnlyDirectory();
-            string manifestPath = root + BundleSetting.ManifestFilename;
-            string bundleDir = Path.Combine(root, Bundle);
-            string savedManifest = File.Exists(manifestPath) ? File.ReadAllText(manifestPath) : null;
-            try
-            {
-                Directory.CreateDirectory(Path.Combine(bundleDir, "Texts"));
-                File.WriteAllText(Path.Combine(bundleDir, "Texts", "Note.txt"), "from a bundle");
-                File.WriteAllText(manifestPath,
-                    "{ \"bundleInfos\": [ { \"name\": \"" + Bundle + "\", \"published\": true, \"assets\": [" +
-                    " \"Assets/PackAsset/AppAsset/Texts/Note.txt\" ] } ] }");
-
-                LoxodonResMgr loader = MonoSingleton<LoxodonResMgr>.Instance;
-                loader.Initial();
-                loader.StartCoroutine(loader.LoadAssetBundle(Bundle));
-                PlayerLoop.RunFrames(2);
-
-                // A model loaded a second time (ModelLoader) asks for its bundle again: it is already
-                // there, and the caller is told so.
-                bool loaded = false;
-                float progress = 0;
-                loader.StartCoroutine(loader.LoadAssetBundle(Bundle, p => progress = p, () => loaded = true));
-                PlayerLoop.RunFrames(2);
-                Assert.True(loaded);
-                Assert.Equal(1f, progress);
-                loader.RemoveAssetBundle(Bundle);
             }
             finally
             {
