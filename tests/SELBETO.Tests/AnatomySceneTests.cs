@@ -149,6 +149,43 @@ namespace SELBETO.Tests
             Assert.Equal(turn, CameraParent().rotation);
         }
 
+        // the camera's yaw and pitch, as GetCameraData records them (yaw, pitch) and as the camera is turned
+        static void AssertAngles(float yaw, float pitch)
+        {
+            PlayerLoop.RunFrames(120);
+            Vector3 angle = CameraManage.Instance.GetCameraData().InitAngle;
+            Assert.Equal(yaw, angle.x, 1);
+            Assert.Equal(pitch, angle.y, 1);
+            Assert.Equal(yaw, CameraParent().eulerAngles.y, 1);
+            Assert.Equal(pitch, Camera.main.transform.localEulerAngles.x, 1);
+        }
+
+        [Fact]
+        public void CameraJumpsAndPresetViewsKeepYawAndPitchApart()
+        {
+            Start("AnatomyPCScene");
+            // a saved view, as ShowObjectManager restores it
+            var saved = new CameraBasicData { InitAngle = new Vector3(40, 20, 0) };
+            CameraManage.Instance.SetCameraData(saved);
+            AssertAngles(40, 20);
+
+            // a jump to a part that holds no camera keeps the angles
+            ManagerCenter.Dispatch(AreaCode.CAMERA, CameraView.SWITCHTO, new GameObject("part"));
+            AssertAngles(40, 20);
+
+            // the settings hold (pitch, yaw); the preset views turn back to them
+            var settings = new RotateCameraData { BasicData = new CameraBasicData { InitAngle = new Vector3(10, 30, 0) } };
+            ManagerCenter.Dispatch(AreaCode.CAMERA, CameraView.INITCAMDATA, settings);
+            foreach (string preset in new[] { "NextPosition", "ExamListMode" })
+            {
+                CameraManage.Instance.SetCameraData(saved);
+                AssertAngles(40, 20);
+                ManagerCenter.Dispatch(AreaCode.CAMERA, CameraView.EXECUTE, preset);
+                AssertAngles(30, 10);
+            }
+            OnlyTheBundleStop();
+        }
+
         [Fact]
         public void MobileBridgeShowsModelsVRAndARToolBarsAndQuits()
         {

@@ -190,7 +190,7 @@ namespace SELBETO.Anatomy
                     float _initAngleX = go.transform.localEulerAngles.x;
                     float _initAngleY = trans.parent.localEulerAngles.y;
                     cameraBasicData.InitDis = _initDis;
-                    cameraBasicData.InitAngle = new Vector3(_initAngleX, _initAngleY, 0);
+                    cameraBasicData.InitAngle = new Vector3(_initAngleY, _initAngleX, 0);
                     cameraBasicData.Position = trans.parent.position;
                     return cameraBasicData;
                 }
@@ -203,7 +203,7 @@ namespace SELBETO.Anatomy
             float initAngleY = gameObject.localEulerAngles.y;
 
             cameraBasicData.InitDis = initDis;
-            cameraBasicData.InitAngle = new Vector3(initAngleX, initAngleY, 0);
+            cameraBasicData.InitAngle = new Vector3(initAngleY, initAngleX, 0);
             cameraBasicData.Position = go.transform.position;
             Debug.Log (cameraBasicData);
             return cameraBasicData;

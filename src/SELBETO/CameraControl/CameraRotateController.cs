@@ -124,9 +124,11 @@ namespace SELBETO.CameraControl
             CameraBasicData data = GetCameraData(_target.transform);
             distance = mDealDistance = data.InitDis;
             Debug.Log(data.InitAngle);
-            // Unlike OnInit, InitAngle.x is copied straight to x here.
-            x = mDealX = data.InitAngle.x;
-            y = mDealY = data.InitAngle.y;
+            // A target with its own camera gives (yaw, pitch); any other gives the current
+            // (pitch, yaw), the order DORotate takes.
+            var hasCam = _target.GetComponentInChildren<Camera>() != null;
+            x = mDealX = hasCam ? data.InitAngle.x : data.InitAngle.y;
+            y = mDealY = hasCam ? data.InitAngle.y : data.InitAngle.x;
             transform.parent.position = data.Position;
         }
 
@@ -257,14 +259,14 @@ namespace SELBETO.CameraControl
                     }, (x) =>
                     {
                         mDealX = x;
-                    }, rcData.BasicData.InitAngle.x, 0.5f);
+                    }, rcData.BasicData.InitAngle.y, 0.5f);
                     DOTween.To(() =>
                     {
                         return mDealY;
                     }, (x) =>
                     {
                         mDealY = x;
-                    }, rcData.BasicData.InitAngle.y, 0.5f);
+                    }, rcData.BasicData.InitAngle.x, 0.5f);
                     DOTween.To(() =>
                     {
                         return mDealDistance;
@@ -278,8 +280,8 @@ namespace SELBETO.CameraControl
                     break;
                 case "ExamListMode":
                     // Same values as NextPosition, but set instantly with no tween.
-                    mDealX = rcData.BasicData.InitAngle.x;
-                    mDealY = rcData.BasicData.InitAngle.y;
+                    mDealX = rcData.BasicData.InitAngle.y;
+                    mDealY = rcData.BasicData.InitAngle.x;
                     target = _data as GameObject;
                     if (target != null)
                     {                     
@@ -462,8 +464,7 @@ namespace SELBETO.CameraControl
                     _y = _y - 360;
                 }
 
-                // Stored as (pitch, yaw) and used as a rotation in DORotate, not as separate x and
-                // y values.
+                // Stored as (pitch, yaw), the order DORotate takes; SetToTarget reads it so.
                 data.InitAngle = new Vector3(_x, _y, 0);
                 data.InitDis = GetChildrenMaxBoundSize(_target.transform);
                 data.Position = GetCentroid(_target);
@@ -611,9 +612,9 @@ namespace SELBETO.CameraControl
         /// </summary>
         public override void SetCameraData(CameraBasicData _data)
         {
-            // false routes through DORotate, so angles are applied as Euler (pitch, yaw, 0) on the
-            // camera.
-            ToTarget(_data, false);
+            // The angles come as (yaw, pitch), as GetCameraData records them, and are tweened
+            // into x and y, which Apply turns the camera by.
+            ToTarget(_data, true);
         }
 
         /// <summary>
