@@ -218,8 +218,10 @@ namespace SELBETO
             // Polls each frame until the source stops, whether by finishing or by Stop.
             yield return new WaitUntil(() => !audioSource.isPlaying);
             // Source is recycled before the callback runs, so the callback must not rely on it
-            // still holding this clip.
+            // still holding this clip; the clip IDs that point at it are dropped.
             UsedToUnused(audioSource);
+            foreach (var clipID in new List<string>(usingAudioSourceDict.Keys))
+                if (usingAudioSourceDict[clipID] == audioSource) usingAudioSourceDict.Remove(clipID);
             if (null != action)
             {
                 action();
@@ -241,7 +243,10 @@ namespace SELBETO
                 {
                     StopCoroutine(playingAuidoIEnumDict[audioSource]);
                     bool r = playingAuidoIEnumDict.Remove(audioSource);
+                    // The stopped coroutine no longer returns the source to the pool.
+                    UsedToUnused(audioSource);
                 }
+                usingAudioSourceDict.Remove(_clipID);
             }
         }
 
@@ -378,11 +383,10 @@ namespace SELBETO
                         {
                             AudioLoader.DicAudioClips.Add(names[0].Trim(), clip);
                         }
-                        // The completion callback fires once per loaded entry, not once at the
-                        // end; _p is never called.
-                        if (null != _c)
+                        // Progress is reported per loaded entry; completion once, after the loop.
+                        if (null != _p)
                         {
-                            _c();
+                            _p((i + 1f) / _path.Length);
                         }
                     }
                     else
@@ -391,6 +395,10 @@ namespace SELBETO
                     }
                     www = null;
                 }
+            }
+            if (null != _c)
+            {
+                _c();
             }
         }
 

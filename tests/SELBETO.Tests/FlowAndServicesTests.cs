@@ -223,6 +223,13 @@ namespace SELBETO.Tests
             PlayerPrefs.SetFloat("SoundVolumeValue", 1f);
             Assert.Equal("Click", source.clip.name);
             Assert.Equal(0.5f, volume);
+
+            // Click ends (nothing plays here) and its source plays Tip; stopping Click leaves Tip playing
+            PlayerLoop.RunFrame();
+            Assert.Same(source, audio.PlaySound("Sound/Tip"));
+            source.time = 1f;
+            audio.StopAudio("Sound/Click");
+            Assert.Equal(1f, source.time);
         }
 
         [Fact]
