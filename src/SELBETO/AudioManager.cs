@@ -243,7 +243,7 @@ namespace SELBETO
                 {
                     StopCoroutine(playingAuidoIEnumDict[audioSource]);
                     bool r = playingAuidoIEnumDict.Remove(audioSource);
-                    // The stopped coroutine no longer returns the source to the pool.
+                    // The stopped coroutine can no longer return the source to the pool, so it is returned here.
                     UsedToUnused(audioSource);
                 }
                 usingAudioSourceDict.Remove(_clipID);
