@@ -243,7 +243,8 @@ namespace SELBETO
                 {
                     StopCoroutine(playingAuidoIEnumDict[audioSource]);
                     bool r = playingAuidoIEnumDict.Remove(audioSource);
-                    // The stopped coroutine can no longer return the source to the pool, so it is returned here.
+                    // The stopped coroutine can no longer return the source to the pool, so it is
+                    // returned here.
                     UsedToUnused(audioSource);
                 }
                 usingAudioSourceDict.Remove(_clipID);
