@@ -101,6 +101,7 @@ public class SelectedObjectWindow : ObjectShowerUIBase
 			Toggle_Transparent.interactable = true;
 			Toggle_SelectOther.interactable = true;
 			Toggle_SignLabel.interactable = true;
+			Toggle_HideOther.interactable = true;
 			// Visible toggle mirrors the object's current State so the panel shows the real
 			// visibility of the newly selected part.
 			Toggle_Visible.isOn = (currentObjectView.State ? 1 : 0).Equals(1);
@@ -220,8 +221,8 @@ public class SelectedObjectWindow : ObjectShowerUIBase
 	private void SetVisible()
 	{
 		ShowObjectManager.Instance.SetNoTransparent();
-		// When the visible toggle is on the object is hidden, otherwise it is shown.
-		if (Toggle_Visible.isOn)
+		// When the visible toggle is off the object is hidden, otherwise it is shown.
+		if (!Toggle_Visible.isOn)
 		{
 			ShowObjectManager.Instance.HideObjects(new string[1] { currentObjectView.ID });
 		}

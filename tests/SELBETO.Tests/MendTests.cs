@@ -154,6 +154,48 @@ namespace SELBETO.Tests
             Assert.Equal("2;3", manager.GetSelectObjectsStrValue());
             Assert.Equal(new Dictionary<string, bool> { ["a"] = false, ["b"] = true, ["c"] = true }, highlighted);
         }
+
+        // a sign label, as ModelSignInfoManager makes one for a part
+        sealed class Label : ISignLabel
+        {
+            public string ID { get; set; }
+            public void OnInit(Transform _parent, SignLabel _info) { }
+            public void OnUpdate() { }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void SelectedObjectWindowsVisibleToggleShowsThePartAndItsToolsComeBackAfterALabel()
+        {
+            StartPCScene();
+            IShowObjectView part = Part("p1", "1");
+            // the window's view as its prefab holds it
+            var ui = new GameObject("SelectedObjectWindow");
+            ui.AddComponent<RectTransform>();
+            foreach (string name in new[] { "EnName", "Name", "Content" })
+                Child(ui.transform, name).AddComponent<UnityEngine.UI.Text>();
+            foreach (string name in new[] { "Btn_Visible", "Btn_Transparent", "Btn_SelectOther", "Btn_HideOther", "Btn_Info", "Btn_SignLabel" })
+                Child(ui.transform, name, true).AddComponent<UnityEngine.UI.Toggle>();
+            foreach (string name in new[] { "Btn_Audio", "Btn_Video", "Btn_Img" })
+                Child(ui.transform, name).AddComponent<UnityEngine.UI.Button>();
+            Child(ui.transform, "InfoBg");
+            GameObject visible = ui.transform.Find("Btn_Visible").gameObject;
+            visible.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+            var window = new SelectedObjectWindow { UIObject = ui };
+            window.InitView();
+            ui.SetActive(true);
+
+            window.UpdateView(new Label { ID = "p1" });
+            window.UpdateView(part);
+            Assert.True(ui.transform.Find("Btn_HideOther").GetComponent<UnityEngine.UI.Toggle>().interactable);
+
+            // the user turns the visible toggle off, then on again
+            Click(visible);
+            Assert.False(part.State);
+            Click(visible);
+            Assert.True(part.State);
+            Assert.Equal("显示", visible.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        }
     }
 
     // Mends whose results the program's features rest on: the event hub taking the call shapes
