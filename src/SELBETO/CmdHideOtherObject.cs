@@ -5,7 +5,7 @@ using DG.Tweening;
 namespace SELBETO
 {
     /// <summary>
-    /// 显示其他对象的命令
+    /// 隐藏其他对象的命令
     /// </summary>
     public class CmdHideOtherObject : ControlBaseCommand
     {
@@ -28,22 +28,22 @@ namespace SELBETO
         }
         public override void Excute()
         {
-            // Excute shows the given objects and still adds them to the list passed in as the
-            // hidden list.
+            // Excute hides the given objects and adds them to the list passed in as the hidden
+            // list.
             foreach (var item in otherObject)
             {
-                item.Show();
+                item.Hide();
                 hideObjects.Add(item);
             }
         }
 
         public override void Undo()
         {
-            // Undo reverses Excute: each object is hidden again and taken out of that list.
+            // Undo reverses Excute: each object is shown again and taken out of that list.
             if (otherObject == null) return;
             foreach (var item in otherObject)
             {
-                item.Hide();
+                item.Show();
                 hideObjects.Remove(item);
             }
         }

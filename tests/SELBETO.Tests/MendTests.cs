@@ -155,6 +155,21 @@ namespace SELBETO.Tests
             Assert.Equal(new Dictionary<string, bool> { ["a"] = false, ["b"] = true, ["c"] = true }, highlighted);
         }
 
+        [Fact]
+        public void HideOtherCommandHidesThePartsItIsGivenAndItsUndoShowsThem()
+        {
+            StartPCScene();
+            var others = new List<IShowObjectView> { Part("a", "1"), Part("b", "2") };
+            var hidden = new List<IShowObjectView>();
+            ShowObjectManager.Instance.ExcuteCommand(new CmdHideOtherObject(others, hidden));
+            Assert.All(others, part => Assert.False(part.State));
+            Assert.Equal(others, hidden);
+
+            ShowObjectManager.Instance.UndoCommand();
+            Assert.All(others, part => Assert.True(part.State));
+            Assert.Empty(hidden);
+        }
+
         // a sign label, as ModelSignInfoManager makes one for a part
         sealed class Label : ISignLabel
         {
