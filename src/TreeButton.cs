@@ -29,7 +29,7 @@ public class TreeButton : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		RemoveListener();
+		RemoveListener(true);
 	}
 
 	public void OnInit(IModeData _tmdb, TreeMenuView _menuView)
@@ -174,13 +174,13 @@ public class TreeButton : MonoBehaviour
 		}
 	}
 
-	private void RemoveListener()
+	private void RemoveListener(bool _destroy = false)
 	{
-		// Both button listeners are removed here, so OnInit must run again before the cell works
-		// after being re-enabled.
-		if (_btn != null)
+		// OnInit adds the button listeners once, so they are removed only when the cell is
+		// destroyed; a cell disabled and enabled again keeps working.
+		if (_destroy && _btn != null)
 			_btn.onClick.RemoveAllListeners();
-		if (_btn_visible != null)
+		if (_destroy && _btn_visible != null)
 			_btn_visible.onClick.RemoveAllListeners();
 		if (ShowObjView == null)
 			return;

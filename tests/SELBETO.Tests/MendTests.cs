@@ -170,6 +170,26 @@ namespace SELBETO.Tests
             Assert.Empty(hidden);
         }
 
+        [Fact]
+        public void TreeButtonHidesItsPartAfterItsMenuIsHiddenAndShownAgain()
+        {
+            StartPCScene();
+            IShowObjectView part = Part("p1", "1");
+            // a row as the menu's BtnEmpty template holds it
+            GameObject row = Child(null, "p1", true);
+            row.AddComponent<UnityEngine.UI.Button>();
+            foreach (string name in new[] { "itemBg", "Btn_Visible_Icon", "Btn_CheckMark", "uiOpenIcon", "uiFoldIcon" })
+                Child(row.transform, name);
+            var visible = Child(row.transform, "Btn_Visible").AddComponent<UnityEngine.UI.Button>();
+            row.AddComponent<TreeButton>().OnInit(null, new TreeMenuDataBase("p1", "Part"), null);
+            row.SetActive(true);
+            row.SetActive(false);
+            row.SetActive(true);
+
+            visible.onClick.Invoke();
+            Assert.False(part.State);
+        }
+
         // a sign label, as ModelSignInfoManager makes one for a part
         sealed class Label : ISignLabel
         {
