@@ -53,6 +53,36 @@ namespace SELBETO.Tests
             Assert.Same(ok, sent.SendObject);
         }
 
+        [Fact]
+        public void ResolutionWindowListsEachSizeOfTheDisplayAndTurnsOnTheCurrentOne()
+        {
+            PlayerLoop.Reset();
+            // the window's view as its prefab holds it: the list, the row template and the close button
+            GameObject ui = new GameObject("ResolutionWindow");
+            GameObject group = new GameObject("Group");
+            group.AddComponent<RectTransform>();
+            group.transform.SetParent(ui.transform);
+            GameObject template = new GameObject("ToggleButton");
+            template.AddComponent<Toggle>();
+            template.transform.SetParent(ui.transform);
+            GameObject label = new GameObject("Text");
+            label.AddComponent<Text>();
+            label.transform.SetParent(template.transform);
+            template.SetActive(false);
+            GameObject close = new GameObject("BtnClose");
+            close.AddComponent<Button>();
+            close.transform.SetParent(ui.transform);
+            var window = new SELBETO.Anatomy.ResolutionWindow { UIObject = ui };
+            window.InitView();
+
+            window.ShowView();
+            List<string> listed = new List<string>();
+            foreach (Text text in group.GetComponentsInChildren<Text>())
+                listed.Add(text.text);
+            Assert.Equal(new[] { "1920 x 1080", "1600 x 900", "1366 x 768", "1280 x 720" }, listed);
+            Assert.True(group.transform.GetChild(0).GetComponent<Toggle>().isOn);
+        }
+
         private class NoImages : IImageOperation
         {
             public IEnumerator LoadAsynSprite(string _path, Action<float> _p, Action<Sprite> _c)

@@ -48,16 +48,16 @@ namespace SELBETO.Anatomy
         {
             base.ShowView(_action);
             resolutions = Screen.resolutions;
-            var w = 1920;
-            var h = 1080;
+            var w = 0;
+            var h = 0;
             int count = 0;
             // Walks Screen.resolutions from the last entry down, so the list is built in reverse
             // of the platform order.
             for (int i = resolutions.Length - 1; i >= 0; i =i-1) 
             {
-                // Skips an entry when its width or its height equals the one listed just before
-                // it. w and h start at 1920 and 1080 for the first comparison.
-                if (w != resolutions[i].width&&h != resolutions[i].height)
+                // Skips an entry whose size equals the one listed just before it, the same size at
+                // another refresh rate. w and h start at 0, so the first entry is always listed.
+                if (w != resolutions[i].width||h != resolutions[i].height)
                 {
                     Toggle itemToggle = GameObject.Instantiate(toggle);
                     itemToggle.gameObject.SetActive(true);
