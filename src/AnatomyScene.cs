@@ -133,6 +133,7 @@ public class AnatomyScene : PSceneBase
         modelRealtaionInfoList = AnatomyManager.Instance.CurrentModelControl.ModelRealtaionInfoList;
         modelExtensionInfoList = AnatomyManager.Instance.CurrentModelControl.ModelExtensionInfoList;
         modelHotPointList = AnatomyManager.Instance.CurrentModelControl.ModelHotPointList;
+        unityMsgCtrl = SimpleContext.Get<IMenuListMsg>();
 
         if (modelHotPointList != null && modelHotPointList.ContainsID(_new.name) != null)
         {
