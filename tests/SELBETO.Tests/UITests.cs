@@ -83,6 +83,50 @@ namespace SELBETO.Tests
             Assert.True(group.transform.GetChild(0).GetComponent<Toggle>().isOn);
         }
 
+        [Fact]
+        public void TreeMenuKeepsASelectedModelRowSelectedWhenAFolderAboveItOpens()
+        {
+            PlayerLoop.Reset();
+            ViewModelBinder.Add<SELBETO.Anatomy.AnatomyViewModel>();
+            SELBETO.Anatomy.TreeMenuController.curClickModelSelectedButtonName.Clear();
+            // the row prefab: its name, arrows, button, highlight and type icons
+            GameObject prefab = new GameObject("Cell_TreeButton_Anatomy");
+            prefab.AddComponent<RectTransform>();
+            RectTransform Part(string name)
+            {
+                GameObject go = new GameObject(name);
+                go.transform.SetParent(prefab.transform);
+                return go.AddComponent<RectTransform>();
+            }
+            var row = prefab.AddComponent<SELBETO.Anatomy.TreeMenuButtonView>();
+            row.nameT = Part("Name");
+            row.nameT.gameObject.AddComponent<Text>();
+            row.arrow_fold = Part("fold");
+            row.arrow_unfold = Part("unfold");
+            row.button = prefab.AddComponent<Button>();
+            row.image = Part("Selected").gameObject.AddComponent<Image>();
+            row.icon_image = row.icon_audio = row.icon_model = row.icon_video = row.icon_word = row.icon_url = row.icon_anim = Part("icon");
+            GameObject list = new GameObject("TreeView");
+            list.AddComponent<RectTransform>().sizeDelta = new Vector2(200, 450);
+            list.AddComponent<ScrollRect>();
+            var controller = new SELBETO.Anatomy.TreeMenuController(list.AddComponent<EnhancedScroller>(), row);
+            var folder = new SELBETO.Anatomy.TreeMenuData { Id = "F", Name = "Folder", Child = new List<SELBETO.Anatomy.TreeMenuData>
+                { new SELBETO.Anatomy.TreeMenuData { Id = "c", Name = "Child", Type = "model", Child = new List<SELBETO.Anatomy.TreeMenuData>() } } };
+            var model = new SELBETO.Anatomy.TreeMenuData { Id = "M", Name = "Model", Type = "model", Child = new List<SELBETO.Anatomy.TreeMenuData>() };
+            controller.LoadData(new List<SELBETO.Anatomy.TreeMenuData> { folder, model });
+
+            SELBETO.Anatomy.TreeMenuButtonView Row(string name)
+            {
+                foreach (var view in list.GetComponentsInChildren<SELBETO.Anatomy.TreeMenuButtonView>())
+                    if (view.menuData.treeMenuData.Name == name) return view;
+                return null;
+            }
+            Row("Model").button.onClick.Invoke();
+            Row("Folder").button.onClick.Invoke();
+            Assert.True(Row("Model").imageActive);
+            Assert.False(Row("Child").imageActive);
+        }
+
         private class NoImages : IImageOperation
         {
             public IEnumerator LoadAsynSprite(string _path, Action<float> _p, Action<Sprite> _c)

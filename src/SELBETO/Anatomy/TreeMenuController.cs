@@ -51,7 +51,9 @@ namespace SELBETO.Anatomy {
         public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex) {
             TreeMenuButtonView cellView = scroller.GetCellView(CellViewPrefab) as TreeMenuButtonView;
             cellView.controller = this;
-            cellView.name = "Cell_" + dataIndex.ToString();
+            // Named by its data's id, which the selection is kept under, so a selected row stays
+            // selected when rows above it are inserted or removed.
+            cellView.name = "Cell_" + menuCellList[dataIndex].treeMenuData.Id;
             menuCellList[dataIndex].Index = dataIndex;
             cellView.SetData(menuCellList[dataIndex]);
             return cellView;
