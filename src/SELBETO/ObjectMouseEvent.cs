@@ -30,6 +30,8 @@ namespace SELBETO
         private Action<object> mOnDbClick;
         //鼠标按下的时间
         private float msDownTime;
+        //上次点击的时间
+        private float msLastClickTime = -1f;
         //鼠标按下的位置
         private Vector3 mDownPosition;
         //是否正在拖拽
@@ -257,6 +259,16 @@ namespace SELBETO
         {
             if (mOnClick != null)
                 mOnClick(this.gameObject);
+            // A click within 0.3 s of the one before, the interval Unity's event system counts
+            // clicks in, is a double click; the click after it starts a new pair.
+            if (Time.time - msLastClickTime < 0.3f)
+            {
+                msLastClickTime = -1f;
+                if (mOnDbClick != null)
+                    mOnDbClick(this.gameObject);
+            }
+            else
+                msLastClickTime = Time.time;
         }
         /// <summary>
         /// 触发进入范围响应
